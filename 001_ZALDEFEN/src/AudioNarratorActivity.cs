@@ -12,7 +12,6 @@ using Java.Lang;
 using  Android.Text;
 using System.Linq;
 using System.Threading;
-using ZALDEFEN.Models.Base;
 using Android.Media;
 
 namespace ZALDEFEN

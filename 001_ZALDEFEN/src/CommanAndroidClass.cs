@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using ZALDEFEN.Core;
 using ZALDEFEN.Models;
 using Plugin.CurrentActivity;
-using ZALDEFEN.Network;
 using System.Linq;
 using Android.Util;
 using Java.Security;

@@ -10,7 +10,6 @@ using Android.Widget;
 using ZALDEFEN.Core;
 using ZALDEFEN.Models;
 using Plugin.CurrentActivity;
-using System.Web.Services.Description;
 using Android.Util;
 using Java.Security;
 

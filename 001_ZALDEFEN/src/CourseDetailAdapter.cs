@@ -9,7 +9,6 @@ using Android.Widget;
 using ZALDEFEN.Core;
 using Fragment = Android.Support.V4.App.Fragment;
 using Plugin.CurrentActivity;
-using ZALDEFEN.Droid.Courses;
 
 namespace ZALDEFEN
 {

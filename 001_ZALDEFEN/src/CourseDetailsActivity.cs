@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using ZALDEFEN.Core;
 using ZALDEFEN.Models;
-using ZALDEFEN.Droid;
 using UniversalImageLoader.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -10,7 +10,6 @@ using ZALDEFEN.Core;
 using ZALDEFEN.Models;
 using Java.Lang;
 using System.Threading;
-using ZALDEFEN.Models.Base;
 using Android.Media;
 
 namespace ZALDEFEN

@@ -91,8 +91,8 @@ namespace ZALDEFEN
                 }
                 else
                 {
-                    Xamarin.NineOldAndroids.Views.ViewHelper.SetAlpha(root, FlashPagerAdapter.getMinAlpha());
-                    Xamarin.NineOldAndroids.Views.ViewHelper.SetRotationY(root, FlashPagerAdapter.getMinDegree());
+                    Xamarin.NineOldAndroids.Views.ViewHelper.SetAlpha(root, BasicEvolFlashPagerAdapter.getMinAlpha());
+                    Xamarin.NineOldAndroids.Views.ViewHelper.SetRotationY(root, BasicEvolFlashPagerAdapter.getMinDegree());
                 }
             }
 

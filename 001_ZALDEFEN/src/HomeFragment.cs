@@ -11,7 +11,6 @@ using Android.Support.V4.App;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using ZALDEFEN.Core.Classes;
 namespace ZALDEFEN {
     /// <summary>
     /// Demo section courses list model

@@ -9,7 +9,6 @@ using ZALDEFEN.Models;
 using ZALDEFEN.Core;
 using ImageViews.Photo;
 using System.Diagnostics;
-using ZALDEFEN.HandlerClasses;
 
 namespace ZALDEFEN
 {

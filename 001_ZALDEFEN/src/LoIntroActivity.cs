@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using ZALDEFEN.Models;
 using Android.Content;
-using ZALDEFEN.Activities;
 using Android.Media;
 using System.Threading;
 using ZALDEFEN.Core;

@@ -14,7 +14,6 @@ using Android.Hardware;
 using JavaObject = Java.Lang.Object;
 using ZALDEFEN.Core;
 using Newtonsoft.Json.Linq;
-using zaldefen.utilities;
 using Plugin.CurrentActivity;
 
 namespace ZALDEFEN

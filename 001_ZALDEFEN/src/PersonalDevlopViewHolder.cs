@@ -6,7 +6,6 @@ using Android.Widget;
 using Android.Content;
 using ZALDEFEN.Models;
 using Android.OS;
-using ZALDEFEN.Network;
 using Android.Graphics;
 using Android.Views;
 

@@ -13,7 +13,6 @@ using Android.Text.Style;
 using System.Net.Http;
 using Newtonsoft.Json;
 using ZALDEFEN.Models;
-using ZALDEFEN.Utils;
 using Java.IO;
 using Environment = Android.OS.Environment;
 using ZALDEFEN.Core;

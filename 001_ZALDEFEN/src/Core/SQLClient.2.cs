@@ -4,7 +4,6 @@ using System.Linq;
 using Android.OS;
 using SQLite;
 using ZALDEFEN.Models;
-using ZALDEFEN.Web;
 
 namespace ZALDEFEN.Core
 {

@@ -2,7 +2,6 @@ using SQLite;
 using Android.Content;
 using System.Collections.Generic;
 using ZALDEFEN.Models;
-using ZALDEFEN.Helpers;
 using Android.App;
 using Xamarin.Mobile;
 using System.Linq;

@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using ZALDEFEN.Models;
 using SQLite;
 using System.Net.Http;
-using System.Web.Services.Description;
 
 namespace ZALDEFEN.Core
 {

@@ -42,12 +42,4 @@ namespace ZALDEFEN.Models
 		UnKnown
 	}
 
-	public enum FeedBackType
-	{
-		Unknown=0,
-		expired,
-		showCorrectAnswer,
-		correct,
-		wrong
-	}
 }
