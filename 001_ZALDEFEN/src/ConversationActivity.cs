@@ -215,7 +215,7 @@ namespace ZALDEFEN
 
 		
 				ShowIntroSumary (GetConversation(), true);
-				ql.SetUp (this);
+				ql.SetUp (this, "");
 			} catch (Exception e) {
 
 			}

@@ -80,13 +80,13 @@ namespace ZALDEFEN
 
             switch (currentOrientation)
             {
-                case Orientation.Portrait:
+                case Android.Content.Res.Orientation.Portrait:
                     {
                         _rltCourseVideoHeader.Visibility = ViewStates.Visible;
                         this.Window.ClearFlags(Android.Views.WindowManagerFlags.Fullscreen);
                     }
                     break;
-                case Orientation.Landscape:
+                case Android.Content.Res.Orientation.Landscape:
                     {
                         _rltCourseVideoHeader.Visibility = ViewStates.Gone;
                         this.Window.AddFlags(Android.Views.WindowManagerFlags.Fullscreen);

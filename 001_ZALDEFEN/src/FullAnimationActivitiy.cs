@@ -176,13 +176,13 @@ namespace ZALDEFEN
 
             switch (currentOrientation)
             {
-                case Orientation.Portrait:
+                case Android.Content.Res.Orientation.Portrait:
                     {
                         LayoutMainHeader.Visibility = ViewStates.Visible;
                         this.Window.ClearFlags(Android.Views.WindowManagerFlags.Fullscreen);
                     }
                     break;
-                case Orientation.Landscape:
+                case Android.Content.Res.Orientation.Landscape:
                     {
                         LayoutMainHeader.Visibility = ViewStates.Gone;
                         this.Window.AddFlags(Android.Views.WindowManagerFlags.Fullscreen);

@@ -182,7 +182,7 @@ namespace ZALDEFEN
 
                     LinearLayout mainLayout = new LinearLayout(Activity);
                     mainLayout.LayoutParameters = mainlayoutparam;
-                    mainLayout.Orientation = Orientation.Horizontal;
+                    mainLayout.Orientation = Android.Widget.Orientation.Horizontal;
                     mainLayout.SetBackgroundColor(Resources.GetColor(Resource.Color.resultbg));
 
                     TextView Score = new TextView(Activity);

@@ -76,7 +76,7 @@ namespace Android.App
 		internal void PerformStop() => OnStop();
 		internal void PerformDestroy() => OnDestroy();
 		internal void PerformResult(int code, Result result, Intent data) => OnActivityResult(code, result, data);
-		internal bool PerformTouch(MotionEvent e) => OnTouchEvent(e);
+		public virtual bool DispatchTouchEvent(MotionEvent e) => OnTouchEvent(e);
 
 		public virtual void SetContentView(int layoutResID) => content = LayoutInflater.Inflate(layoutResID, null);
 		public virtual void SetContentView(View view) => content = view;

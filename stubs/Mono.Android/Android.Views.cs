@@ -239,6 +239,10 @@ namespace Android.Views
 			var visibility = attrs.GetAttributeValue(null, "visibility");
 			if (visibility == "gone") view.Visibility = ViewStates.Gone;
 			else if (visibility == "invisible") view.Visibility = ViewStates.Invisible;
+			var background = attrs.GetAttributeValue(null, "background");
+			if (background != null)
+				view.Background = background.StartsWith("@drawable/") ? new Android.Graphics.Drawables.Drawable { Source = background }
+					: new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.ParseColor(ResourceTable.Text(background, null)));
 			if (view is Android.Widget.TextView text)
 			{
 				var lang = context?.Resources?.Configuration.Locale?.Language;

@@ -166,7 +166,9 @@ namespace Android.Host
 			AppAssembly = app;
 			DataDir = Path.GetFullPath(dataDir);
 			Directory.CreateDirectory(DataDir);
+			// The app's Personal folder is $HOME/Documents: keep it inside the data folder.
 			Environment.SetEnvironmentVariable("HOME", DataDir);
+			Directory.CreateDirectory(Path.Combine(DataDir, "Documents"));
 			Metrics = tablet ? new Android.Util.DisplayMetrics(1600, 2560) : new Android.Util.DisplayMetrics(1080, 1920);
 			Resources = new Android.Content.Res.Resources();
 			using (var manifest = app.GetManifestResourceStream("Properties/AndroidManifest.xml"))

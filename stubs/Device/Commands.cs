@@ -1,0 +1,167 @@
+// The phone's screen and a person's hands: shows the current activity and its views as lines of
+// text, and taps, types, pages, swipes and presses as the device's commands say. Tests use it too.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Android.App;
+using Android.Support.V4.View;
+using Android.Views;
+using Android.Widget;
+
+namespace Android.Host
+{
+	public static class Commands
+	{
+		/// <summary>Boots the device on the app with its data folder, creates the Application and starts the launcher.</summary>
+		public static void Start(string dataDir, bool tablet)
+		{
+			Device.Boot(System.Reflection.Assembly.Load("ZALDEFEN"), dataDir, tablet);
+			Device.Launch();
+		}
+
+		/// <summary>Runs one command line; returns false on quit.</summary>
+		public static bool Run(string line)
+		{
+			var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0) return true;
+			string Arg(int i) => parts.Length > i ? parts[i] : throw new ArgumentException("usage: " + parts[0] + " needs more words");
+			try
+			{
+				switch (parts[0])
+				{
+					case "quit": return false;
+					case "screen": Device.Print(Screen()); return true;
+					case "tap": Do(() => Find<View>(Arg(1)).PerformClick()); break;
+					case "type": Do(() => Find<TextView>(Arg(1)).Text = parts.Length > 2 ? parts[2] : ""); break;
+					case "item": Do(() => Find<AdapterView>(Arg(1)).PerformItemClick(int.Parse(Arg(2)))); break;
+					case "page": Do(() => Find<ViewPager>(Arg(1)).CurrentItem = int.Parse(Arg(2))); break;
+					case "swipe": Do(() => Swipe(Arg(1) == "left")); break;
+					case "back": Do(Back); break;
+					case "dialog": Do(() => TopDialog().Buttons[int.Parse(Arg(1))].Press()); break;
+					case "done": Do(() => Find<TextView>(Arg(1)).PerformEditorAction(Android.Views.InputMethods.ImeAction.Done)); break;
+					case "notification": Device.OpenNotification(int.Parse(Arg(1))); break;
+					case "pick": Do(() => Xamarin.Media.MediaPicker.Answer(Arg(1))); break;
+					case "wait": Device.Wait(int.Parse(Arg(1))); break;
+					default: Device.Print("unknown command " + parts[0]); break;
+				}
+			}
+			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is KeyNotFoundException)
+			{
+				Device.Print("error: " + e.Message);
+			}
+			return true;
+		}
+
+		static void Do(Action action)
+		{
+			Device.Post(action);
+			Device.RunUntilIdle();
+		}
+
+		static Dialog TopDialog() => Device.Dialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog");
+
+		static IEnumerable<View> Roots()
+		{
+			foreach (var d in Device.Dialogs.AsEnumerable().Reverse()) if (d.ContentView != null) yield return d.ContentView;
+			if (Device.Top?.ContentView != null) yield return Device.Top.ContentView;
+		}
+
+		/// <summary>The shown view with this Resource.Id name, in an open dialog first, then the activity.</summary>
+		public static T Find<T>(string idName) where T : View
+		{
+			int id = ResourceTable.Id("Id", idName);
+			if (id == 0) throw new ArgumentException("no id " + idName);
+			foreach (var root in Roots())
+			{
+				var view = Shown(root).FirstOrDefault(v => v.Id == id);
+				if (view is T t) return t;
+				if (view != null) throw new ArgumentException(idName + " is a " + view.GetType().Name);
+			}
+			throw new ArgumentException("no view " + idName + " on the screen");
+		}
+
+		static IEnumerable<View> Shown(View v)
+		{
+			if (v.Visibility != ViewStates.Visible) yield break;
+			yield return v;
+			if (v is ViewGroup g)
+				foreach (var c in g.Children.ToList())
+					foreach (var d in Shown(c)) yield return d;
+		}
+
+		static void Swipe(bool left)
+		{
+			var activity = Device.Top ?? throw new InvalidOperationException("no activity");
+			float from = left ? 900 : 100, to = left ? 100 : 900;
+			activity.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, from, 800));
+			activity.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, to, 800));
+		}
+
+		static void Back()
+		{
+			var dialog = Device.Dialogs.LastOrDefault();
+			if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); return; }
+			Device.Top?.OnBackPressed();
+		}
+
+		/// <summary>What the screen shows: the activity, its shown views with ids, lists and pagers, an open dialog.</summary>
+		public static string Screen()
+		{
+			var sb = new StringBuilder();
+			var top = Device.Top;
+			sb.AppendLine("activity " + (top?.GetType().Name ?? "(none)"));
+			if (top?.ContentView != null) Describe(top.ContentView, sb, "  ");
+			foreach (var d in Device.Dialogs)
+			{
+				sb.AppendLine("dialog: " + d.Describe() + string.Concat(d.Buttons.Select((b, i) => $" [{i}: {b.Text}]")));
+				if (d.ContentView != null) Describe(d.ContentView, sb, "  ");
+			}
+			return sb.ToString().TrimEnd();
+		}
+
+		static void Describe(View v, StringBuilder sb, string indent)
+		{
+			if (v.Visibility != ViewStates.Visible) return;
+			var name = v.Id > 0 ? ResourceTable.Name(v.Id) : null;
+			var line = Line(v);
+			if (name != null) sb.AppendLine($"{indent}{name} {v.GetType().Name}{line}");
+			else if (line.Length > 0) sb.AppendLine($"{indent}- {v.GetType().Name}{line}");
+			if (v is AdapterView list && list.RawAdapter != null)
+			{
+				for (int i = 0; i < list.RawAdapter.Count; i++)
+				{
+					var row = list.RawAdapter.GetView(i, null, list);
+					sb.AppendLine($"{indent}  [{i}] {Texts(row)}");
+				}
+				return;
+			}
+			if (v is ViewPager pager && pager.Adapter != null)
+				sb.AppendLine($"{indent}  page {pager.CurrentItem} of {pager.Adapter.Count}");
+			if (v is ViewGroup g)
+				foreach (var c in g.Children.ToList()) Describe(c, sb, name != null ? indent + "  " : indent);
+		}
+
+		static string Line(View v)
+		{
+			var s = new StringBuilder();
+			if (v is TextView t)
+			{
+				if (t.Text.Length > 0) s.Append(" \"" + t.Text.Replace("\n", " ") + "\"");
+				else if (!string.IsNullOrEmpty(t.Hint)) s.Append(" hint \"" + t.Hint + "\"");
+			}
+			if (v is CompoundButton c && c.Checked) s.Append(" checked");
+			if (v is ImageView i && i.Source != null) s.Append(" src " + i.Source);
+			if (v is ProgressBar p) s.Append(" " + p.Progress + "%");
+			if (!v.Enabled) s.Append(" disabled");
+			return s.ToString();
+		}
+
+		static string Texts(View row)
+		{
+			if (row == null) return "";
+			var texts = Shown(row).Select(v => v is TextView t && t.Text.Length > 0 ? "\"" + t.Text.Replace("\n", " ") + "\"" : v is ImageView i && i.Source != null ? "src " + i.Source : null).Where(s => s != null);
+			return string.Join(" ", texts);
+		}
+	}
+}

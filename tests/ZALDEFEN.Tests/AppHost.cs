@@ -1,0 +1,84 @@
+// Starts the server replacement once for the test run and points the app's HttpClient at it; each
+// test boots the device on a fresh data folder and drives the app's own activities.
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using Android.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZALDEFEN.Tests;
+
+public sealed class ServerFixture : IDisposable
+{
+	readonly Process server;
+	public string Url { get; }
+
+	public ServerFixture()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		Url = "http://127.0.0.1:" + port;
+		var dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/Server/bin", Config, "net10.0/Server.dll"));
+		server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Url}") { RedirectStandardOutput = true, RedirectStandardError = true })!;
+		server.OutputDataReceived += (s, e) => { };
+		server.BeginOutputReadLine();
+		server.BeginErrorReadLine();
+		Environment.SetEnvironmentVariable("http_proxy", Url);
+		Environment.SetEnvironmentVariable("no_proxy", "");
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		for (int i = 0; i < 200; i++)
+		{
+			try { http.GetAsync(Url + "/_state").Result.EnsureSuccessStatusCode(); return; }
+			catch { Thread.Sleep(100); }
+		}
+		throw new InvalidOperationException("the server replacement did not start");
+	}
+
+#if DEBUG
+	const string Config = "Debug";
+#else
+	const string Config = "Release";
+#endif
+
+	/// <summary>What the server holds and received, as JSON.</summary>
+	public string State()
+	{
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		return http.GetStringAsync(Url + "/_state").Result;
+	}
+
+	public void Dispose() { try { server.Kill(true); } catch { } }
+}
+
+[CollectionDefinition("app")]
+public class AppCollection : ICollectionFixture<ServerFixture> { }
+
+/// <summary>Base of the app's tests: a device booted on a fresh data folder.</summary>
+[Collection("app")]
+public abstract class AppTest : IDisposable
+{
+	protected readonly ServerFixture Server;
+	protected readonly string Data = Path.Combine(Path.GetTempPath(), "zaldefen-" + Guid.NewGuid().ToString("N"));
+
+	protected AppTest(ServerFixture server) { Server = server; }
+
+	protected void Start(bool tablet = false) => Commands.Start(Data, tablet);
+
+	protected static void Run(params string[] lines)
+	{
+		foreach (var l in lines) Commands.Run(l);
+	}
+
+	protected static string Screen => Commands.Screen();
+	protected static string Top => Device.Top?.GetType().Name;
+	protected static string Log => string.Join("\n", Device.Log);
+
+	public void Dispose()
+	{
+		try { Directory.Delete(Data, true); } catch { }
+	}
+}
