@@ -41,6 +41,7 @@ namespace Android.Host
 					case "dialog": Do(() => TopDialog().Buttons[int.Parse(Arg(1))].Press()); break;
 					case "done": Do(() => Find<TextView>(Arg(1)).PerformEditorAction(Android.Views.InputMethods.ImeAction.Done)); break;
 					case "notification": Device.OpenNotification(int.Parse(Arg(1))); break;
+					case "push": Do(() => Push(line.Trim().Substring(4).Trim())); break;
 					case "pick": Do(() => Xamarin.Media.MediaPicker.Answer(Arg(1))); break;
 					case "wait": Device.Wait(int.Parse(Arg(1))); break;
 					default: Device.Print("unknown command " + parts[0]); break;
@@ -96,6 +97,17 @@ namespace Android.Host
 			float from = left ? 900 : 100, to = left ? 100 : 900;
 			activity.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, from, 800));
 			activity.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, to, 800));
+		}
+
+		/// <summary>A push message arrives: the app's GCM listener service gets it, as Play Services hands it on.</summary>
+		static void Push(string message)
+		{
+			var type = Device.AppAssembly.GetTypes().First(t => t.IsSubclassOf(typeof(Android.Gms.Gcm.GcmListenerService)));
+			var service = (Android.Gms.Gcm.GcmListenerService)Activator.CreateInstance(type);
+			service.OnCreate();
+			var data = new Android.OS.Bundle();
+			data.PutString("message", message);
+			service.OnMessageReceived("/topics/global", data);
 		}
 
 		static void Back()

@@ -2766,6 +2766,22 @@ namespace ZALDEFEN.Core
 
 		public async Task SaveSubscrption(int userId, PlatformType platformType, string token)
 		{
+			try
+			{
+				var httpClient = new HttpClient();
+				JObject request = new JObject();
+				request.Add("UserId", userId);
+				request.Add("PlatformType", (int)platformType);
+				request.Add("Token", token);
+				HttpContent content = new StringContent(request.ToString());
+				content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+				var response = await httpClient.PostAsync(NotificationSubscriptionURL, content).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
+				Console.WriteLine("response : " + response);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine("SaveSubscrption Error : " + ex.Message);
+			}
 		}
 		#endregion          
 	
