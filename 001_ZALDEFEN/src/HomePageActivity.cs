@@ -217,7 +217,7 @@ namespace ZALDEFEN
         {
             if (!IsFinishing)
             {
-                AlertDialog dialog = AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.ExitApplication), Resources.GetString(Resource.String.MSG_CANCEL), Resources.GetString(Resource.String.MSG_EXIT), HandleClicked);
+                AlertDialog dialog = AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.ExitApplication), Resources.GetString(Resource.String.MSG_EXIT), Resources.GetString(Resource.String.MSG_CANCEL), HandleClicked);
                 dialog.Show();
             }
         }

@@ -73,6 +73,7 @@ namespace ZALDEFEN
             if (_usrmodel != null)
             {
                 Util.PutCachedItemValue("UserID", _usrmodel.UserId);
+                Util.loginUserID = _usrmodel.UserId.ToString();
             }
             Quotes _quotes = SQLClient.getInstance().GetAllQuotesList();
             // A quote shows only when its text is longer than one character, and the dialog only
@@ -92,7 +93,7 @@ namespace ZALDEFEN
 
                     QuotesOfTheDay = _quotes.QuotesTextAr + "\n- " + _quotes.QuotesAuthorAr;
                 }
-                if (Util.GetCachedItemValue<string>("PopUp") == "true")
+                if (Util.GetCachedItemValue<bool>("PopUp"))
                 {
                     DialogHelper.ShowDialog(this, QuotesOfTheDay, "", "", null);
                 }
@@ -148,8 +149,7 @@ namespace ZALDEFEN
             if (dataNews.Description != null)
             {
                 Intent intent = new Intent(this, typeof(NewsEventDetailActivity));
-                intent.PutExtra("NewsDetail", dataNews.Description);
-                intent.PutExtra("NewsTitle", dataNews.Title);
+                intent.PutExtra("NewsID", dataNews.NewsArticleId);
                 StartActivity(intent);
                 CommanAndroidClass.OnPageBack(this);
             }

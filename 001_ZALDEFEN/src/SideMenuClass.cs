@@ -186,11 +186,12 @@ namespace ZALDEFEN
                     break;
 
 				case 6:
-					// Logout needs a network; it clears the cached Login flag and returns to the
-					// login screen for the current layout, clearing the activities above it.
+					// Logout needs a network; it clears the cached Login flag and the stored user and
+					// returns to the login screen for the current layout, clearing the activities above it.
 					if(CommanAndroidClass.IsNetworkAvailable)
 					{
 						Util.PutCachedItemValue ("Login", false);
+						SQLClient.getInstance().DeleteUserInfo();
 						Intent intent;
                         if (CommanAndroidClass.Orientationflag() == false)
                         {

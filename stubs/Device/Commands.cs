@@ -16,8 +16,23 @@ namespace Android.Host
 		/// <summary>Boots the device on the app with its data folder, creates the Application and starts the launcher.</summary>
 		public static void Start(string dataDir, bool tablet)
 		{
-			Device.Boot(System.Reflection.Assembly.Load("ZALDEFEN"), dataDir, tablet);
+			var app = System.Reflection.Assembly.Load("ZALDEFEN");
+			foreach (var assembly in new[] { app, typeof(Plugin.CurrentActivity.CrossCurrentActivity).Assembly })
+				ResetStatics(assembly);
+			Device.Boot(app, dataDir, tablet);
 			Device.Launch();
+		}
+
+		/// <summary>A start is a new process: the app's and its components' static fields begin anew.</summary>
+		static void ResetStatics(System.Reflection.Assembly assembly)
+		{
+			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+			foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+			{
+				foreach (var field in type.GetFields(flags).Where(f => !f.IsLiteral && !f.IsInitOnly))
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				type.TypeInitializer?.Invoke(null, null);
+			}
 		}
 
 		/// <summary>Runs one command line; returns false on quit.</summary>
@@ -32,14 +47,14 @@ namespace Android.Host
 				{
 					case "quit": return false;
 					case "screen": Device.Print(Screen()); return true;
-					case "tap": Do(() => Find<View>(Arg(1)).PerformClick()); break;
-					case "type": Do(() => Find<TextView>(Arg(1)).Text = parts.Length > 2 ? parts[2] : ""); break;
-					case "item": Do(() => Find<AdapterView>(Arg(1)).PerformItemClick(int.Parse(Arg(2)))); break;
-					case "page": Do(() => Find<ViewPager>(Arg(1)).CurrentItem = int.Parse(Arg(2))); break;
+					case "tap": { var v = Find<View>(Arg(1)); Do(() => v.PerformClick()); break; }
+					case "type": { var v = Find<TextView>(Arg(1)); Do(() => v.Text = parts.Length > 2 ? parts[2] : ""); break; }
+					case "item": { var v = Find<AdapterView>(Arg(1)); int n = int.Parse(Arg(2)); Do(() => v.PerformItemClick(n)); break; }
+					case "page": { var v = Find<ViewPager>(Arg(1)); int n = int.Parse(Arg(2)); Do(() => v.CurrentItem = n); break; }
 					case "swipe": Do(() => Swipe(Arg(1) == "left")); break;
 					case "back": Do(Back); break;
-					case "dialog": Do(() => TopDialog().Buttons[int.Parse(Arg(1))].Press()); break;
-					case "done": Do(() => Find<TextView>(Arg(1)).PerformEditorAction(Android.Views.InputMethods.ImeAction.Done)); break;
+					case "dialog": { var b = TopDialog().Buttons[int.Parse(Arg(1))]; Do(b.Press); break; }
+					case "done": { var v = Find<TextView>(Arg(1)); Do(() => v.PerformEditorAction(Android.Views.InputMethods.ImeAction.Done)); break; }
 					case "notification": Device.OpenNotification(int.Parse(Arg(1))); break;
 					case "push": Do(() => Push(line.Trim().Substring(4).Trim())); break;
 					case "pick": Do(() => Xamarin.Media.MediaPicker.Answer(Arg(1))); break;
@@ -47,7 +62,7 @@ namespace Android.Host
 					default: Device.Print("unknown command " + parts[0]); break;
 				}
 			}
-			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is KeyNotFoundException)
+			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is KeyNotFoundException || e is IndexOutOfRangeException)
 			{
 				Device.Print("error: " + e.Message);
 			}

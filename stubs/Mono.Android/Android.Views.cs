@@ -258,9 +258,20 @@ namespace Android.Views
 				if (src != null) image.Source = src;
 			}
 			if (view is ViewGroup group)
-				foreach (var child in e.Elements()) group.AddView(Create(child));
+				foreach (var child in e.Elements())
+				{
+					// As Android's inflater, a view made inside a parent gets layout params from its layout_width/height.
+					var made = Create(child);
+					var childAttrs = new XmlAttributes(child);
+					made.LayoutParameters ??= new ViewGroup.LayoutParams(Dimension(childAttrs.GetAttributeValue(null, "layout_width")), Dimension(childAttrs.GetAttributeValue(null, "layout_height")));
+					group.AddView(made);
+				}
 			return view;
 		}
+
+		static int Dimension(string value) => value == "match_parent" || value == "fill_parent" ? ViewGroup.LayoutParams.MatchParent
+			: value == "wrap_content" || value == null ? ViewGroup.LayoutParams.WrapContent
+			: int.TryParse(new string(value.TakeWhile(char.IsDigit).ToArray()), out var n) ? n : 0;
 
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 

@@ -451,6 +451,11 @@ namespace ZALDEFEN.Core
 
         public static async void ServicesData()
         {
+            await APIClient.getInstance().GetAllCountries();
+            await APIClient.getInstance().GetAllJobTitles();
+            await APIClient.getInstance().GetAllTitles();
+            await APIClient.getInstance().GetAllDepartments();
+            await APIClient.getInstance().GetAllQuotes();
         }
 
         /// <summary>

@@ -1,0 +1,174 @@
+// Issue 4's sign-in jobs, through the app's own activities against the server replacement: log in
+// (phone and tablet), register with the country list, recover a password, forced update, switch
+// language; then the error paths the code checks itself.
+using System.Reflection;
+using Android.Host;
+using Xunit;
+
+namespace ZALDEFEN.Tests;
+
+public class SignInTests : AppTest
+{
+	public SignInTests(ServerFixture server) : base(server) { }
+
+	/// <summary>A fresh app process: the app's database, service and preference singletons and its settings cache start over on this test's data folder.</summary>
+	internal static void FreshProcess()
+	{
+		var app = typeof(ZALDEFEN.Core.Util).Assembly;
+		foreach (var name in new[] { "ZALDEFEN.Core.SQLClient", "ZALDEFEN.Core.APIClient" })
+			app.GetType(name)!.GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)!.SetValue(null, null);
+		ZALDEFEN.SharedPreferences.Instance = null;
+		typeof(ZALDEFEN.Core.Util).GetField("CachedItems", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
+	}
+
+	/// <summary>Runs the device until the log shows this line (the server answers on other threads).</summary>
+	internal static void Until(string logged)
+	{
+		for (int i = 0; i < 50 && !string.Join("\n", Device.Log).Contains(logged); i++) Run("wait 100");
+		Assert.Contains(logged, string.Join("\n", Device.Log));
+	}
+
+	/// <summary>Phone start, switched to English so the messages read in English.</summary>
+	void StartPhoneInEnglish()
+	{
+		FreshProcess();
+		Start();
+		Run("tap txtEnglish");
+	}
+
+	[Fact]
+	public void PhoneLoginStoresUserAndPlanThenOpensHomeAndSecondStartGoesHome()
+	{
+		StartPhoneInEnglish();
+		Run("type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
+		Until("started HomePageActivity");
+		var user = ZALDEFEN.Core.SQLClient.getInstance().GetAllUserInfo();
+		Assert.Equal("user1", user.LoginName);
+		Assert.NotEmpty(ZALDEFEN.Core.SQLClient.getInstance().GetProgramms());
+
+		FreshProcess();
+		Start();
+		Assert.Contains("started HomePageActivity", Log);
+		Assert.DoesNotContain("started LogInActivity", Log);
+	}
+
+	[Fact]
+	public void PhoneWrongPasswordStaysWithMessage()
+	{
+		StartPhoneInEnglish();
+		Run("type edittxtusername user1", "type edittxtpassword nope", "tap loginbtn");
+		Until("toast: Wrong user name or password.");
+		Assert.Equal("LogInActivity", Top);
+		Assert.DoesNotContain("started HomePageActivity", Log);
+	}
+
+	[Fact]
+	public void PhoneEmptyPasswordSendsNothing()
+	{
+		StartPhoneInEnglish();
+		int before = Server.State().Split("ValidateUser").Length;
+		Run("type edittxtusername user1", "tap loginbtn");
+		Assert.Contains("toast: Please enter user name and password.", Log);
+		Assert.Equal(before, Server.State().Split("ValidateUser").Length);
+		Assert.Equal("LogInActivity", Top);
+	}
+
+	[Fact]
+	public void TabletLoginOpensHomeTabAndFaqListsQuestions()
+	{
+		FreshProcess();
+		Start(tablet: true);
+		Assert.Equal("TabLogInActivity", Top);
+		Run("tap LayoutLoginFaqClick");
+		Assert.Contains("كيف أسجل الدخول؟", Screen);
+		Run("type EditTxtLoginUsername user2", "type EditTxtLoginPasswrd pass2", "tap BtnLoginTab");
+		Until("started HomeTabActivity");
+		Assert.Equal(ZALDEFEN.Core.SQLClient.getInstance().GetAllUserInfo().UserId.ToString(), ZALDEFEN.Core.Util.loginUserID);
+	}
+
+	[Fact]
+	public void RegisterWithPickedCountryThenLogIn()
+	{
+		StartPhoneInEnglish();
+		var mail = "reg" + Guid.NewGuid().ToString("N")[..8] + "@mail.example";
+		Run("tap panellayoutregister", "wait 500", "tap Verticalbackground");
+		Assert.Equal("GetCountryListActivity", Top);
+		Run("type editsearch south");
+		Assert.Contains("[0] \"Southland\"", Screen);
+		Assert.DoesNotContain("Northland", Screen);
+		Run("item countryList 0");
+		Assert.Equal("RegisterationActivity", Top);
+		Assert.Contains("Txtcountry TextView \"Southland\"", Screen);
+		Run("type EditTxtFirstname Ann", "type EditTxtLastname Lee", "type EditTxtemail " + mail, "type EditTxtpassword pw9",
+			"type EditTxtConfirmpassword pw9", "type EditTxtmobilenumber 0501234567", "tap regbtnlayout");
+		Until("dialog: Your account has been created");
+		Assert.Contains(mail, Server.State());
+		Run("dialog 0");
+		Assert.Equal("LogInActivity", Top);
+		Run("type edittxtusername " + mail, "type edittxtpassword pw9", "tap loginbtn");
+		Until("started HomePageActivity");
+	}
+
+	[Fact]
+	public void RegisterWithEmptyFieldIsRefused()
+	{
+		StartPhoneInEnglish();
+		Run("tap panellayoutregister", "type EditTxtFirstname Ann", "type EditTxtemail x@mail.example", "tap regbtnlayout");
+		Assert.Contains("toast: Please fill in all fields.", Log);
+		Assert.Equal("RegisterationActivity", Top);
+		Assert.DoesNotContain("x@mail.example", Server.State());
+	}
+
+	[Fact]
+	public void ForgotPasswordMailsKnownAddress()
+	{
+		StartPhoneInEnglish();
+		Run("tap forgotpassword", "type TxtEditMail user1@mail.example", "tap BtnResendPasswrd");
+		Until("toast: Mail Sent");
+		Assert.Contains("user1@mail.example", Server.State().Split("\"passwordMails\"")[1]);
+	}
+
+	[Fact]
+	public void ForgotPasswordUnknownOrEmptyMail()
+	{
+		StartPhoneInEnglish();
+		Run("tap forgotpassword", "tap BtnResendPasswrd");
+		Assert.Contains("toast: Please fill in all fields.", Log);
+		Run("type TxtEditMail nobody@mail.example", "tap BtnResendPasswrd");
+		Until("toast: Oops...");
+		Assert.Equal("ForgotpasswordActivity", Top);
+	}
+
+	[Fact]
+	public void ForcedUpdateStopsOnSplashAndOpensStore()
+	{
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		http.PutAsync(Server.Url + "/_state/appversion", new StringContent("2.4")).Result.EnsureSuccessStatusCode();
+		try
+		{
+			FreshProcess();
+			Start();
+			Assert.Equal("SplashActivity", Top);
+			Assert.DoesNotContain("started LogInActivity", Log);
+			Run("tap txtDissmiss");
+			Assert.Contains("view: market://details?id=com.elmetra.zaldefen", Log);
+		}
+		finally
+		{
+			http.PutAsync(Server.Url + "/_state/appversion", new StringContent("2.3")).Result.EnsureSuccessStatusCode();
+		}
+	}
+
+	[Fact]
+	public void LanguageSwitchRestartsSignInInOtherLanguage()
+	{
+		FreshProcess();
+		Start();
+		Assert.Contains("hint \"اسم المستخدم\"", Screen);
+		Run("tap txtEnglish");
+		Assert.Equal("LogInActivity", Top);
+		Assert.Contains("hint \"User Name\"", Screen);
+		Run("tap txtArabic");
+		Assert.Contains("loginbtn Button \"تسجيل الدخول\"", Screen);
+	}
+}
