@@ -31,7 +31,13 @@ namespace Android.Host
 			{
 				foreach (var field in type.GetFields(flags).Where(f => !f.IsLiteral && !f.IsInitOnly))
 					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-				type.TypeInitializer?.Invoke(null, null);
+				if (type.TypeInitializer == null) continue;
+				// The runtime runs a static constructor once; a new process runs it again.
+				var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+				var il = rerun.GetILGenerator();
+				il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+				il.Emit(System.Reflection.Emit.OpCodes.Ret);
+				rerun.Invoke(null, null);
 			}
 		}
 

@@ -36,10 +36,11 @@ namespace Squareup.Picasso
 		public RequestCreator Resize(int targetWidth, int targetHeight) { TargetWidth = targetWidth; TargetHeight = targetHeight; return this; }
 		public RequestCreator Placeholder(int placeholderResId) { PlaceholderResId = placeholderResId; return this; }
 
-		/// <summary>Shows the placeholder on the view.</summary>
+		/// <summary>Shows the placeholder, then the picture fetched from Path; a failed fetch keeps the placeholder.</summary>
 		public void Into(ImageView target)
 		{
 			if (PlaceholderResId != 0) target.SetImageResource(PlaceholderResId);
+			Libraries.ImageFetch.Load(target, Path, 24 * 3600 * 1000L, null, null, null);
 		}
 	}
 

@@ -95,16 +95,25 @@ namespace Android.Host
 			{
 				var end = clock.ElapsedMilliseconds + timeoutMs;
 				int quiet = 0;
+				int busy = BusyWorkers();   // the host's own threads (a test runner's) are not the app's work
 				while (clock.ElapsedMilliseconds < end)
 				{
 					var action = Next(horizonMs);
 					if (action != null) { quiet = 0; Run(action); continue; }
-					if (Volatile.Read(ref httpInFlight) > 0) quiet = 0; else quiet++;
-					if (quiet >= 4) return;
+					// Busy while a request is in flight or background work is queued or running.
+					if (Volatile.Read(ref httpInFlight) > 0 || ThreadPool.PendingWorkItemCount > 0 || BusyWorkers() > busy) quiet = 0; else quiet++;
+					if (quiet >= 6) return;
 					lock (queue) Monitor.Wait(queue, 25);
 				}
 			}
 			finally { SynchronizationContext.SetSynchronizationContext(previous); }
+		}
+
+		static int BusyWorkers()
+		{
+			ThreadPool.GetMaxThreads(out int max, out _);
+			ThreadPool.GetAvailableThreads(out int available, out _);
+			return max - available;
 		}
 
 		/// <summary>Lets time pass on the device: runs what falls due within ms, then settles.</summary>
