@@ -400,7 +400,7 @@ namespace ZALDEFEN
 											string fnameAr;
 											string lnameAr;
 											string mnameAr;
-											if (languagepref.Equals("2"))
+											if (languagepref.Equals("1"))
 											{
 												fname = TxtEditFirstName.Text;
 												lname = TxtEditLastName.Text;
@@ -497,7 +497,7 @@ namespace ZALDEFEN
 																		ZALDEFEN.Core.Util.selectedJobTitleId,
 																		userInfo.CompanyName,
 																		userInfo.StateName,
-																		false
+																		quotationflag
 																	);
 
 																userInfo = ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(Core.Util.GetCachedItemValue<int>("UserID"));
@@ -723,6 +723,8 @@ namespace ZALDEFEN
 		public void quoteCheck()
 		{
 			userInfo = ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(Core.Util.GetCachedItemValue<int>("UserID"));
+			quotationflag = userInfo.quoteEnabled;
+			ImgToggleQuotation.SetImageResource (quotationflag ? Resource.Drawable.Toggle_Toggleon : Resource.Drawable.Toggle_Toggleoff);
 		}
 
 
@@ -796,6 +798,7 @@ namespace ZALDEFEN
 		private void TextChanged() {
 			if (string.IsNullOrEmpty(ZALDEFEN.Core.Util.selectedJobTitle))
 			{
+				ZALDEFEN.Core.Util.selectedJobTitleId = userInfo.JobTitleId;
                 if (!CommanAndroidClass.checkLanguage(this))
                 {
                     TxtEditJobProfile.Text = ZALDEFEN.Core.SQLClient.getInstance().GetJobProfile(userInfo.JobTitleId, "2");
@@ -834,11 +837,14 @@ namespace ZALDEFEN
 			}
 			else
 			{
+				ZALDEFEN.Core.Util.selectedCountryId = userInfo.CountryRef;
+				ZALDEFEN.Core.Util.selectedCountry = ZALDEFEN.Core.SQLClient.getInstance().GetCountry(userInfo.CountryRef, SharedPreferences.Instance.LanguagePreference);
 				TxtEditNationality.Text = ZALDEFEN.Core.Util.selectedCountry;
 			}
 
 			languagepref = SharedPreferences.Instance.LanguagePreference;
-			genderstr = "M";
+			genderstr = userInfo.Gender == "F" ? "F" : "M";
+			ImgGenderToggle.SetImageResource (genderstr == "F" ? Resource.Drawable.Toggle_ToggleF : Resource.Drawable.Toggle_ToggleM);
 		}
 
 		protected override void OnResume ()

@@ -131,12 +131,10 @@ namespace ZALDEFEN
     public class FaqListItem
     {
         /// <summary>
-        /// ITEM and SECTION are read from the cache on every access rather than held as constants.
-        /// Only the parameterless constructor writes them, as 0 and 1. Because they serve as view
-        /// types, they must stay within 0..1.
+        /// These values double as Android view types, so they must stay within 0..1.
         /// </summary>
-        public static int ITEM { get { return Core.Util.GetCachedItemValue<int>("ITEM"); } set { Core.Util.PutCachedItemValue("ITEM", value); } }
-        public static int SECTION { get { return Core.Util.GetCachedItemValue<int>("SECTION"); } set { Core.Util.PutCachedItemValue("SECTION", value); } }
+        public static int ITEM = 0;
+        public static int SECTION = 1;
 
         public int type;
         public string text;

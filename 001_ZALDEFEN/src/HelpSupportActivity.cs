@@ -86,6 +86,7 @@ namespace ZALDEFEN
 												if (!task.IsFaulted)
 													inquiryLst = SQLClient.getInstance().GetAllInquiry();
 												mDialog.Dismiss();
+												StartActivity(typeof(InquiryTypeActivity));
 											}
 											catch
 											{
@@ -106,9 +107,10 @@ namespace ZALDEFEN
 						Toast.MakeText(this.ApplicationContext, this.Resources.GetString(Resource.String.check_internet), ToastLength.Short).Show();
 					}
 				}
-				// This runs straight after the fetch is started, not after it ends, so
-				// InquiryTypeActivity can open before the types are stored.
-				StartActivity(typeof(InquiryTypeActivity));
+				// With the types stored locally InquiryTypeActivity opens at once; after a fetch it
+				// opens when the fetch ends.
+				else
+					StartActivity(typeof(InquiryTypeActivity));
 				CommanAndroidClass.OnPageBack(this);
             };
             ButtonNext.Click += (sender, e) => {

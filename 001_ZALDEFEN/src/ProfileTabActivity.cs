@@ -42,7 +42,7 @@ namespace ZALDEFEN
 		ZALDEFEN.Models.UserInfo userInfo;
 		private string photoUploadURL,photoShowURL;
 		string	strlang;
-		string languagepref = "1";
+		string languagepref = SharedPreferences.Instance.LanguagePreference;
 		Android.OS.Bundle Savedstate;
 
 		private bool photoChange = false;
@@ -345,7 +345,7 @@ namespace ZALDEFEN
 									var lnameAr = "";
 									var mnameAr = "";
 
-									if (languagepref.Equals("0"))
+									if (languagepref.Equals("1"))
 									{
 										fname = TxtEditFirstName.Text;
 										lname = TxtEditLastName.Text;
@@ -377,7 +377,7 @@ namespace ZALDEFEN
 														  var json = JObject.Parse(t.Result);
 														  if (json != null && json["Result"].ToString() == "success")
 														  {
-															  if (Util.profileImgPath == null && Util.profileImgPath == "")
+															  if (!photoChange)
 															  {
 																  Util.profileImgPath = userInfo.Thumbnail;
 															  }
@@ -386,7 +386,7 @@ namespace ZALDEFEN
 																  Util.profileImgPath = photoShowURL;
 															  }
 															  SQLClient.getInstance().UpdateUserData(Util.GetCachedItemValue<int>("UserID"), userInfo.LoginName, TxtEditPassword.Text, fname, lname, TxtEditEmail.Text, userInfo.ValidFrom, userInfo.ValidTo, mname, userInfo.LastAccess, fnameAr, lnameAr, mnameAr, languagepref, userInfo.LastLogin, userInfo.Title, TxtEditDOB.Text, TxtEditAddress.Text, userInfo.City, Util.selectedCountryId, userInfo.POBox, TxtEditMobileNumber.Text, TxtEditMobileNumber.Text, TxtEditMobileNumber.Text,
-																					userInfo.Fax, Util.selectedCountryId, genderstr, userInfo.LanguageRef, Util.profileImgPath, userInfo.DepartmentId, Util.selectedJobTitleId, userInfo.CompanyName, userInfo.StateName,false);
+																					userInfo.Fax, Util.selectedCountryId, genderstr, userInfo.LanguageRef, Util.profileImgPath, userInfo.DepartmentId, Util.selectedJobTitleId, userInfo.CompanyName, userInfo.StateName,ChkboxToggleQuotation.Checked);
 															  userInfo = SQLClient.getInstance().GetUserDetail(Util.GetCachedItemValue<int>("UserID"));
 															  if (CommanAndroidClass.checkLanguage(this))
 															  {
@@ -636,6 +636,7 @@ namespace ZALDEFEN
 			{
 
 				userInfo = SQLClient.getInstance().GetUserDetail(Util.GetCachedItemValue<int>("UserID"));
+				ChkboxToggleQuotation.Checked = userInfo.quoteEnabled;
 			}
 
 		private void OnTextEnable()
@@ -704,6 +705,7 @@ namespace ZALDEFEN
 
 			if (string.IsNullOrEmpty(Util.selectedJobTitle))
 			{
+				Util.selectedJobTitleId = userInfo.JobTitleId;
 				if (!CommanAndroidClass.checkLanguage(this))
 				{
 					TxtEditJobProfile.Text = SQLClient.getInstance().GetJobProfile(userInfo.JobTitleId, "2");
@@ -743,10 +745,13 @@ namespace ZALDEFEN
 				}
 				else
 				{
+					Util.selectedCountryId = userInfo.CountryRef;
+					Util.selectedCountry = SQLClient.getInstance().GetCountry(userInfo.CountryRef, SharedPreferences.Instance.LanguagePreference);
 					TxtEditNationality.Text = Util.selectedCountry;
 
 				}
-				genderstr = "M";
+				genderstr = userInfo.Gender == "F" ? "F" : "M";
+				ImgGenderToggle.SetImageResource(genderstr == "F" ? Resource.Drawable.genderfemale : Resource.Drawable.gendermale);
 
 			}
 			protected override void OnResume()

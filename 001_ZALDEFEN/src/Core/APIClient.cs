@@ -343,22 +343,23 @@ namespace ZALDEFEN.Core
 			{
 				var httpClient = new HttpClient();
 
+				UserInfo user = SQLClient.getInstance().GetUserDetail(Convert.ToInt32(userId));
 				JObject request = new JObject();
 				request.Add("BirthDate", birthdate);
-				request.Add("City", "test");
+				request.Add("City", user.City);
 				request.Add("CountryRef", countryId);
-				request.Add("DepartmentID", 3);
-				request.Add("Fax", "123456");
+				request.Add("DepartmentID", user.DepartmentId);
+				request.Add("Fax", user.Fax);
 				request.Add("Gender", gender);
 				request.Add("JobTitleID", jobTitleId);
 				request.Add("Mobile", mobilenumber);
 				request.Add("NationalityRef", countryId);
 				request.Add("OfficePhone", mobilenumber);
-				request.Add("POBox", "233232");
+				request.Add("POBox", user.POBox);
 				request.Add("Result", "32");
 				request.Add("StreetAddress", streetAddress);
 				request.Add("Thumbnail", thumbnail);
-				request.Add("Title", "123");
+				request.Add("Title", user.Title);
 				request.Add("WorkPhone", mobilenumber);
 				request.Add("_Deleted", true);
 				request.Add("_Email", emailid);
@@ -373,8 +374,8 @@ namespace ZALDEFEN.Core
 				request.Add("_Password", password);
 				request.Add("_UserId", userId);
 				request.Add("_PreferedLang", language);
-				request.Add("_ValidFrom", "15-10-2014");
-				request.Add("_ValidTo", "15-11-2014");
+				request.Add("_ValidFrom", user.ValidFrom);
+				request.Add("_ValidTo", user.ValidTo);
 
 
 				HttpContent content = new StringContent(request.ToString());

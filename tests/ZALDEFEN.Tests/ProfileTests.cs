@@ -1,0 +1,164 @@
+// Issue 9's profile and support jobs, through the app's own activities against the server
+// replacement: the phone profile (view, edit, date, job title, country, photo, quote toggle, save,
+// cancel, language), the tablet profile, driver information, quotations, help and support, FAQs;
+// then the profile's validation branches and a failed save. Saves go to user2, whom no other test
+// reads back by name.
+using System.Net;
+using System.Text.Json.Nodes;
+using Android.Host;
+using Xunit;
+
+namespace ZALDEFEN.Tests;
+
+public class ProfileTests : AppTest
+{
+	public ProfileTests(ServerFixture server) : base(server) { }
+
+	static void WaitFor(string activity)
+	{
+		for (int i = 0; i < 50 && Top != activity; i++) Run("wait 100");
+	}
+
+	static void WaitForLog(string line)
+	{
+		for (int i = 0; i < 50 && !Log.Contains(line); i++) Run("wait 100");
+	}
+
+	/// <summary>Fresh process, phone, English; signs in and opens the profile from the side menu's header.</summary>
+	void OpenPhoneProfile(string user, string password)
+	{
+		SignInTests.FreshProcess();
+		SideMenuClass.currentdrawer = 1;
+		Start();
+		Run("tap txtEnglish", "type edittxtusername " + user, "type edittxtpassword " + password, "tap loginbtn");
+		WaitFor("HomePageActivity");
+		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "tap LayoutSidemenuTop");
+		Assert.True(Top == "EditProfileActivity", Log);
+	}
+
+	JsonNode ServerUser(int id) => JsonNode.Parse(Server.State())!["users"]!.AsArray().First(u => (int)u!["_UserId"]! == id)!;
+
+	[Fact]
+	public void PhoneProfileEditsPhotoAndSaves()
+	{
+		OpenPhoneProfile("user2", "pass2");
+		var screen = Screen;
+		Assert.Contains("TxtEditFirstName EditText \"Lina\" disabled", screen);
+		Assert.Contains("TxtEditJobProfile TextView \"Dispatcher\"", screen);
+		Assert.Contains("TxtEditNationality TextView \"Southland\"", screen);
+		Assert.Contains("ImgGenderToggle ImageView src @drawable/Toggle_ToggleF", screen);
+
+		Run("tap Layoutprofileediticon", "type TxtEditFirstName Leena", "type TxtEditAddress 9 Bay Street");
+		Run("tap Layoutprofiledob", "dialog 0");
+		Assert.Contains("TxtEditDOB TextView \"" + DateTime.Today.ToString("d") + "\"", Screen);
+		Run("tap Layoutprofilejobprofile", "item jobtitlelistview 1");
+		Run("tap Layoutprofilecountry", "type editsearch east", "item countryList 0");
+		Run("tap ImgToggleQuotation");
+		var photo = Path.Combine(Data, "me.gif");
+		Directory.CreateDirectory(Data);
+		File.WriteAllBytes(photo, [.. "GIF89a"u8, 64, 0, 48, 0, 0, 0, 0, 0]);
+		Run("tap ImgvwJobProfile", "tap btnDialogTwo", "pick " + photo);
+		screen = Screen;
+		Assert.Contains("TxtEditJobProfile TextView \"Bus Driver\"", screen);
+		Assert.Contains("TxtEditNationality TextView \"Eastmark\"", screen);
+		Assert.Contains("ImgvwJobProfile ImageView src " + photo, screen);
+
+		Run("tap Layoutrofiledonemark");
+		WaitForLog("toast: Your profile has been updated");
+		var user = ServerUser(2);
+		Assert.Equal("Leena", (string)user["_FirstName"]);
+		Assert.Equal("لينا", (string)user["_FirstNameAR"]);
+		Assert.Equal("9 Bay Street", (string)user["StreetAddress"]);
+		Assert.Equal("F", (string)user["Gender"]);
+		Assert.Equal("2", (string)user["JobTitleID"]);
+		Assert.Equal("3", (string)user["CountryRef"]);
+		Assert.Equal("Hill Town", (string)user["City"]);
+		Assert.Equal("2027-12-31", (string)user["_ValidTo"]);
+		var thumb = (string)user["Thumbnail"];
+		Assert.Contains("/usersImages/", thumb);
+		Assert.Contains(Path.GetFileName(thumb), Server.State());   // the upload is stored under that name
+		var stored = ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(2);
+		Assert.True(stored.quoteEnabled);
+		Assert.Equal(thumb, stored.Thumbnail);
+		screen = Screen;
+		Assert.Contains("TxtEditFirstName EditText \"Leena\" disabled", screen);
+		Assert.Contains("TxtProfileName TextView \"Leena Farah\"", screen);
+		Run("tap LayoutProfileMenu");
+		Assert.Contains("ImgSidePicture ImageView src " + thumb, Screen);   // the side menu's picture loads from it
+		Run("tap LayoutProfileMenu");
+
+		Run("tap Layoutprofileediticon", "type TxtEditFirstName Nobody", "tap Layoutprofilecancelmark");
+		Assert.Contains("TxtEditFirstName EditText \"Leena\" disabled", Screen);
+
+		Run("tap Layoutprofileediticon", "tap ImgLanguageToggle");   // restarts the screen in Arabic
+		Assert.Equal("EditProfileActivity", Top);
+		Assert.Contains("TxtEditFirstName EditText \"لينا\"", Screen);
+		Run("type TxtEditFirstName لينة", "tap Layoutrofiledonemark");
+		for (int i = 0; i < 50 && Log.Split("toast: Your profile has been updated").Length < 3; i++) Run("wait 100");
+		user = ServerUser(2);
+		Assert.Equal("Leena", (string)user["_FirstName"]);
+		Assert.Equal("لينة", (string)user["_FirstNameAR"]);
+		Assert.Equal("2", (string)user["_PreferedLang"]);
+		Run("tap Layoutprofileediticon", "tap ImgLanguageToggle", "tap Layoutrofiledonemark");   // back to English for other tests
+		for (int i = 0; i < 50 && Log.Split("toast: Your profile has been updated").Length < 4; i++) Run("wait 100");
+		Assert.Equal("1", (string)ServerUser(2)["_PreferedLang"]);
+	}
+
+	[Fact]
+	public void DriverInfoHelpSupportAndFaqs()
+	{
+		OpenPhoneProfile("user1", "pass1");
+		Run("tap lnrViewMoreInfo");
+		Assert.Equal("DriverInfoActivity", Top);
+		var screen = Screen;
+		Assert.Contains("DP-1001", screen);
+		Assert.Contains("L-448120", screen);
+		Run("tap LayoutDriverBack", "tap LayoutProfileMenu", "item listView1 3");
+		Assert.Equal("HelpSupportActivity", Top);
+		Run("tap ButtonNext");
+		Assert.Contains("toast: ", Log);
+		Run("tap LayoutInquiry");
+		WaitFor("InquiryTypeActivity");
+		Run("item lvInquiryList 1");
+		Assert.Contains("txtChooseLabel TextView \"Technical problem\"", Screen);
+		Run("type TxtEditHelpThread Video", "type TxteditHelpMsg The video stops, then starts", "tap ButtonNext");
+		for (int i = 0; i < 50 && !Server.State().Contains("The video stops"); i++) Run("wait 100");
+		Assert.Contains("Technical problem", JsonNode.Parse(Server.State())!["support"]!.ToJsonString(new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+
+		Device.Do(() => Device.Top.StartActivity(new Android.Content.Intent(Device.Top, typeof(FAQsActivity))));
+		Assert.Equal("FAQsActivity", Top);
+		Run("item Listofferfaqs 0");
+		Assert.Equal("FAQsActivity", Top);   // a section opens nothing
+		Run("item Listofferfaqs 1");
+		Assert.Equal("FaqDetailActivity", Top);
+		Assert.Contains("How do I sign in?", Screen);
+	}
+
+	[Fact]
+	public void ProfileValidationAndFailedSave()
+	{
+		OpenPhoneProfile("user1", "pass1");
+		Run("tap Layoutprofileediticon");
+		foreach (var (field, message) in new[] { ("TxtEditEmail", "Email cannot be empty."), ("TxtEditPassword", "Password cannot be empty."),
+			("TxtEditConfirmPassword", "Confirm password cannot be empty."), ("TxtEditMobileNumber", "Mobile number cannot be empty.") })
+		{
+			var before = ((Android.Widget.TextView)Commands.Find<Android.Views.View>(field)).Text;
+			Run("type " + field, "tap Layoutrofiledonemark", "type " + field + " " + before);
+			Assert.Contains("toast: Service not available.\n" + message, Log);
+		}
+		Run("type TxtEditConfirmPassword other", "tap Layoutrofiledonemark", "type TxtEditConfirmPassword pass1");
+		Assert.Contains("toast: Service not available.\nPasswords do not match.", Log);
+		Assert.DoesNotContain("UpdateUserInfoPost", Server.State());
+
+		var proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // the server can't be reached
+		try
+		{
+			Run("type TxtEditFirstName Nobody", "tap Layoutrofiledonemark");
+			for (int i = 0; i < 100 && !Log.Split('\n').Contains("toast: Service not available."); i++) Run("wait 100");
+		}
+		finally { HttpClient.DefaultProxy = proxy; }
+		Assert.Contains("toast: Service not available.", Log.Split('\n'));
+		Assert.Equal("Sami", ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(1).FirstName);
+	}
+}
