@@ -42,14 +42,14 @@ namespace ZALDEFEN
             return new Java.Lang.String(_titles[position]);
         }
         /// <summary>
-        /// These fragments are built with no course data. They read the selected course from Util
-        /// or SQLite where they need it.
+        /// About and Booklet are given the selected course (CommanAndroidClass.CourseProgramData);
+        /// the others read it from Util or SQLite where they need it.
         /// </summary>
         public override Android.Support.V4.App.Fragment GetItem(int position)
         {
             if (position == 0)
             {
-                return new AboutFragment();
+                return new AboutFragment(CommanAndroidClass.CourseProgramData);
             }
             else if (position == 1)
             {
@@ -63,7 +63,7 @@ namespace ZALDEFEN
             }
             else if (position == 3)
             {
-                return new BookletFragment();
+                return new BookletFragment(CommanAndroidClass.CourseProgramData);
 
             }
             else if (position == 4)

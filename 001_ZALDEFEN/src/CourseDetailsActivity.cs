@@ -167,7 +167,7 @@ namespace ZALDEFEN
                     _tabs.SetCurrentItem(2, true);
                     break;
                 case "NOTES":
-                    _tabs.SetCurrentItem(1, true);
+                    StartActivity(typeof(NotesDetailActivity));
                     break;
                 default:
                     _tabs.SetCurrentItem(0, true);

@@ -134,12 +134,9 @@ namespace ZALDEFEN
             }));
         }
 
-        /// <summary>
-        /// Always returns false, so the registration service below is never started.
-        /// </summary>
         public  bool IsPlayServicesAvailable()
         {
-            return false;
+            return Android.Gms.Common.GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(this) == Android.Gms.Common.ConnectionResult.Success;
         }
 
         protected override void OnResume()
@@ -238,8 +235,8 @@ namespace ZALDEFEN
 			// No dialog is shown while the activity is finishing.
 			if (!IsFinishing) {
 				var handleClick = AlertDialogClass.ShowAlert (this, Resources.GetString (Resource.String.logout), 
-                                                              Resources.GetString(Resource.String.CancelBtn), 
                                                               Resources.GetString(Resource.String.OkBtn), 
+                                                              Resources.GetString(Resource.String.CancelBtn), 
                                                               HandleClicked);
 				handleClick.Show ();
 			}

@@ -135,8 +135,7 @@ namespace ZALDEFEN
         }
         public bool IsPlayServicesAvailable()
         {
-            // Always returns false, so the registration service below is never started.
-            return false;
+            return GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(this) == ConnectionResult.Success;
         }
 
         protected override void OnResume()

@@ -72,9 +72,11 @@ namespace ZALDEFEN
             ListPersonaldevlop.Clickable = false;
             if (prgresslist != null && prgresslist.Count > 0)
             {
-                // The chosen course is passed through the shared Util.selectedCourseID, not
-                // through the intent. The detail tabs read it from there.
+                // The chosen course is passed through the shared Util.selectedCourseID and
+                // CommanAndroidClass.CourseProgramData, not through the intent. The detail tabs read
+                // it from there.
                 Util.selectedCourseID = prgresslist[e.Position].courseid;
+                CommanAndroidClass.CourseProgramData = prgresslist[e.Position];
 
                 Intent intent;
                 // The layout depends on Orientationflag: a tabbed activity when it is false, a

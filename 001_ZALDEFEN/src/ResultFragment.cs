@@ -62,7 +62,6 @@ namespace ZALDEFEN
         async void GetResultdata()
         {
             GetAllScoreHistoryList = SQLClient.getInstance().GetAllScoreHistoryList(Convert.ToInt32(Util.selectedCourseID));
-            GetAllScoreHistoryList = null;
             if (GetAllScoreHistoryList == null || GetAllScoreHistoryList.Count == 0)
             {
 

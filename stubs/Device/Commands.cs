@@ -53,7 +53,7 @@ namespace Android.Host
 				{
 					case "quit": return false;
 					case "screen": Device.Print(Screen()); return true;
-					case "tap": { var v = Find<View>(Arg(1)); Do(() => v.PerformClick()); break; }
+					case "tap": { var v = Find<View>(Arg(1), parts.Length > 2 ? int.Parse(parts[2]) : 0); Do(() => v.PerformClick()); break; }
 					case "type": { var v = Find<TextView>(Arg(1)); Do(() => v.Text = parts.Length > 2 ? parts[2] : ""); break; }
 					case "item": { var v = Find<AdapterView>(Arg(1)); int n = int.Parse(Arg(2)); Do(() => v.PerformItemClick(n)); break; }
 					case "page": { var v = Find<ViewPager>(Arg(1)); int n = int.Parse(Arg(2)); Do(() => v.CurrentItem = n); break; }
@@ -89,14 +89,14 @@ namespace Android.Host
 			if (Device.Top?.ContentView != null) yield return Device.Top.ContentView;
 		}
 
-		/// <summary>The shown view with this Resource.Id name, in an open dialog first, then the activity.</summary>
-		public static T Find<T>(string idName) where T : View
+		/// <summary>The shown view with this Resource.Id name (the nth one, as in list rows), in an open dialog first, then the activity.</summary>
+		public static T Find<T>(string idName, int nth = 0) where T : View
 		{
 			int id = ResourceTable.Id("Id", idName);
 			if (id == 0) throw new ArgumentException("no id " + idName);
 			foreach (var root in Roots())
 			{
-				var view = Shown(root).FirstOrDefault(v => v.Id == id);
+				var view = Shown(root).Where(v => v.Id == id).Skip(nth).FirstOrDefault();
 				if (view is T t) return t;
 				if (view != null) throw new ArgumentException(idName + " is a " + view.GetType().Name);
 			}
@@ -160,13 +160,9 @@ namespace Android.Host
 			var line = Line(v);
 			if (name != null) sb.AppendLine($"{indent}{name} {v.GetType().Name}{line}");
 			else if (line.Length > 0) sb.AppendLine($"{indent}- {v.GetType().Name}{line}");
-			if (v is AdapterView list && list.RawAdapter != null)
+			if (v is AdapterView list)
 			{
-				for (int i = 0; i < list.RawAdapter.Count; i++)
-				{
-					var row = list.RawAdapter.GetView(i, null, list);
-					sb.AppendLine($"{indent}  [{i}] {Texts(row)}");
-				}
+				for (int i = 0; i < list.ChildCount; i++) sb.AppendLine($"{indent}  [{i}] {Texts(list.GetChildAt(i))}");
 				return;
 			}
 			if (v is ViewPager pager && pager.Adapter != null)

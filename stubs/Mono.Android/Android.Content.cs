@@ -172,7 +172,12 @@ namespace Android.Content.Res
 		public string GetString(int id, params object[] args) => string.Format(GetString(id), args);
 		public string GetText(int id) => GetString(id);
 		public string[] GetStringArray(int id) => ResourceTable.Array(ResourceTable.Name(id), Configuration.Locale?.Language);
-		public Android.Graphics.Color GetColor(int id) => Android.Graphics.Color.ParseColor(Value("color", id));
+		static readonly Dictionary<int, string> systemColors = new Dictionary<int, string>
+		{
+			[Android.Resource.Color.Black] = "#000000", [Android.Resource.Color.HoloBlueBright] = "#33B5E5", [Android.Resource.Color.HoloBlueDark] = "#0099CC",
+			[Android.Resource.Color.HoloGreenDark] = "#669900", [Android.Resource.Color.HoloRedDark] = "#CC0000",
+		};
+		public Android.Graphics.Color GetColor(int id) => Android.Graphics.Color.ParseColor(systemColors.TryGetValue(id, out var c) ? c : Value("color", id));
 		public float GetDimension(int id)
 		{
 			var text = Value("dimen", id);

@@ -30,9 +30,20 @@ namespace Android.Gms.Gcm.Iid
 {
 	public class InstanceID : Java.Lang.Object
 	{
-		static readonly string token = Guid.NewGuid().ToString("N");
+		static string token = Guid.NewGuid().ToString("N");
 		public static InstanceID GetInstance(Context context) => new InstanceID();
 		public string GetToken(string authorizedEntity, string scope, Bundle options) => token;
+
+		/// <summary>Play Services replaces the token: the app's InstanceIDListenerService is told, as its
+		/// intent filter (com.google.android.gms.iid.InstanceID) asks.</summary>
+		public static void Refresh()
+		{
+			token = Guid.NewGuid().ToString("N");
+			var type = System.Linq.Enumerable.First(Android.Host.Device.AppAssembly.GetTypes(), t => t.IsSubclassOf(typeof(InstanceIDListenerService)));
+			var service = (InstanceIDListenerService)Activator.CreateInstance(type, true);
+			service.OnCreate();
+			service.OnTokenRefresh();
+		}
 	}
 
 	public abstract class InstanceIDListenerService : Service
@@ -41,4 +52,17 @@ namespace Android.Gms.Gcm.Iid
 	}
 }
 
-namespace Android.Gms.Common { class Placeholder { } }
+namespace Android.Gms.Common
+{
+	public static class ConnectionResult
+	{
+		public const int Success = 0;
+	}
+
+	/// <summary>Play Services is on the device: every check answers Success.</summary>
+	public class GoogleApiAvailability : Java.Lang.Object
+	{
+		public static GoogleApiAvailability Instance { get; } = new GoogleApiAvailability();
+		public int IsGooglePlayServicesAvailable(Context context) => ConnectionResult.Success;
+	}
+}

@@ -303,12 +303,27 @@ namespace Android.Widget
 		public bool PerformItemClick(int position)
 		{
 			var adapter = RawAdapter;
-			var view = adapter?.GetView(position, null, this);
+			var view = GetChildAt(position);
 			ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, adapter?.GetItemId(position) ?? position));
 			return ItemClick != null;
 		}
 
 		public abstract IAdapter RawAdapter { get; }
+
+		/// <summary>Lays the adapter's rows out as the list's children on the next turn of the main loop, as a
+		/// list does after its adapter is set or reports a change.</summary>
+		protected void SetAdapter(IAdapter adapter)
+		{
+			if (adapter is BaseAdapter b) b.Changed += (s, e) => Device.Post(() => Populate(b));
+			Device.Post(() => Populate(adapter));
+		}
+
+		void Populate(IAdapter adapter)
+		{
+			if (adapter != RawAdapter) return;
+			RemoveAllViews();
+			for (int i = 0; adapter != null && i < adapter.Count; i++) AddView(adapter.GetView(i, null, this));
+		}
 
 		public class ItemClickEventArgs : EventArgs
 		{
@@ -330,7 +345,8 @@ namespace Android.Widget
 	{
 		public ListView(Context context) : base(context) { }
 		public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public IListAdapter Adapter { get; set; }
+		IListAdapter adapter;
+		public IListAdapter Adapter { get => adapter; set { adapter = value; SetAdapter(value); } }
 		public override IAdapter RawAdapter => Adapter;
 		public int DividerHeight { get; set; }
 		public void SetSelection(int position) { }
@@ -340,7 +356,8 @@ namespace Android.Widget
 	{
 		public GridView(Context context) : base(context) { }
 		public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public IListAdapter Adapter { get; set; }
+		IListAdapter adapter;
+		public IListAdapter Adapter { get => adapter; set { adapter = value; SetAdapter(value); } }
 		public override IAdapter RawAdapter => Adapter;
 		public int NumColumns { get; set; }
 	}
