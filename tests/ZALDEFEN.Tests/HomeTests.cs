@@ -204,6 +204,13 @@ public class HomeTests : AppTest
 		finally { System.Net.Http.HttpClient.DefaultProxy = proxy; }
 	}
 
-	[Fact(Skip = "not reachable: the server replacement enrols every user, registered ones too, in its one (default) programme")]
-	public void PhoneHomeWithoutProgrammesLogsOut() { }
+	[Fact]
+	public void PhoneHomeWithoutProgrammesLogsOut()
+	{
+		Start();
+		Run("type edittxtusername user3", "type edittxtpassword pass3", "tap loginbtn");
+		Assert.Contains("toast: No Data Available- Please Try Again", Log);
+		Assert.Equal("LogInActivity", Top);
+		Assert.False(ZALDEFEN.Core.Util.GetCachedItemValue<bool>("Login"));
+	}
 }
