@@ -35,7 +35,7 @@ namespace ZALDEFEN
 			// number; sub mode loads by the IndexId of the current sub item.
 			if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
 			{
-				FillInBlanksObj = ZALDEFEN.Core.SQLClient.getInstance().GetFillInBlanksMainList(ZALDEFEN.Core.Util.selectedMainScreenCount);
+				FillInBlanksObj = ZALDEFEN.Core.SQLClient.getInstance().GetFillInBlanksMainList(Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID), ZALDEFEN.Core.Util.selectedMainScreenCount);
 			}
 			else
 			{
@@ -184,13 +184,14 @@ namespace ZALDEFEN
 		{
 			try
 			{
-				// In SelfEvaluation mode nothing is saved. A choice only enables Next, and the
-				// learner advances by hand.
+				// In SelfEvaluation mode nothing is saved. A choice enables Next and shows its
+				// feedback, and the learner advances by hand.
 				if (FillInBlanksObj.TemplateMode == "SelfEvaluation")
 				{
 					if (selectedAnswer > 0)
 					{
 						((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
+						DialogHelper.ShowFeedBackDialog(this.Activity, SelfEvaluationHelper.IsAnswerCorrect(FillInBlanksObj, (selectedAnswer - 1).ToString()));
 					}
 					else {
 						Toast.MakeText(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, "Please Fill Your Answer", ToastLength.Short).Show();
@@ -218,47 +219,47 @@ namespace ZALDEFEN
 		/// <summary>
 		/// Stores the answer under a section label: "Main" in main mode, otherwise "Post
 		/// Assessment" or "Pre Assessment" depending on fromPostAssessment. An existing row for the
-		/// same course, section and question text is updated; otherwise a new result is sent
+		/// same course, section, type and question text is updated; otherwise a new result is sent
 		/// through APIClient.
 		/// </summary>
 		private void GetData()
 		{
 			if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
 			{
-				var CssList = ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(FillInBlanksObj.CourseId, "Main", FillInBlanksObj.QuestionText);
+				var CssList = ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(FillInBlanksObj.CourseId, "Main", "FillInTheBlanks", FillInBlanksObj.QuestionText);
 				if (CssList.Count > 0)
 				{
-					ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(FillInBlanksObj.QuestionText, selectedAnswer.ToString());
+					ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(FillInBlanksObj.CourseId, "Main", "FillInTheBlanks", FillInBlanksObj.QuestionText, (selectedAnswer - 1).ToString());
 				}
 				else {
-					ZALDEFEN.Core.APIClient.getInstance().InsertScoreResult(FillInBlanksObj.QuestionAnswer, selectedAnswer.ToString(), FillInBlanksObj.QuestionText, FillInBlanksObj.CourseId, Convert.ToInt32(strUserId), "Main", "FillInTheBlanks");
+					ZALDEFEN.Core.APIClient.getInstance().InsertScoreResult(FillInBlanksObj.QuestionAnswer, (selectedAnswer - 1).ToString(), FillInBlanksObj.QuestionText, FillInBlanksObj.CourseId, Convert.ToInt32(strUserId), "Main", "FillInTheBlanks");
 				}
 			}
 			else
 			{
 				if (ZALDEFEN.Core.Util.fromPostAssessment == true)
 				{
-					var CssList = ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(FillInBlanksObj.CourseId, "Post Assessment", FillInBlanksObj.QuestionText);
+					var CssList = ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(FillInBlanksObj.CourseId, "Post Assessment", "FillInTheBlanks", FillInBlanksObj.QuestionText);
 					if (CssList.Count > 0)
 					{
-						ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(FillInBlanksObj.QuestionText, selectedAnswer.ToString());
+						ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(FillInBlanksObj.CourseId, "Post Assessment", "FillInTheBlanks", FillInBlanksObj.QuestionText, (selectedAnswer - 1).ToString());
 					}
 					else
 					{
-						ZALDEFEN.Core.APIClient.getInstance().InsertScoreResult(FillInBlanksObj.QuestionAnswer, selectedAnswer.ToString(), FillInBlanksObj.QuestionText, FillInBlanksObj.CourseId, Convert.ToInt32(strUserId), "Post Assessment", "FillInTheBlanks");
+						ZALDEFEN.Core.APIClient.getInstance().InsertScoreResult(FillInBlanksObj.QuestionAnswer, (selectedAnswer - 1).ToString(), FillInBlanksObj.QuestionText, FillInBlanksObj.CourseId, Convert.ToInt32(strUserId), "Post Assessment", "FillInTheBlanks");
 					}
 
 				}
 				else
 				{
-					var CssList = ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(FillInBlanksObj.CourseId, "Pre Assessment", FillInBlanksObj.QuestionText);
+					var CssList = ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(FillInBlanksObj.CourseId, "Pre Assessment", "FillInTheBlanks", FillInBlanksObj.QuestionText);
 					if (CssList.Count > 0)
 					{
-						ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(FillInBlanksObj.QuestionText, selectedAnswer.ToString());
+						ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(FillInBlanksObj.CourseId, "Pre Assessment", "FillInTheBlanks", FillInBlanksObj.QuestionText, (selectedAnswer - 1).ToString());
 					}
 					else
 					{
-						ZALDEFEN.Core.APIClient.getInstance().InsertScoreResult(FillInBlanksObj.QuestionAnswer, selectedAnswer.ToString(), FillInBlanksObj.QuestionText, FillInBlanksObj.CourseId, Convert.ToInt32(strUserId), "Pre Assessment", "FillInTheBlanks");
+						ZALDEFEN.Core.APIClient.getInstance().InsertScoreResult(FillInBlanksObj.QuestionAnswer, (selectedAnswer - 1).ToString(), FillInBlanksObj.QuestionText, FillInBlanksObj.CourseId, Convert.ToInt32(strUserId), "Pre Assessment", "FillInTheBlanks");
 					}
 				}
 			}		

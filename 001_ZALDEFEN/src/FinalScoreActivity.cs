@@ -197,9 +197,8 @@ namespace ZALDEFEN
                 percentage = 0;
             }
 
-            // A pass requires strictly more than scoreOfSuccess, so a score exactly equal to it
-            // shows the failed statement.
-            if (ScoreObj.scoreOfSuccess < percentage)
+            // A score that reaches scoreOfSuccess shows the success statement.
+            if (ScoreObj.scoreOfSuccess <= percentage)
             {
                 TxtFinalScoreRemarks.Text = ScoreObj.SuccessStatement;
             }

@@ -192,9 +192,9 @@ namespace ZALDEFEN
 				{
 					TxtCommanCurrentpgno.Text = (ZALDEFEN.Core.Util.selectedMainScreenCount - 1) + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					CommanAndroidClass.contentTablePush(this, obj.Type);
+					newFragment = null;
 				}
-				// If the else branch ran, newFragment still holds the previous fragment, which is
-				// committed again.
+				// If the else branch ran, there is no fragment to commit and the current one stays.
 				FragmentCommit();
 			}
 			else
@@ -243,12 +243,12 @@ namespace ZALDEFEN
 				// not change the prompt.
 				if (ZALDEFEN.Core.Util.fromPostAssessment == false)
 				{
-					AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.yes), Resources.GetString(Resource.String.sure_wanted_post_assements), Resources.GetString(Resource.String.no), HandleClicked);
+					AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.sure_wanted_post_assements), Resources.GetString(Resource.String.yes), Resources.GetString(Resource.String.no), HandleClicked);
 					return;
 				}
 				if (ZALDEFEN.Core.Util.fromPostAssessment == true)
 				{
-					AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.yes), Resources.GetString(Resource.String.sure_wanted_post_assements), Resources.GetString(Resource.String.no), HandleClicked);
+					AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.sure_wanted_post_assements), Resources.GetString(Resource.String.yes), Resources.GetString(Resource.String.no), HandleClicked);
 					return;
 				}
 			}

@@ -220,8 +220,8 @@ namespace ZALDEFEN
         }
 
         /// <summary>
-        /// In self-evaluation mode a valid choice only enables the next arrow; nothing is saved and
-        /// the slide stays.
+        /// In self-evaluation mode a valid choice enables the next arrow and shows its feedback;
+        /// nothing is saved and the slide stays.
         /// </summary>
         void SubmitDone()
         {
@@ -233,6 +233,7 @@ namespace ZALDEFEN
                     if (selectedAnswer > 0)
                     {
                         ((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
+                        DialogHelper.ShowFeedBackDialog(this.Activity, SelfEvaluationHelper.IsAnswerCorrect(MCQObj, selectedAnswer.ToString()));
                     }
                     else
                     {
@@ -269,11 +270,11 @@ namespace ZALDEFEN
         {
             if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
             {
-                // Rows are matched by course and question text. An existing row is updated
+                // Rows are matched by course, category, type and question text. An existing row is updated
                 // locally; otherwise the result goes out through the API client.
-                if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MCQObj.CourseId, "Main", MCQObj.QuestionText).Count > 0)
+                if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MCQObj.CourseId, "Main", "MCQ-Scenario", MCQObj.QuestionText).Count > 0)
                 {
-                    ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MCQObj.QuestionText, selectedAnswer.ToString());
+                    ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MCQObj.CourseId, "Main", "MCQ-Scenario", MCQObj.QuestionText, selectedAnswer.ToString());
                 }
                 else
                 {
@@ -286,9 +287,9 @@ namespace ZALDEFEN
             {
                 if (ZALDEFEN.Core.Util.fromPostAssessment == true)
                 {
-                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MCQObj.CourseId, "Post Assessment", MCQObj.QuestionText).Count > 0)
+                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MCQObj.CourseId, "Post Assessment", "MCQ-Scenario", MCQObj.QuestionText).Count > 0)
                     {
-                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MCQObj.QuestionText, selectedAnswer.ToString());
+                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MCQObj.CourseId, "Post Assessment", "MCQ-Scenario", MCQObj.QuestionText, selectedAnswer.ToString());
                     }
                     else
                     {
@@ -299,9 +300,9 @@ namespace ZALDEFEN
                 }
                 else
                 {
-                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MCQObj.CourseId, "Pre Assessment", MCQObj.QuestionText).Count > 0)
+                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MCQObj.CourseId, "Pre Assessment", "MCQ-Scenario", MCQObj.QuestionText).Count > 0)
                     {
-                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MCQObj.QuestionText, selectedAnswer.ToString());
+                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MCQObj.CourseId, "Pre Assessment", "MCQ-Scenario", MCQObj.QuestionText, selectedAnswer.ToString());
                     }
                     else
                     {

@@ -30,8 +30,7 @@ namespace ZALDEFEN
         ZALDEFEN.Models.MMCQ MMCQObj;
 
         /// <summary>
-        /// One-based option numbers in the order they were tapped; tapping twice adds the number
-        /// twice.
+        /// One-based option numbers, each once and kept in ascending order whatever the tap order.
         /// </summary>
         List<string> answerLst = new List<string>();
         QuickBottomTab ql = new QuickBottomTab();
@@ -44,7 +43,7 @@ namespace ZALDEFEN
 
             if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
             {
-                MMCQObj = ZALDEFEN.Core.SQLClient.getInstance().GetMMCQMainList(ZALDEFEN.Core.Util.selectedMainScreenCount);
+                MMCQObj = ZALDEFEN.Core.SQLClient.getInstance().GetMMCQMainList(Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID), ZALDEFEN.Core.Util.selectedMainScreenCount);
             }
             else
             {
@@ -117,7 +116,7 @@ namespace ZALDEFEN
                 AdditionTextView.Click += delegate (object sender, EventArgs e)
                 {
                     TextView button = (TextView)sender;
-                    answerLst.Add(((int)button.Id + 1).ToString());
+                    if (!answerLst.Contains(((int)button.Id + 1).ToString())) { answerLst.Add(((int)button.Id + 1).ToString()); answerLst.Sort(); }
                     button.SetBackgroundColor(Resources.GetColor(Resource.Color.mcq_pager_selected));
                 };
             }
@@ -216,17 +215,17 @@ namespace ZALDEFEN
         }
 
         /// <summary>
-        /// Picks are saved as one comma-joined string in tap order; picks 3 then 1 give "3,1".
+        /// Picks are saved as one comma-joined string in ascending order; picks 3 then 1 give "1,3".
         /// </summary>
         void GetData()
         {
             if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
             {
-                // The same course and question-text match chooses between a local update and an
+                // The same course, category, type and question-text match chooses between a local update and an
                 // insert through the API client, in the Main, Post or Pre category.
-                if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MMCQObj.CourseId, "Main", MMCQObj.QuestionText).Count > 0)
+                if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MMCQObj.CourseId, "Main", "MMCQ-Scenario", MMCQObj.QuestionText).Count > 0)
                 {
-                    ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MMCQObj.QuestionText, string.Join(",", answerLst.ToArray()));
+                    ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MMCQObj.CourseId, "Main", "MMCQ-Scenario", MMCQObj.QuestionText, string.Join(",", answerLst.ToArray()));
                 }
                 else
                 {
@@ -239,9 +238,9 @@ namespace ZALDEFEN
             {
                 if (ZALDEFEN.Core.Util.fromPostAssessment == true)
                 {
-                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MMCQObj.CourseId, "Post Assessment", MMCQObj.QuestionText).Count > 0)
+                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MMCQObj.CourseId, "Post Assessment", "MMCQ-Scenario", MMCQObj.QuestionText).Count > 0)
                     {
-                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MMCQObj.QuestionText, string.Join(",", answerLst.ToArray()));
+                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MMCQObj.CourseId, "Post Assessment", "MMCQ-Scenario", MMCQObj.QuestionText, string.Join(",", answerLst.ToArray()));
                     }
                     else
                     {
@@ -253,9 +252,9 @@ namespace ZALDEFEN
                 }
                 else
                 {
-                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MMCQObj.CourseId, "Pre Assessment", MMCQObj.QuestionText).Count > 0)
+                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(MMCQObj.CourseId, "Pre Assessment", "MMCQ-Scenario", MMCQObj.QuestionText).Count > 0)
                     {
-                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MMCQObj.QuestionText, string.Join(",", answerLst.ToArray()));
+                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(MMCQObj.CourseId, "Pre Assessment", "MMCQ-Scenario", MMCQObj.QuestionText, string.Join(",", answerLst.ToArray()));
                     }
                     else
                     {

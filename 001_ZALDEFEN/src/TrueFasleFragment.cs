@@ -50,7 +50,7 @@ namespace ZALDEFEN
 
             if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
             {
-                TrueFalseObj = ZALDEFEN.Core.SQLClient.getInstance().GetTrueFalseMainList(ZALDEFEN.Core.Util.selectedMainScreenCount);
+                TrueFalseObj = ZALDEFEN.Core.SQLClient.getInstance().GetTrueFalseMainList(Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID), ZALDEFEN.Core.Util.selectedMainScreenCount);
             }
             else
             {
@@ -222,11 +222,11 @@ namespace ZALDEFEN
             }
             else if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
             {
-                // An existing row for this course, category and question text is updated locally;
+                // An existing row for this course, category, type and question text is updated locally;
                 // otherwise a new result goes through the API client.
-                if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(TrueFalseObj.CourseId, "Main", TrueFalseObj.QuestionText).Count > 0)
+                if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(TrueFalseObj.CourseId, "Main", "True-False", TrueFalseObj.QuestionText).Count > 0)
                 {
-                    ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(TrueFalseObj.QuestionText, id);
+                    ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(TrueFalseObj.CourseId, "Main", "True-False", TrueFalseObj.QuestionText, id);
                 }
                 else
                 {
@@ -241,9 +241,9 @@ namespace ZALDEFEN
             {               
                 if (ZALDEFEN.Core.Util.fromPostAssessment == true)
                 {
-                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(TrueFalseObj.CourseId, "Post Assessment", TrueFalseObj.QuestionText).Count > 0)
+                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(TrueFalseObj.CourseId, "Post Assessment", "True-False", TrueFalseObj.QuestionText).Count > 0)
                     {
-                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(TrueFalseObj.QuestionText, id);
+                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(TrueFalseObj.CourseId, "Post Assessment", "True-False", TrueFalseObj.QuestionText, id);
                     }
                     else
                     {
@@ -255,9 +255,9 @@ namespace ZALDEFEN
                 }
                 else
                 {
-                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(TrueFalseObj.CourseId, "Pre Assessment", TrueFalseObj.QuestionText).Count > 0)
+                    if (ZALDEFEN.Core.SQLClient.getInstance().CheckScoreResultList(TrueFalseObj.CourseId, "Pre Assessment", "True-False", TrueFalseObj.QuestionText).Count > 0)
                     {
-                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(TrueFalseObj.QuestionText, id);
+                        ZALDEFEN.Core.SQLClient.getInstance().UpdatScoreResult(TrueFalseObj.CourseId, "Pre Assessment", "True-False", TrueFalseObj.QuestionText, id);
                     }
                     else
                     {

@@ -275,15 +275,16 @@ namespace ZALDEFEN.Core
         }
 
         /// <summary>
-        /// Matches on the question text alone, across all courses and assessment types. Only the
-        /// first match is updated, and the method returns 0 when no row matches.
+        /// Matches on course, assessment type, question type and question text, as
+        /// CheckScoreResultList does. Only the first match is updated, and the method returns 0
+        /// when no row matches.
         /// </summary>
-        public int UpdatScoreResult(string questionText, string userAnswer)
+        public int UpdatScoreResult(int courseId, string assessment, string type, string questionText, string userAnswer)
         {
             lock (conn)
             {
                 var output = conn.Table<ScoreResult>()
-                .Where(v => v.QuestionText == questionText).ToList();
+                .Where(v => (v.courseId == courseId) && (v.AssessmentType == assessment) && (v.Type == type) && (v.QuestionText == questionText)).ToList();
 
                 if (output.Count > 0)
                 {
@@ -309,12 +310,12 @@ namespace ZALDEFEN.Core
         /// Returns an empty list when the question is not yet stored for this course and
         /// assessment.
         /// </summary>
-        public List<ScoreResult> CheckScoreResultList(int courseId, string assessment, string questionText)
+        public List<ScoreResult> CheckScoreResultList(int courseId, string assessment, string type, string questionText)
         {
             lock (conn)
             {
                 return conn.Table<ScoreResult>()
-                  .Where(c => (c.courseId == courseId)&&(c.AssessmentType == assessment)&&(c.QuestionText == questionText)).ToList();
+                  .Where(c => (c.courseId == courseId)&&(c.AssessmentType == assessment)&&(c.Type == type)&&(c.QuestionText == questionText)).ToList();
             }
         }
 
