@@ -384,6 +384,7 @@ namespace ZALDEFEN
 															  else
 															  {
 																  Util.profileImgPath = photoShowURL;
+																  photoChange = false;
 															  }
 															  SQLClient.getInstance().UpdateUserData(Util.GetCachedItemValue<int>("UserID"), userInfo.LoginName, TxtEditPassword.Text, fname, lname, TxtEditEmail.Text, userInfo.ValidFrom, userInfo.ValidTo, mname, userInfo.LastAccess, fnameAr, lnameAr, mnameAr, languagepref, userInfo.LastLogin, userInfo.Title, TxtEditDOB.Text, TxtEditAddress.Text, userInfo.City, Util.selectedCountryId, userInfo.POBox, TxtEditMobileNumber.Text, TxtEditMobileNumber.Text, TxtEditMobileNumber.Text,
 																					userInfo.Fax, Util.selectedCountryId, genderstr, userInfo.LanguageRef, Util.profileImgPath, userInfo.DepartmentId, Util.selectedJobTitleId, userInfo.CompanyName, userInfo.StateName,ChkboxToggleQuotation.Checked);

@@ -138,6 +138,7 @@ public class ProfileTests : AppTest
 	public void ProfileValidationAndFailedSave()
 	{
 		OpenPhoneProfile("user1", "pass1");
+		var posts = Server.State().Split("UpdateUserInfoPost").Length;   // other tests' saves go to the same server
 		Run("tap Layoutprofileediticon");
 		foreach (var (field, message) in new[] { ("TxtEditEmail", "Email cannot be empty."), ("TxtEditPassword", "Password cannot be empty."),
 			("TxtEditConfirmPassword", "Confirm password cannot be empty."), ("TxtEditMobileNumber", "Mobile number cannot be empty.") })
@@ -148,7 +149,7 @@ public class ProfileTests : AppTest
 		}
 		Run("type TxtEditConfirmPassword other", "tap Layoutrofiledonemark", "type TxtEditConfirmPassword pass1");
 		Assert.Contains("toast: Service not available.\nPasswords do not match.", Log);
-		Assert.DoesNotContain("UpdateUserInfoPost", Server.State());
+		Assert.Equal(posts, Server.State().Split("UpdateUserInfoPost").Length);
 
 		var proxy = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // the server can't be reached
@@ -160,5 +161,95 @@ public class ProfileTests : AppTest
 		finally { HttpClient.DefaultProxy = proxy; }
 		Assert.Contains("toast: Service not available.", Log.Split('\n'));
 		Assert.Equal("Sami", ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(1).FirstName);
+	}
+
+	/// <summary>Fresh process, tablet (Arabic); a new user registered on the server signs in and opens the profile from the side menu's header.</summary>
+	int OpenTabletProfile()
+	{
+		var login = "tab" + Guid.NewGuid().ToString("N")[..8];
+		var body = new JsonObject { ["_LoginName"] = login, ["_Password"] = "pw1", ["_Email"] = login + "@mail.example", ["_FirstName"] = "Omar",
+			["_LastName"] = "Saleh", ["_FirstNameAR"] = "عمر", ["_LastNameAR"] = "صالح", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31",
+			["BirthDate"] = "1990-01-01", ["Mobile"] = "0501112222", ["CountryRef"] = "1", ["JobTitleID"] = "1", ["Gender"] = "M", ["Thumbnail"] = "", ["City"] = "Port Town" };
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
+		SignInTests.FreshProcess();
+		SideMenuClass.currentdrawer = 1;
+		Start(tablet: true);
+		Run("type EditTxtLoginUsername " + login, "type EditTxtLoginPasswrd pw1", "tap BtnLoginTab");
+		WaitFor("HomeTabActivity");
+		Run("tap txtDissmiss", "tap menu", "tap LayoutSidemenuTop");
+		Assert.True(Top == "ProfileTabActivity", Log);
+		return int.Parse((string)JsonNode.Parse(reply)!["_UserId"]!);
+	}
+
+	[Fact]
+	public void TabletProfileEditsPhotoAndSaves()
+	{
+		var id = OpenTabletProfile();
+		var screen = Screen;
+		Assert.Contains("txtfirstNameedit EditText \"عمر\" disabled", screen);
+		Assert.Contains("txteditjobprofile TextView \"سائق أجرة\" disabled", screen);
+		Assert.Contains("txtnationalityedit TextView \"نورثلاند\" disabled", screen);
+
+		Run("tap profileediticon", "type txtfirstNameedit عمرو", "type txtaddressedit 3 Dock Lane", "tap gender");
+		Run("tap txtDOBedit", "dialog 0");
+		Assert.Contains("txtDOBedit TextView \"" + DateTime.Today.ToString("d") + "\"", Screen);
+		Run("tap profilefirstname", "item jobtitlelistview 3", "tap profilecountry", "item countryList 3");
+		var photo = Path.Combine(Data, "tab.gif");
+		Directory.CreateDirectory(Data);
+		File.WriteAllBytes(photo, [.. "GIF89a"u8, 64, 0, 48, 0, 0, 0, 0, 0]);
+		Run("tap bankaccountadd", "tap btnchoosephoto", "pick " + photo);
+		screen = Screen;
+		Assert.Contains("txteditjobprofile TextView \"متدرب\"", screen);
+		Assert.Contains("txtnationalityedit TextView \"وستفيل\"", screen);
+		Assert.Contains("bankaccountadd ImageView src " + photo, screen);
+
+		Run("type txtLoginemailedit", "tap profiledonemark", "type txtLoginemailedit " + ServerUser(id)["_Email"]);   // the code's own check
+		Assert.Contains("toast: Please fill in the mandatory fields.\nPasswords do not match.", Log);
+		Run("tap profiledonemark");
+		WaitForLog("toast: SuccessYour profile has been updated");
+		var user = ServerUser(id);
+		Assert.Equal("Omar", (string)user["_FirstName"]);
+		Assert.Equal("عمرو", (string)user["_FirstNameAR"]);
+		Assert.Equal("3 Dock Lane", (string)user["StreetAddress"]);
+		Assert.Equal("F", (string)user["Gender"]);
+		Assert.Equal("4", (string)user["JobTitleID"]);
+		Assert.Equal("4", (string)user["CountryRef"]);
+		Assert.Equal("Port Town", (string)user["City"]);
+		var thumb = (string)user["Thumbnail"];
+		Assert.Contains("/usersImages/", thumb);
+		Assert.Equal(thumb, ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(id).Thumbnail);
+		screen = Screen;
+		Assert.Contains("txtfirstNameedit EditText \"عمرو\" disabled", screen);
+		Assert.Contains("txtName TextView \"عمرو صالح\"", screen);
+		Run("tap profilemenu");
+		Assert.Contains("ImgSidePicture ImageView src " + thumb, Screen);
+		Run("tap profilemenu");
+
+		Run("tap profileediticon", "tap profiledonemark");   // a later save keeps the uploaded picture
+		for (int i = 0; i < 50 && Log.Split("toast: SuccessYour profile has been updated").Length < 3; i++) Run("wait 100");
+		Assert.Equal(thumb, (string)ServerUser(id)["Thumbnail"]);
+		Run("tap profileediticon", "type txtfirstNameedit لا أحد", "tap profilecancelmark");
+		Assert.Contains("txtfirstNameedit EditText \"عمرو\" disabled", Screen);
+	}
+
+	[Fact]
+	public void TabletQuotationsListAndQuoteToggleSaved()
+	{
+		var id = OpenTabletProfile();
+		Run("tap profileediticon");
+		Assert.DoesNotContain("quotation CheckBox checked", Screen);
+		Run("tap quotation", "tap profiledonemark");
+		WaitForLog("toast: SuccessYour profile has been updated");
+		Assert.True(ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(id).quoteEnabled);
+		Run("tap profileediticon");
+		Assert.Contains("quotation CheckBox checked", Screen);
+		Run("tap profilecancelmark", "tap LayoutProfileViewquatation");
+		Assert.Equal("QuotationActivity", Top);
+		Assert.Contains("[0] \"الهدوء والثبات يعيدان الجميع إلى البيت.\"", Screen);
+		Run("item quotelist_view 0");
+		Assert.Contains("dialogBody TextView \"الهدوء والثبات يعيدان الجميع إلى البيت. - شعار السائق\"", Screen);
+		Run("tap txtDissmiss", "tap linearLayoutBack");
+		Assert.Equal("ProfileTabActivity", Top);
 	}
 }
