@@ -487,7 +487,7 @@ namespace ZALDEFEN
             base.OnBackPressed();
 
             // Keeps the shared screen counter in step with leaving this slide backwards.
-            Util.selectedScreenCount--;
+            Util.selectedMainScreenCount--;
             Finish();
             CommanAndroidClass.OnReversePage(this);
         }

@@ -241,7 +241,7 @@ namespace ZALDEFEN
 		{
 			base.OnBackPressed ();
 			// Keeps the shared screen counter in step with moving back one page.
-			Util.selectedScreenCount--;
+			Util.selectedMainScreenCount--;
 			this.Finish ();
 			CommanAndroidClass.OnReversePage (this);
 		}

@@ -109,9 +109,8 @@ namespace ZALDEFEN
                 pager.Adapter = adapter;
                 // The adapter also receives the pager's page-change callbacks.
                 pager.SetOnPageChangeListener(adapter);
-                // Starts at the index equal to the card count, e.g. 5 for five cards, and the move
-                // is animated.
-                pager.SetCurrentItem(flashCardData.Contents.Count, true);
+                // Starts at the first card, and the move is animated.
+                pager.SetCurrentItem(0, true);
                 // Keeps three pages on each side of the current one alive.
                 pager.OffscreenPageLimit = 3;
                 pager.PageMargin = 0;

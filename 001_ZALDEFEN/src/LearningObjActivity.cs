@@ -186,7 +186,7 @@ namespace ZALDEFEN
         void LayoutLearningObjBack_Click(object sender, EventArgs e)
         {
             // Back from the header goes back one screen; OnBackPressed does the same decrement.
-            Util.selectedScreenCount--;
+            Util.selectedMainScreenCount--;
             this.Finish();
             CommanAndroidClass.OnReversePage(this);
         }
@@ -203,7 +203,7 @@ namespace ZALDEFEN
         public override void OnBackPressed()
         {
             base.OnBackPressed();
-            Util.selectedScreenCount--;
+            Util.selectedMainScreenCount--;
             this.Finish();
             CommanAndroidClass.OnReversePage(this);
         }

@@ -148,9 +148,8 @@ namespace ZALDEFEN
 		public override void OnBackPressed()
 		{
 			base.OnBackPressed();
-			// Here it is selectedScreenCount that is decremented, while the next-arrow handler
-			// advances selectedMainScreenCount.
-			Core.Util.selectedScreenCount = Core.Util.selectedScreenCount - 1;
+			// Steps the slide counter back, as the next-arrow handler advances it.
+			Core.Util.selectedMainScreenCount = Core.Util.selectedMainScreenCount - 1;
 
 			this.Finish();
 			CommanAndroidClass.OnReversePage(this);

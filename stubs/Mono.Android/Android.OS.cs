@@ -38,8 +38,8 @@ namespace Android.OS
 
 	public static class SystemClock
 	{
-		static readonly System.Diagnostics.Stopwatch boot = System.Diagnostics.Stopwatch.StartNew();
-		public static long ElapsedRealtime() => boot.ElapsedMilliseconds;
+		// Milliseconds since the machine started, as on a phone (never near 0 when the app runs).
+		public static long ElapsedRealtime() => System.Environment.TickCount64;
 	}
 
 	public static class Environment

@@ -1,0 +1,195 @@
+// Issue 7's course player jobs, through the app's own activities against the server replacement
+// with course 101 downloaded: table of contents, each slide type moving on, progress, the bottom
+// bar, the tutorial overlay; then the routing rules they rest on (contentTablePush).
+using System.Reflection;
+using Android.Host;
+using ZALDEFEN.Core;
+using Xunit;
+
+namespace ZALDEFEN.Tests;
+
+public class PlayerTests : AppTest
+{
+	public PlayerTests(ServerFixture server) : base(server) { }
+
+	static void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++) Run("wait 100");
+	}
+
+	/// <summary>The sound playing now reaches its end.</summary>
+	static void SoundEnds() => Device.Do(() => Utility.player.Complete());
+
+	/// <summary>Phone, English, logged in, course N of the programme downloaded, its contents open.</summary>
+	void OpenContents(int row = 0, bool tutorial = false)
+	{
+		SignInTests.FreshProcess();
+		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
+		SideMenuClass.currentdrawer = 1;
+		Start();
+		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
+		WaitFor(() => Top == "HomePageActivity");
+		if (tutorial) Util.PutCachedItemValue("Tutorial", true);   // the side menu's tutorial switch
+		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1", "item ListProgramms 0", $"item prgresslist {row}", "tap LayoutVideoThmubnail");
+		WaitFor(() => Top == "TblofContentActivity");
+		Assert.True(Top == "TblofContentActivity", Log);
+	}
+
+	[Fact]
+	public void ContentsRowOpensItsSlideAndNextStartsAtTheFirst()
+	{
+		OpenContents();
+		Run("item ListTblOfContent 1");
+		Assert.Equal("LearningObjActivity", Top);
+		Assert.Contains("TxtSlidingPageno TextView \"3 / 17\"", Screen);
+		Run("back", "tap LayoutLearningObjNextArrow");
+		Assert.Equal("CoverPageActivity", Top);
+		var screen = Screen;
+		Assert.Contains("TxtPageSliderno TextView \"2 / 17\"", screen);
+		Assert.Contains("TxtPostveEnergyTitle TextView \"Answer three questions before you start.\"", screen);
+		Assert.EndsWith("Documents/101/Pre-101.mp3", Log.Split('\n').Last(l => l.StartsWith("audio: ")));
+		Run("tap btnpre");   // past the pre-assessment
+		Assert.Equal("LearningObjActivity", Top);
+	}
+
+	[Fact]
+	public void EverySlideOpensWithItsContentAndMovesOn()
+	{
+		OpenContents();
+		Run("item ListTblOfContent 1");
+		Assert.Contains("- TextView \"Keep a safe following distance\"", Screen);
+		Device.Do(() => ((Android.Views.ViewGroup)Commands.Find<Android.Widget.LinearLayout>("LayoutLearningObjMain").GetChildAt(0)).GetChildAt(0).PerformClick());
+		Assert.Equal("GenericVideoActivity", Top);
+		Assert.Contains("video: http", Log);
+		Run("back", "tap LayoutLearningObjNextArrow");
+		Assert.Equal("AudioNarratorActivity", Top);
+		Assert.Contains("TxtAudioNarratorQue TextView \"Every trip starts with a walk around the vehicle.\"", Screen);
+		Assert.Contains("Documents/101/narrator-101.mp3", Log);
+		Run("tap LayoutLoListNextArrow");
+		Assert.Equal("EnergyVideoActivity", Top);
+		Assert.Contains("video: http://learning-portal.example/content/101/videos/mirror-checks.mp4", Log);
+		Run("tap LayoutEnergyVideoNextArrow");
+		Assert.Equal("LoIntroActivity", Top);
+		Assert.Contains("[1] src http://learning-portal.example/content/101/images/expert-2.jpg \"Hana, examiner\"", Screen);
+		Run("tap LayoutLoIntroNextArrow");
+		Assert.Equal("LoExpertStartActivity", Top);
+		Assert.Contains("txttitle TextView \"Why it matters\"", Screen);
+		Run("tap Layoutloexpertnextarrow");
+		Assert.Equal("LoExpertActivity", Top);
+		Assert.Contains("ivImage ImageView src http://learning-portal.example/content/101/images/item-three-seconds.jpg", Screen);
+		Run("tap ivImage");
+		Assert.Equal("LoExpertVideoActivity", Top);
+		Run("back", "tap LayoutLoExpertNextArrow");
+		Assert.Equal("TextWithMediaActivity", Top);
+		Assert.Contains("TxtTextMediaMsg TextView \"Speed and stopping distance\"", Screen);
+		Run("tap LayoutTextMediaForword");
+		Assert.Equal("FullAnimationActivitiy", Top);
+		Assert.Contains("video: http://learning-portal.example/content/101/videos/braking-animation.mp4", Log);
+		Run("tap linearLayoutFullAnimationnext");
+		Assert.Equal("ComparisionActivity", Top);
+		Assert.Contains("textviewcomparisonHeader TextView \"Dry road or wet road\"", Screen);
+		SoundEnds();
+		SoundEnds();
+		Assert.Contains("textviewComparisionTopItem1 TextView \"About 25 metres at 50 km/h\"", Screen);
+		Run("swipe left");   // one pair only: it stays
+		Assert.Contains("textviewCompareLayoutTop_Image2 TextView \"Dry road\"", Screen);
+		Run("tap LayoutLearningObjNextArrow");
+		Assert.Equal("ConversationActivity", Top);
+		Assert.Contains("Title TextView \"A passenger in a hurry\"", Screen);
+		SoundEnds();
+		Assert.True(Screen.Contains("Chat_PersonText TextView"), Log);
+		Run("tap NextArrow");
+		Assert.Equal("FlashCardActivity", Top);
+		Assert.Contains("page 0 of", Screen);
+		Run("tap flash_fragmentContainer");
+		Assert.Contains("flashscreen_container LinearLayout", Screen);
+		Run("tap LayoutFlashCardNextArrow");
+		Assert.Equal("CommanAssesmentClass", Top);
+	}
+
+	[Fact]
+	public void BackThenNextKeepsTheSlideCount()
+	{
+		OpenContents();
+		Run("item ListTblOfContent 6", "tap LayoutTextMediaForword", "tap linearLayoutFullAnimationnext", "tap LayoutLearningObjNextArrow");
+		Assert.Equal("ConversationActivity", Top);
+		Run("back", "back", "back");
+		Assert.Equal("TextWithMediaActivity", Top);
+		Run("tap LayoutTextMediaForword");
+		Assert.Contains("tvFullAnimationSlideCount TextView \"9 / 17\"", Screen);
+	}
+
+	[Fact(Skip = "open: the slides' UpdateScorm requests do not reach the server here yet")]
+	public void MovingOnReportsProgressAndTheCourseListShowsIt()
+	{
+		OpenContents();
+		Run("item ListTblOfContent 1", "tap LayoutLearningObjNextArrow", "back", "back");
+		Assert.Equal("TblofContentActivity", Top);
+		WaitFor(() => Server.State().Contains("UpdateScormnew(%7B1%7D,%7B101%7D"));
+		var state = Server.State();
+		Assert.True(state.Contains("UpdateScorm(%7B1%7D,%7B101%7D,%7B0%7D,%7B7%7D)"), string.Join(" ", System.Text.RegularExpressions.Regex.Matches(state, "UpdateScorm[^\"]*")));   // the LO list slide, user1
+		Assert.Contains("UpdateScormnew(%7B1%7D,%7B101%7D", state);
+		Run("back", "back");
+		Assert.Equal("PeresonalDevlopActivity", Top);
+		WaitFor(() => SQLClient.getInstance().GetCourse("101").Progress != "17");
+		Assert.NotEqual("17", SQLClient.getInstance().GetCourse("101").Progress);
+	}
+
+	[Fact]
+	public void BottomBarOpensNotesGlossaryFlashCardsHomeAndRemembersSound()
+	{
+		OpenContents();
+		Run("item ListTblOfContent 1", "tap imageNotes");
+		Assert.Equal("NotesDetailActivity", Top);
+		Run("back", "tap imageGlossary");
+		Assert.Equal("GlossaryActivity", Top);
+		Run("back", "tap imageFlashcard");
+		Assert.Equal("FlashCardActivity", Top);
+		Run("back", "tap imageSound");
+		Assert.Equal("Stop", Util.GetCachedItemValue<string>("Sound"));
+		Assert.Contains("imageSound ImageView src @drawable/AppSoundDisable", Screen);
+		Run("tap imageSound");
+		Assert.Equal("Play", Util.GetCachedItemValue<string>("Sound"));
+		Run("tap imageHome");
+		Assert.Equal("CourseDetailsActivity", Top);
+	}
+
+	[Fact]
+	public void TutorialShowsOnTheFirstSlideVisitOnly()
+	{
+		OpenContents(tutorial: true);
+		Run("item ListTblOfContent 1");
+		Assert.Contains("lnr_tutorialtab LinearLayout", Screen);
+		Run("tap lnr_tutorialtab");
+		Assert.DoesNotContain("lnr_tutorialtab", Screen);
+		Run("tap LayoutLearningObjNextArrow");
+		Assert.Equal("AudioNarratorActivity", Top);
+		Assert.DoesNotContain("lnr_tutorialtab", Screen);
+	}
+
+	// ---- routing (CommanAndroidClass.contentTablePush) ----
+
+	[Fact]
+	public void ContentTypesRouteToTheirScreensTheLastSlideToTheCourseAndAnEmptyIndexToTheFirstSlide()
+	{
+		OpenContents();
+		var routes = new Dictionary<string, string>
+		{
+			["Pre Assessment"] = "CoverPageActivity", ["LO List"] = "LearningObjActivity", ["AudioNarator"] = "AudioNarratorActivity",
+			["Video"] = "EnergyVideoActivity", ["ExpertsIntro"] = "LoIntroActivity", ["Post Assessment"] = "PostAssestActivity",
+			["Flash Card"] = "FlashCardActivity", ["LOExpert_v2"] = "LoExpertStartActivity", ["Full Animation"] = "FullAnimationActivitiy",
+			["MCQ"] = "CommanAssesmentClass", ["Comparision"] = "ComparisionActivity", ["Comparison"] = "ComparisionActivity",
+			["Conversation"] = "ConversationActivity", ["TextWithMedia"] = "TextWithMediaActivity",
+		};
+		var slides = SQLClient.getInstance().GetAllMainContentList(101);
+		foreach (var (type, screen) in routes)
+		{
+			int number = Math.Max(1, slides.FindIndex(m => m.Type == type.Replace("Comparison", "Comparision")) + 1);
+			Device.Do(() => { Util.selectedMainScreenCount = number; CommanAndroidClass.contentTablePush(Device.Top, type); });
+			Assert.Equal(screen, Top);
+			Device.Do(() => Device.Top.Finish());
+		}
+		Device.Do(() => CommanAndroidClass.contentTablePush(Device.Top, "content table"));   // unknown: stays
+		Assert.Equal("TblofContentActivity", Top);
+	}
+}
