@@ -20,19 +20,26 @@ public class PlayerTests : AppTest
 	/// <summary>The sound playing now reaches its end.</summary>
 	static void SoundEnds() => Device.Do(() => Utility.player.Complete());
 
-	/// <summary>Phone, English, logged in, course N of the programme downloaded, its contents open.</summary>
-	void OpenContents(int row = 0, bool tutorial = false)
+	/// <summary>Phone, English, a user registered here (user1's progress stays as other tests read
+	/// it), course N of the programme downloaded, its contents open. Returns the user's id.</summary>
+	int OpenContents(int row = 0, bool tutorial = false)
 	{
+		var login = "pl" + Guid.NewGuid().ToString("N")[..8];
+		var body = new System.Text.Json.Nodes.JsonObject { ["_LoginName"] = login, ["_Password"] = "pw1", ["_Email"] = login + "@mail.example",
+			["_FirstName"] = "Rami", ["_LastName"] = "Aziz", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["Gender"] = "M" };
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
 		SignInTests.FreshProcess();
 		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
 		SideMenuClass.currentdrawer = 1;
 		Start();
-		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
+		Run("tap txtEnglish", "type edittxtusername " + login, "type edittxtpassword pw1", "tap loginbtn");
 		WaitFor(() => Top == "HomePageActivity");
 		if (tutorial) Util.PutCachedItemValue("Tutorial", true);   // the side menu's tutorial switch
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1", "item ListProgramms 0", $"item prgresslist {row}", "tap LayoutVideoThmubnail");
 		WaitFor(() => Top == "TblofContentActivity");
-		Assert.True(Top == "TblofContentActivity", Log);
+		Assert.True(Top == "TblofContentActivity", Log + reply);
+		return int.Parse((string)System.Text.Json.Nodes.JsonNode.Parse(reply)!["_UserId"]!);
 	}
 
 	[Fact]
@@ -91,6 +98,8 @@ public class PlayerTests : AppTest
 		SoundEnds();
 		SoundEnds();
 		Assert.Contains("textviewComparisionTopItem1 TextView \"About 25 metres at 50 km/h\"", Screen);
+		Assert.Contains("imageviewComparisionTopItem2 ImageView src http://learning-portal.example/content/101/images//cmp-101-1.jpg", Screen);   // the "Image" bullet
+		Assert.Contains("GET http://learning-portal.example/content/101/images//cmp-101-1.jpg -> 200", Server.State());
 		Run("swipe left");   // one pair only: it stays
 		Assert.Contains("textviewCompareLayoutTop_Image2 TextView \"Dry road\"", Screen);
 		Run("tap LayoutLearningObjNextArrow");
@@ -119,20 +128,26 @@ public class PlayerTests : AppTest
 		Assert.Contains("tvFullAnimationSlideCount TextView \"9 / 17\"", Screen);
 	}
 
-	[Fact(Skip = "open: the slides' UpdateScorm requests do not reach the server here yet")]
-	public void MovingOnReportsProgressAndTheCourseListShowsIt()
+	[Fact]
+	public void MovingOnReportsProgressTheCourseListShowsItAndPastTheLastSlideTheCourseIsDone()
 	{
-		OpenContents();
-		Run("item ListTblOfContent 1", "tap LayoutLearningObjNextArrow", "back", "back");
-		Assert.Equal("TblofContentActivity", Top);
-		WaitFor(() => Server.State().Contains("UpdateScormnew(%7B1%7D,%7B101%7D"));
-		var state = Server.State();
-		Assert.True(state.Contains("UpdateScorm(%7B1%7D,%7B101%7D,%7B0%7D,%7B7%7D)"), string.Join(" ", System.Text.RegularExpressions.Regex.Matches(state, "UpdateScorm[^\"]*")));   // the LO list slide, user1
-		Assert.Contains("UpdateScormnew(%7B1%7D,%7B101%7D", state);
-		Run("back", "back");
+		var id = OpenContents();
+		Run("item ListTblOfContent 1", "tap LayoutLearningObjNextArrow");   // the LO list slide, the 8th screen
+		WaitFor(() => Server.State().Contains($"UpdateScorm({id},101,0,8)"));
+		var track = System.Text.Json.Nodes.JsonNode.Parse(Server.State())!["progress"]!.AsArray().First(t => (int)t!["UserId"]! == id && (int)t["CourseId"]! == 101)!;
+		var progress = ((int)track["Progress"]!).ToString();
+		WaitFor(() => SQLClient.getInstance().GetCourse("101").Progress == progress);
+		Assert.Equal(progress, SQLClient.getInstance().GetCourse("101").Progress);
+		Run("back", "back", "back", "back", "back", "item ListProgramms 0");   // the list is built anew from SQLite
 		Assert.Equal("PeresonalDevlopActivity", Top);
-		WaitFor(() => SQLClient.getInstance().GetCourse("101").Progress != "17");
-		Assert.NotEqual("17", SQLClient.getInstance().GetCourse("101").Progress);
+		Assert.Contains($"\"Safe Driving Basics\" \"2025-01-01 to 2027-12-31\" \"Tap to see more\" \"{progress}%\"", Screen);
+		Run("item prgresslist 2", "tap LayoutVideoThmubnail");   // course 103 ends on its comparison slide
+		WaitFor(() => Top == "TblofContentActivity");
+		Run("item ListTblOfContent 4");
+		Assert.Equal("ComparisionActivity", Top);
+		Run("tap LayoutLearningObjNextArrow");
+		Assert.Equal("CourseDetailsActivity", Top);
+		Assert.Contains("toast: you have completed the course successfully.", Log);
 	}
 
 	[Fact]
@@ -189,7 +204,11 @@ public class PlayerTests : AppTest
 			Assert.Equal(screen, Top);
 			Device.Do(() => Device.Top.Finish());
 		}
-		Device.Do(() => CommanAndroidClass.contentTablePush(Device.Top, "content table"));   // unknown: stays
+		Device.Do(() => CommanAndroidClass.contentTablePush(Device.Top, "content table"));   // the contents screen (102's "tableofcontents" is stored so too): stays
+		Assert.Equal("TblofContentActivity", Top);
+		Device.Do(() => Device.Top.GetType().GetField("tableContentData", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(Device.Top, new List<ZALDEFEN.Models.ContentIndex>()));
+		Run("tap LayoutLearningObjNextArrow");   // an empty index: slide 1 as a video; 101's first slide is none, so it closes
+		Assert.Contains("started EnergyVideoActivity\ntoast: Unable to process the request.\nfinished EnergyVideoActivity", Log);
 		Assert.Equal("TblofContentActivity", Top);
 	}
 }
