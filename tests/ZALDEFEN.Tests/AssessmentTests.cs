@@ -22,9 +22,6 @@ public class AssessmentTests : AppTest
 	/// <summary>Fresh process, phone, English, user1; course 101 downloaded through its detail page into the table of contents.</summary>
 	void Download101()
 	{
-		SignInTests.FreshProcess();
-		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-		SideMenuClass.currentdrawer = 1;
 		Start();
 		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
 		WaitFor(() => Top == "HomePageActivity");

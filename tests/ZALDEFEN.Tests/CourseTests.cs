@@ -15,13 +15,6 @@ public class CourseTests : AppTest
 {
 	public CourseTests(ServerFixture server) : base(server) { }
 
-	static void FreshProcess()
-	{
-		SignInTests.FreshProcess();
-		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-		SideMenuClass.currentdrawer = 1;
-	}
-
 	static void WaitFor(Func<bool> done)
 	{
 		for (int i = 0; i < 80 && !done(); i++) Run("wait 100");
@@ -30,7 +23,6 @@ public class CourseTests : AppTest
 	/// <summary>Phone, English, logged in, through the side menu to the programme's course list.</summary>
 	void OpenCourseList(string user = "user1", string password = "pass1")
 	{
-		FreshProcess();
 		Start();
 		Run("tap txtEnglish", $"type edittxtusername {user}", $"type edittxtpassword {password}", "tap loginbtn");
 		WaitFor(() => Top == "HomePageActivity");
@@ -197,7 +189,6 @@ public class CourseTests : AppTest
 	[Fact]
 	public void TabletCourseDetailShowsCourseVideosAndBooklet()
 	{
-		FreshProcess();
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername user1", "type EditTxtLoginPasswrd pass1", "tap BtnLoginTab");
 		WaitFor(() => Top == "HomeTabActivity");

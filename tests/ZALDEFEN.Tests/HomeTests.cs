@@ -13,19 +13,9 @@ public class HomeTests : AppTest
 {
 	public HomeTests(ServerFixture server) : base(server) { }
 
-	/// <summary>A fresh app process, the app's static caches of its preferences emptied too.</summary>
-	static void FreshProcess()
-	{
-		SignInTests.FreshProcess();
-		typeof(ZALDEFEN.Core.Util).GetField("CachedItems", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-		SideMenuClass.currentdrawer = 1;   // static: a fresh process starts on the home row
-	}
-
 	/// <summary>Fresh process, phone, English, user1 logged in through the sign-in screen; the quote of the day is left open.</summary>
 	void LogInPhone()
 	{
-		FreshProcess();
 		Start();
 		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
 		WaitFor("HomePageActivity");
@@ -39,7 +29,6 @@ public class HomeTests : AppTest
 
 	void LogInTablet()
 	{
-		FreshProcess();
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername user1", "type EditTxtLoginPasswrd pass1", "tap BtnLoginTab");
 		WaitFor("HomeTabActivity");

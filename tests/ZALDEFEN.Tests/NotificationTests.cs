@@ -13,16 +13,8 @@ public class NotificationTests : AppTest
 {
 	public NotificationTests(ServerFixture server) : base(server) { }
 
-	static void FreshProcess()
-	{
-		SignInTests.FreshProcess();
-		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-		SideMenuClass.currentdrawer = 1;
-	}
-
 	void LogInPhone()
 	{
-		FreshProcess();
 		Start();
 		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
 		SignInTests.Until("started HomePageActivity");
@@ -58,7 +50,6 @@ public class NotificationTests : AppTest
 	[Fact]
 	public void TabletTokenRefreshRegistersTabletUser()
 	{
-		FreshProcess();
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername user2", "type EditTxtLoginPasswrd pass2", "tap BtnLoginTab");
 		SignInTests.Until("started HomeTabActivity");

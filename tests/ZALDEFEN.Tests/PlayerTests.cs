@@ -29,9 +29,6 @@ public class PlayerTests : AppTest
 			["_FirstName"] = "Rami", ["_LastName"] = "Aziz", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["Gender"] = "M" };
 		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
 		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
-		SignInTests.FreshProcess();
-		typeof(ZALDEFEN.SharedPreferences).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-		SideMenuClass.currentdrawer = 1;
 		Start();
 		Run("tap txtEnglish", "type edittxtusername " + login, "type edittxtpassword pw1", "tap loginbtn");
 		WaitFor(() => Top == "HomePageActivity");

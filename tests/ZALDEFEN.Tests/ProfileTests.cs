@@ -27,8 +27,6 @@ public class ProfileTests : AppTest
 	/// <summary>Fresh process, phone, English; signs in and opens the profile from the side menu's header.</summary>
 	void OpenPhoneProfile(string user, string password)
 	{
-		SignInTests.FreshProcess();
-		SideMenuClass.currentdrawer = 1;
 		Start();
 		Run("tap txtEnglish", "type edittxtusername " + user, "type edittxtpassword " + password, "tap loginbtn");
 		WaitFor("HomePageActivity");
@@ -172,8 +170,6 @@ public class ProfileTests : AppTest
 			["BirthDate"] = "1990-01-01", ["Mobile"] = "0501112222", ["CountryRef"] = "1", ["JobTitleID"] = "1", ["Gender"] = "M", ["Thumbnail"] = "", ["City"] = "Port Town" };
 		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
 		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
-		SignInTests.FreshProcess();
-		SideMenuClass.currentdrawer = 1;
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername " + login, "type EditTxtLoginPasswrd pw1", "tap BtnLoginTab");
 		WaitFor("HomeTabActivity");

@@ -11,16 +11,6 @@ public class SignInTests : AppTest
 {
 	public SignInTests(ServerFixture server) : base(server) { }
 
-	/// <summary>A fresh app process: the app's database, service and preference singletons and its settings cache start over on this test's data folder.</summary>
-	internal static void FreshProcess()
-	{
-		var app = typeof(ZALDEFEN.Core.Util).Assembly;
-		foreach (var name in new[] { "ZALDEFEN.Core.SQLClient", "ZALDEFEN.Core.APIClient" })
-			app.GetType(name)!.GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)!.SetValue(null, null);
-		ZALDEFEN.SharedPreferences.Instance = null;
-		typeof(ZALDEFEN.Core.Util).GetField("CachedItems", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
-	}
-
 	/// <summary>Runs the device until the log shows this line (the server answers on other threads).</summary>
 	internal static void Until(string logged)
 	{
@@ -31,7 +21,6 @@ public class SignInTests : AppTest
 	/// <summary>Phone start, switched to English so the messages read in English.</summary>
 	void StartPhoneInEnglish()
 	{
-		FreshProcess();
 		Start();
 		Run("tap txtEnglish");
 	}
@@ -46,7 +35,6 @@ public class SignInTests : AppTest
 		Assert.Equal("user1", user.LoginName);
 		Assert.NotEmpty(ZALDEFEN.Core.SQLClient.getInstance().GetProgramms());
 
-		FreshProcess();
 		Start();
 		Assert.Contains("started HomePageActivity", Log);
 		Assert.DoesNotContain("started LogInActivity", Log);
@@ -76,7 +64,6 @@ public class SignInTests : AppTest
 	[Fact]
 	public void TabletLoginOpensHomeTabAndFaqListsQuestions()
 	{
-		FreshProcess();
 		Start(tablet: true);
 		Assert.Equal("TabLogInActivity", Top);
 		Run("tap LayoutLoginFaqClick");
@@ -146,7 +133,6 @@ public class SignInTests : AppTest
 		http.PutAsync(Server.Url + "/_state/appversion", new StringContent("2.4")).Result.EnsureSuccessStatusCode();
 		try
 		{
-			FreshProcess();
 			Start();
 			Assert.Equal("SplashActivity", Top);
 			Assert.DoesNotContain("started LogInActivity", Log);
@@ -162,7 +148,6 @@ public class SignInTests : AppTest
 	[Fact]
 	public void LanguageSwitchRestartsSignInInOtherLanguage()
 	{
-		FreshProcess();
 		Start();
 		Assert.Contains("hint \"اسم المستخدم\"", Screen);
 		Run("tap txtEnglish");

@@ -11,7 +11,6 @@ public class StartTests : AppTest
 	[Fact]
 	public void PhoneStartEndsOnLogInWithItsFields()
 	{
-		SignInTests.FreshProcess();
 		Start();
 		Assert.Equal("LogInActivity", Top);
 		Assert.Contains("edittxtusername EditText", Screen);
@@ -22,7 +21,6 @@ public class StartTests : AppTest
 	[Fact]
 	public void TabletStartEndsOnTabLogIn()
 	{
-		SignInTests.FreshProcess();
 		Start(tablet: true);
 		Assert.Equal("TabLogInActivity", Top);
 		Assert.Contains("BtnLoginTab Button", Screen);
@@ -31,11 +29,9 @@ public class StartTests : AppTest
 	[Fact]
 	public void SecondStartKeepsTheCopiedDatabase()
 	{
-		SignInTests.FreshProcess();
 		Start();
 		var db = Assert.Single(Directory.GetFiles(Data, "ZALDEFEN_*.sqlite", SearchOption.AllDirectories));
 		using (var c = new SQLite.SQLiteConnection(db)) c.Execute("CREATE TABLE StartMarker (X INTEGER)");
-		SignInTests.FreshProcess();
 		Start();
 		Assert.Equal("LogInActivity", Top);
 		using (var c = new SQLite.SQLiteConnection(db))
