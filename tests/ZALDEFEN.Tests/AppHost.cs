@@ -73,6 +73,19 @@ public abstract class AppTest : IDisposable
 		foreach (var l in lines) Commands.Run(l);
 	}
 
+	/// <summary>Lets device time pass until done holds (the server answers on other threads), 30 s at most.</summary>
+	protected static void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++) Run("wait 100");
+	}
+
+	/// <summary>Waits until the device has shown this line.</summary>
+	protected static void Until(string logged)
+	{
+		WaitFor(() => Log.Contains(logged));
+		Assert.Contains(logged, Log);
+	}
+
 	protected static string Screen => Commands.Screen();
 	protected static string Top => Device.Top?.GetType().Name;
 	protected static string Log => string.Join("\n", Device.Log);

@@ -14,11 +14,6 @@ public class AssessmentTests : AppTest
 {
 	public AssessmentTests(ServerFixture server) : base(server) { }
 
-	static void WaitFor(Func<bool> done)
-	{
-		for (int i = 0; i < 80 && !done(); i++) Run("wait 100");
-	}
-
 	/// <summary>Fresh process, phone, English, user1; course 101 downloaded through its detail page into the table of contents.</summary>
 	void Download101()
 	{

@@ -15,11 +15,6 @@ public class CourseTests : AppTest
 {
 	public CourseTests(ServerFixture server) : base(server) { }
 
-	static void WaitFor(Func<bool> done)
-	{
-		for (int i = 0; i < 80 && !done(); i++) Run("wait 100");
-	}
-
 	/// <summary>Phone, English, logged in, through the side menu to the programme's course list.</summary>
 	void OpenCourseList(string user = "user1", string password = "pass1")
 	{

@@ -18,20 +18,15 @@ public class HomeTests : AppTest
 	{
 		Start();
 		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
-		WaitFor("HomePageActivity");
+		WaitFor(() => Top == "HomePageActivity");
 		Assert.True(Top == "HomePageActivity", Log);
-	}
-
-	static void WaitFor(string activity)
-	{
-		for (int i = 0; i < 50 && Top != activity; i++) Run("wait 100");
 	}
 
 	void LogInTablet()
 	{
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername user1", "type EditTxtLoginPasswrd pass1", "tap BtnLoginTab");
-		WaitFor("HomeTabActivity");
+		WaitFor(() => Top == "HomeTabActivity");
 		Assert.True(Top == "HomeTabActivity", Log);
 	}
 

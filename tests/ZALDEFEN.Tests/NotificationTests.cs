@@ -17,7 +17,7 @@ public class NotificationTests : AppTest
 	{
 		Start();
 		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
-		SignInTests.Until("started HomePageActivity");
+		Until("started HomePageActivity");
 		Run("tap txtDissmiss");
 	}
 
@@ -52,7 +52,7 @@ public class NotificationTests : AppTest
 	{
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername user2", "type EditTxtLoginPasswrd pass2", "tap BtnLoginTab");
-		SignInTests.Until("started HomeTabActivity");
+		Until("started HomeTabActivity");
 		Device.Do(Android.Gms.Gcm.Iid.InstanceID.Refresh);
 		Assert.Contains("service RegistrationIntentService", Log);
 		var saved = SavedToken(Token());

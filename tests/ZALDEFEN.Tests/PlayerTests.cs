@@ -12,11 +12,6 @@ public class PlayerTests : AppTest
 {
 	public PlayerTests(ServerFixture server) : base(server) { }
 
-	static void WaitFor(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++) Run("wait 100");
-	}
-
 	/// <summary>The sound playing now reaches its end.</summary>
 	static void SoundEnds() => Device.Do(() => Utility.player.Complete());
 

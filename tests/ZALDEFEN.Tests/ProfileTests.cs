@@ -14,22 +14,12 @@ public class ProfileTests : AppTest
 {
 	public ProfileTests(ServerFixture server) : base(server) { }
 
-	static void WaitFor(string activity)
-	{
-		for (int i = 0; i < 50 && Top != activity; i++) Run("wait 100");
-	}
-
-	static void WaitForLog(string line)
-	{
-		for (int i = 0; i < 50 && !Log.Contains(line); i++) Run("wait 100");
-	}
-
 	/// <summary>Fresh process, phone, English; signs in and opens the profile from the side menu's header.</summary>
 	void OpenPhoneProfile(string user, string password)
 	{
 		Start();
 		Run("tap txtEnglish", "type edittxtusername " + user, "type edittxtpassword " + password, "tap loginbtn");
-		WaitFor("HomePageActivity");
+		WaitFor(() => Top == "HomePageActivity");
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "tap LayoutSidemenuTop");
 		Assert.True(Top == "EditProfileActivity", Log);
 	}
@@ -62,7 +52,7 @@ public class ProfileTests : AppTest
 		Assert.Contains("ImgvwJobProfile ImageView src " + photo, screen);
 
 		Run("tap Layoutrofiledonemark");
-		WaitForLog("toast: Your profile has been updated");
+		Until("toast: Your profile has been updated");
 		var user = ServerUser(2);
 		Assert.Equal("Leena", (string)user["_FirstName"]);
 		Assert.Equal("لينا", (string)user["_FirstNameAR"]);
@@ -116,7 +106,7 @@ public class ProfileTests : AppTest
 		Run("tap ButtonNext");
 		Assert.Contains("toast: ", Log);
 		Run("tap LayoutInquiry");
-		WaitFor("InquiryTypeActivity");
+		WaitFor(() => Top == "InquiryTypeActivity");
 		Run("item lvInquiryList 1");
 		Assert.Contains("txtChooseLabel TextView \"Technical problem\"", Screen);
 		Run("type TxtEditHelpThread Video", "type TxteditHelpMsg The video stops, then starts", "tap ButtonNext");
@@ -172,7 +162,7 @@ public class ProfileTests : AppTest
 		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername " + login, "type EditTxtLoginPasswrd pw1", "tap BtnLoginTab");
-		WaitFor("HomeTabActivity");
+		WaitFor(() => Top == "HomeTabActivity");
 		Run("tap txtDissmiss", "tap menu", "tap LayoutSidemenuTop");
 		Assert.True(Top == "ProfileTabActivity", Log);
 		return int.Parse((string)JsonNode.Parse(reply)!["_UserId"]!);
@@ -203,7 +193,7 @@ public class ProfileTests : AppTest
 		Run("type txtLoginemailedit", "tap profiledonemark", "type txtLoginemailedit " + ServerUser(id)["_Email"]);   // the code's own check
 		Assert.Contains("toast: Please fill in the mandatory fields.\nPasswords do not match.", Log);
 		Run("tap profiledonemark");
-		WaitForLog("toast: SuccessYour profile has been updated");
+		Until("toast: SuccessYour profile has been updated");
 		var user = ServerUser(id);
 		Assert.Equal("Omar", (string)user["_FirstName"]);
 		Assert.Equal("عمرو", (string)user["_FirstNameAR"]);
@@ -236,7 +226,7 @@ public class ProfileTests : AppTest
 		Run("tap profileediticon");
 		Assert.DoesNotContain("quotation CheckBox checked", Screen);
 		Run("tap quotation", "tap profiledonemark");
-		WaitForLog("toast: SuccessYour profile has been updated");
+		Until("toast: SuccessYour profile has been updated");
 		Assert.True(ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(id).quoteEnabled);
 		Run("tap profileediticon");
 		Assert.Contains("quotation CheckBox checked", Screen);

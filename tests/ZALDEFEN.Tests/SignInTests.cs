@@ -11,13 +11,6 @@ public class SignInTests : AppTest
 {
 	public SignInTests(ServerFixture server) : base(server) { }
 
-	/// <summary>Runs the device until the log shows this line (the server answers on other threads).</summary>
-	internal static void Until(string logged)
-	{
-		for (int i = 0; i < 50 && !string.Join("\n", Device.Log).Contains(logged); i++) Run("wait 100");
-		Assert.Contains(logged, string.Join("\n", Device.Log));
-	}
-
 	/// <summary>Phone start, switched to English so the messages read in English.</summary>
 	void StartPhoneInEnglish()
 	{
