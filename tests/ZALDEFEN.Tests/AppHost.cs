@@ -51,6 +51,18 @@ public sealed class ServerFixture : IDisposable
 		return http.GetStringAsync(Url + "/_state").Result;
 	}
 
+	/// <summary>Registers a new user at the server, password pw1, with these other fields; its login name and id.</summary>
+	public (string Login, int Id) Register(System.Text.Json.Nodes.JsonObject fields)
+	{
+		var login = "u" + Guid.NewGuid().ToString("N")[..8];
+		fields["_LoginName"] = login;
+		fields["_Password"] = "pw1";
+		fields["_Email"] = login + "@mail.example";
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		var reply = http.PostAsync(Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(fields.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
+		return (login, int.Parse((string)System.Text.Json.Nodes.JsonNode.Parse(reply)!["_UserId"]!));
+	}
+
 	public void Dispose() { try { server.Kill(true); } catch { } }
 }
 

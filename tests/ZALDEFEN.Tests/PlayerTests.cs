@@ -19,19 +19,16 @@ public class PlayerTests : AppTest
 	/// it), course N of the programme downloaded, its contents open. Returns the user's id.</summary>
 	int OpenContents(int row = 0, bool tutorial = false)
 	{
-		var login = "pl" + Guid.NewGuid().ToString("N")[..8];
-		var body = new System.Text.Json.Nodes.JsonObject { ["_LoginName"] = login, ["_Password"] = "pw1", ["_Email"] = login + "@mail.example",
-			["_FirstName"] = "Rami", ["_LastName"] = "Aziz", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["Gender"] = "M" };
-		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
-		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
+		var (login, id) = Server.Register(new System.Text.Json.Nodes.JsonObject { ["_FirstName"] = "Rami", ["_LastName"] = "Aziz",
+			["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["Gender"] = "M" });
 		Start();
 		Run("tap txtEnglish", "type edittxtusername " + login, "type edittxtpassword pw1", "tap loginbtn");
 		WaitFor(() => Top == "HomePageActivity");
 		if (tutorial) Util.PutCachedItemValue("Tutorial", true);   // the side menu's tutorial switch
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1", "item ListProgramms 0", $"item prgresslist {row}", "tap LayoutVideoThmubnail");
 		WaitFor(() => Top == "TblofContentActivity");
-		Assert.True(Top == "TblofContentActivity", Log + reply);
-		return int.Parse((string)System.Text.Json.Nodes.JsonNode.Parse(reply)!["_UserId"]!);
+		Assert.True(Top == "TblofContentActivity", Log);
+		return id;
 	}
 
 	[Fact]

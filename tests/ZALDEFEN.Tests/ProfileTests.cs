@@ -154,18 +154,15 @@ public class ProfileTests : AppTest
 	/// <summary>Fresh process, tablet (Arabic); a new user registered on the server signs in and opens the profile from the side menu's header.</summary>
 	int OpenTabletProfile()
 	{
-		var login = "tab" + Guid.NewGuid().ToString("N")[..8];
-		var body = new JsonObject { ["_LoginName"] = login, ["_Password"] = "pw1", ["_Email"] = login + "@mail.example", ["_FirstName"] = "Omar",
-			["_LastName"] = "Saleh", ["_FirstNameAR"] = "عمر", ["_LastNameAR"] = "صالح", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31",
-			["BirthDate"] = "1990-01-01", ["Mobile"] = "0501112222", ["CountryRef"] = "1", ["JobTitleID"] = "1", ["Gender"] = "M", ["Thumbnail"] = "", ["City"] = "Port Town" };
-		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
-		var reply = http.PostAsync(Server.Url + "/smart-training/mobileappservice/UserRegisterationPost", new StringContent(body.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
+		var (login, id) = Server.Register(new JsonObject { ["_FirstName"] = "Omar", ["_LastName"] = "Saleh", ["_FirstNameAR"] = "عمر",
+			["_LastNameAR"] = "صالح", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["BirthDate"] = "1990-01-01", ["Mobile"] = "0501112222",
+			["CountryRef"] = "1", ["JobTitleID"] = "1", ["Gender"] = "M", ["Thumbnail"] = "", ["City"] = "Port Town" });
 		Start(tablet: true);
 		Run("type EditTxtLoginUsername " + login, "type EditTxtLoginPasswrd pw1", "tap BtnLoginTab");
 		WaitFor(() => Top == "HomeTabActivity");
 		Run("tap txtDissmiss", "tap menu", "tap LayoutSidemenuTop");
 		Assert.True(Top == "ProfileTabActivity", Log);
-		return int.Parse((string)JsonNode.Parse(reply)!["_UserId"]!);
+		return id;
 	}
 
 	[Fact]
