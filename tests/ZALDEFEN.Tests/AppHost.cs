@@ -51,6 +51,13 @@ public sealed class ServerFixture : IDisposable
 		return http.GetStringAsync(Url + "/_state").Result;
 	}
 
+	/// <summary>The quote of the day the server answers today: its text in this field.</summary>
+	public string Quote(string field)
+	{
+		using var http = new HttpClient(new HttpClientHandler { UseProxy = false });
+		return (string)System.Text.Json.Nodes.JsonNode.Parse(http.GetStringAsync(Url + "/smart-training/mobileappservice/GetQutes()").Result)![field]!;
+	}
+
 	/// <summary>Registers a new user at the server, password pw1, with these other fields; its login name and id.</summary>
 	public (string Login, int Id) Register(System.Text.Json.Nodes.JsonObject fields)
 	{

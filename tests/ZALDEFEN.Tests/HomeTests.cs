@@ -35,7 +35,7 @@ public class HomeTests : AppTest
 	{
 		LogInPhone();
 		var screen = Screen;
-		Assert.Contains("Slow and steady keeps everyone home.", screen);
+		Assert.Contains(Server.Quote("QuoteText"), screen);
 		Run("tap txtDissmiss");
 		screen = Screen;
 		Assert.DoesNotContain("dialogBody", screen);

@@ -229,9 +229,9 @@ public class ProfileTests : AppTest
 		Assert.Contains("quotation CheckBox checked", Screen);
 		Run("tap profilecancelmark", "tap LayoutProfileViewquatation");
 		Assert.Equal("QuotationActivity", Top);
-		Assert.Contains("[0] \"الهدوء والثبات يعيدان الجميع إلى البيت.\"", Screen);
+		Assert.Contains("[0] \"" + Server.Quote("QuoteTextAr") + "\"", Screen);
 		Run("item quotelist_view 0");
-		Assert.Contains("dialogBody TextView \"الهدوء والثبات يعيدان الجميع إلى البيت. - شعار السائق\"", Screen);
+		Assert.Contains("dialogBody TextView \"" + Server.Quote("QuoteTextAr") + " - " + Server.Quote("QuoteAuthorAr") + "\"", Screen);
 		Run("tap txtDissmiss", "tap linearLayoutBack");
 		Assert.Equal("ProfileTabActivity", Top);
 	}
