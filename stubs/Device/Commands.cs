@@ -53,13 +53,15 @@ namespace Android.Host
 				{
 					case "quit": return false;
 					case "screen": Device.Print(Screen()); return true;
-					case "tap": { var v = Find<View>(Arg(1), parts.Length > 2 ? int.Parse(parts[2]) : 0); Do(() => v.PerformClick()); break; }
+					case "tap": { var v = Find<View>(Arg(1), parts.Length > 2 ? int.Parse(parts[2]) : 0); Do(() => Device.Tap(v)); break; }
 					case "type": { var v = Find<TextView>(Arg(1)); Do(() => v.Text = parts.Length > 2 ? parts[2] : ""); break; }
 					case "item": { var v = Find<AdapterView>(Arg(1)); int n = int.Parse(Arg(2)); Do(() => v.PerformItemClick(n)); break; }
 					case "page": { var v = Find<ViewPager>(Arg(1)); int n = int.Parse(Arg(2)); Do(() => v.CurrentItem = n); break; }
+					case "pull": { var v = Refreshable(Find<View>(Arg(1))); Do(v.PullToRefresh); break; }
 					case "swipe": Do(() => Swipe(Arg(1) == "left")); break;
 					case "back": Do(Back); break;
 					case "dialog": { var b = TopDialog().Buttons[int.Parse(Arg(1))]; Do(b.Press); break; }
+					case "date": { var d = TopDialog() as DatePickerDialog ?? throw new InvalidOperationException("no date picker"); var date = DateTime.ParseExact(Arg(1), "yyyy-MM-dd", null); Do(() => d.UpdateDate(date.Year, date.Month - 1, date.Day)); break; }
 					case "done": { var v = Find<TextView>(Arg(1)); Do(() => v.PerformEditorAction(Android.Views.InputMethods.ImeAction.Done)); break; }
 					case "notification": Device.OpenNotification(int.Parse(Arg(1))); break;
 					case "push": Do(() => Push(line.Trim().Substring(4).Trim())); break;
@@ -68,7 +70,7 @@ namespace Android.Host
 					default: Device.Print("unknown command " + parts[0]); break;
 				}
 			}
-			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is KeyNotFoundException || e is IndexOutOfRangeException)
+			catch (Exception e)   // the device's own fault: the app's code runs on the main queue, whose faults go to its crash handler
 			{
 				Device.Print("error: " + e.Message);
 			}
@@ -81,17 +83,26 @@ namespace Android.Host
 			Device.RunUntilIdle();
 		}
 
-		static Dialog TopDialog() => Device.Dialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog");
+		static Dialog TopDialog() => Device.TopDialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog");
 
+		/// <summary>Where a tap lands first: the top activity's dialogs, its open side menu, then its content.</summary>
 		static IEnumerable<View> Roots()
 		{
-			foreach (var d in Device.Dialogs.AsEnumerable().Reverse()) if (d.ContentView != null) yield return d.ContentView;
+			foreach (var d in Device.TopDialogs.Reverse()) if (d.ContentView != null) yield return d.ContentView;
+			if (Device.Top is SlidingMenuSharp.App.SlidingFragmentActivity s && s.SlidingMenu.IsSecondaryMenuShowing) yield return s.SlidingMenu;
 			if (Device.Top?.ContentView != null) yield return Device.Top.ContentView;
 		}
 
-		/// <summary>The shown view with this Resource.Id name (the nth one, as in list rows), in an open dialog first, then the activity.</summary>
+		/// <summary>The shown view with this Resource.Id name (the nth one, as in list rows), in an open dialog first, then the
+		/// activity; or #K, the Kth view with no id name that takes taps, as the screen numbers them.</summary>
 		public static T Find<T>(string idName, int nth = 0) where T : View
 		{
+			if (idName.StartsWith('#'))
+			{
+				var handles = Handles();
+				int k = int.Parse(idName.Substring(1));
+				return k < handles.Count ? handles[k] as T ?? throw new ArgumentException(idName + " is a " + handles[k].GetType().Name) : throw new ArgumentException("no view " + idName + " on the screen");
+			}
 			int id = ResourceTable.Id("Id", idName);
 			if (id == 0) throw new ArgumentException("no id " + idName);
 			foreach (var root in Roots())
@@ -110,6 +121,31 @@ namespace Android.Host
 			if (v is ViewGroup g)
 				foreach (var c in g.Children.ToList())
 					foreach (var d in Shown(c)) yield return d;
+		}
+
+		/// <summary>The views with no id name that take taps (the app makes them in code), in the screen's order.</summary>
+		static List<View> Handles()
+		{
+			var roots = new[] { Device.Top?.ContentView }.Concat(Device.TopDialogs.Select(d => d.ContentView)).Where(r => r != null);
+			return roots.SelectMany(Tappable).ToList();
+		}
+
+		static IEnumerable<View> Tappable(View v)
+		{
+			if (v.Visibility != ViewStates.Visible) yield break;
+			if (Name(v) == null && Device.TakesTaps(v)) yield return v;
+			if (v is ViewGroup g && v is not AdapterView)
+				foreach (var c in g.Children.ToList())
+					foreach (var d in Tappable(c)) yield return d;
+		}
+
+		static string Name(View v) => v.Id > 0 ? ResourceTable.Name(v.Id) : null;
+
+		/// <summary>The refreshable layout a finger pulls down on this view: itself or the nearest one around it.</summary>
+		static Android.Support.V4.Widget.SwipeRefreshLayout Refreshable(View v)
+		{
+			while (v != null && v is not Android.Support.V4.Widget.SwipeRefreshLayout) v = v.Parent;
+			return (Android.Support.V4.Widget.SwipeRefreshLayout)v ?? throw new InvalidOperationException("nothing to pull");
 		}
 
 		static void Swipe(bool left)
@@ -133,7 +169,7 @@ namespace Android.Host
 
 		static void Back()
 		{
-			var dialog = Device.Dialogs.LastOrDefault();
+			var dialog = Device.TopDialogs.LastOrDefault();
 			if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); return; }
 			Device.Top?.OnBackPressed();
 		}
@@ -144,19 +180,20 @@ namespace Android.Host
 			var sb = new StringBuilder();
 			var top = Device.Top;
 			sb.AppendLine("activity " + (top?.GetType().Name ?? "(none)"));
-			if (top?.ContentView != null) Describe(top.ContentView, sb, "  ");
-			foreach (var d in Device.Dialogs)
+			var handles = Handles();
+			if (top?.ContentView != null) Describe(top.ContentView, sb, "  ", handles);
+			foreach (var d in Device.TopDialogs)
 			{
 				sb.AppendLine("dialog: " + d.Describe() + string.Concat(d.Buttons.Select((b, i) => $" [{i}: {b.Text}]")));
-				if (d.ContentView != null) Describe(d.ContentView, sb, "  ");
+				if (d.ContentView != null) Describe(d.ContentView, sb, "  ", handles);
 			}
 			return sb.ToString().TrimEnd();
 		}
 
-		static void Describe(View v, StringBuilder sb, string indent)
+		static void Describe(View v, StringBuilder sb, string indent, List<View> handles)
 		{
 			if (v.Visibility != ViewStates.Visible) return;
-			var name = v.Id > 0 ? ResourceTable.Name(v.Id) : null;
+			var name = Name(v) ?? (handles.IndexOf(v) is var k && k >= 0 ? "#" + k : null);
 			var line = Line(v);
 			if (name != null) sb.AppendLine($"{indent}{name} {v.GetType().Name}{line}");
 			else if (line.Length > 0) sb.AppendLine($"{indent}- {v.GetType().Name}{line}");
@@ -168,7 +205,7 @@ namespace Android.Host
 			if (v is ViewPager pager && pager.Adapter != null)
 				sb.AppendLine($"{indent}  page {pager.CurrentItem} of {pager.Adapter.Count}");
 			if (v is ViewGroup g)
-				foreach (var c in g.Children.ToList()) Describe(c, sb, name != null ? indent + "  " : indent);
+				foreach (var c in g.Children.ToList()) Describe(c, sb, name != null ? indent + "  " : indent, handles);
 		}
 
 		static string Line(View v)

@@ -164,6 +164,7 @@ namespace Android.App
 
 		public Dialog(Context context) { this.context = context; }
 
+		public Context Context => context;
 		public string TitleText { get; protected set; }
 		public bool Cancelable { get; private set; } = true;
 		public bool IsShowing { get; private set; }

@@ -248,13 +248,13 @@ namespace Android.Media
 		public void SetDataSource(Context context, Android.Net.Uri uri) => source = uri?.ToString();
 		public void Prepare() { }
 		public void PrepareAsync() { }
-		public void Start() { IsPlaying = true; Device.Print("audio: " + source); }
+		public void Start() { IsPlaying = true; Device.Print("audio: " + source); Device.Playing(this); }
 		public void Pause() => IsPlaying = false;
 		public void Stop() => IsPlaying = false;
 		public void Reset() { IsPlaying = false; source = null; }
 		public void Release() { IsPlaying = false; }
 		public string DataSource => source;
-		/// <summary>The sound reaches its end.</summary>
+		/// <summary>The sound reaches its end (the device ends it once idle).</summary>
 		public void Complete() { IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); }
 	}
 }

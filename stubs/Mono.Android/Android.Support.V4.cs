@@ -263,7 +263,16 @@ namespace Android.Support.V4.View
 				current = 0;
 				if (adapter != null) adapter.Changed += (s, e) => { RemoveAllViews(); pages.Clear(); Populate(); };
 				Populate();
+				var set = adapter;
+				Device.Post(() => LaidOut(set));
 			}
+		}
+
+		/// <summary>The first layout after an adapter is set reports the current page as scrolled to, as Android's does.</summary>
+		void LaidOut(PagerAdapter set)
+		{
+			if (set != adapter || adapter.Count == 0) return;
+			foreach (var l in listeners.ToList()) l.OnPageScrolled(current, 0, 0);
 		}
 
 		public int CurrentItem { get => current; set => SetCurrentItem(value, true); }
@@ -326,8 +335,13 @@ namespace Android.Support.V4.Widget
 		public event EventHandler Refresh;
 		public void SetColorScheme(params int[] colorResIds) { }
 		public void SetColorSchemeResources(params int[] colorResIds) { }
-		/// <summary>A person pulls the list down.</summary>
-		public void PullToRefresh() { Refreshing = true; Refresh?.Invoke(this, EventArgs.Empty); }
+		/// <summary>A person pulls the list down: nothing while it is disabled or still refreshing.</summary>
+		public void PullToRefresh()
+		{
+			if (!Enabled || Refreshing) return;
+			Refreshing = true;
+			Refresh?.Invoke(this, EventArgs.Empty);
+		}
 	}
 }
 

@@ -78,6 +78,7 @@ namespace Android.Views
 			return Click != null;
 		}
 		protected virtual void OnClick() { }
+		internal bool HasClickListener => Click != null;
 		public bool CallOnClick() { Click?.Invoke(this, EventArgs.Empty); return Click != null; }
 		public bool DispatchTouch(MotionEvent e)
 		{

@@ -31,6 +31,9 @@ namespace Android.Host
 
 		public static Activity Top => Stack.LastOrDefault();
 
+		/// <summary>The open dialogs of the activity on top, the last one uppermost.</summary>
+		public static IEnumerable<Dialog> TopDialogs => Dialogs.Where(d => d.Owner == Top);
+
 		/// <summary>The view being dragged and its local state, between StartDrag and the drop.</summary>
 		public static (Android.Views.View View, Java.Lang.Object State)? Dragging;
 
@@ -102,11 +105,26 @@ namespace Android.Host
 					if (action != null) { quiet = 0; Run(action); continue; }
 					// Busy while a request is in flight or background work is queued or running.
 					if (Volatile.Read(ref httpInFlight) > 0 || ThreadPool.PendingWorkItemCount > 0 || BusyWorkers() > busy) quiet = 0; else quiet++;
-					if (quiet >= 6) return;
+					if (quiet >= 6 && !EndSounds()) return;
 					lock (queue) Monitor.Wait(queue, 25);
 				}
 			}
 			finally { SynchronizationContext.SetSynchronizationContext(previous); }
+		}
+
+		static readonly List<Android.Media.MediaPlayer> sounds = new List<Android.Media.MediaPlayer>();
+
+		/// <summary>A sound that starts plays on while the app goes on.</summary>
+		public static void Playing(Android.Media.MediaPlayer player) { lock (sounds) if (!sounds.Contains(player)) sounds.Add(player); }
+
+		/// <summary>Once the device is idle, the sounds playing come to their end: their Completion runs on
+		/// the main thread, as on a phone. False when none was playing.</summary>
+		static bool EndSounds()
+		{
+			List<Android.Media.MediaPlayer> ending;
+			lock (sounds) { ending = sounds.Where(p => p.IsPlaying).ToList(); sounds.Clear(); }
+			foreach (var player in ending) Post(() => { if (player.IsPlaying) player.Complete(); });
+			return ending.Count > 0;
 		}
 
 		static int BusyWorkers()
@@ -169,7 +187,8 @@ namespace Android.Host
 			httpSubscription ??= DiagnosticListener.AllListeners.Subscribe(new HttpObserver());
 			mainThread = Thread.CurrentThread;
 			lock (queue) queue.Clear();
-			Stack.Clear(); Dialogs.Clear(); Notifications.Clear(); Crashes.Clear(); lock (Log) Log.Clear();
+			lock (sounds) sounds.Clear();
+			Stack.Clear(); Dialogs.Clear(); Notifications.Clear(); notificationIds.Clear(); Crashes.Clear(); lock (Log) Log.Clear();
 			preferences.Clear();
 			Android.Runtime.AndroidEnvironment.Reset();
 			AppAssembly = app;
@@ -308,27 +327,51 @@ namespace Android.Host
 			_ => null,
 		};
 
-		// ---- what a person sees ----
+		// ---- what a person does and sees ----
+
+		/// <summary>Whether a view takes a tap itself: it listens for clicks, is clickable or is a button.</summary>
+		public static bool TakesTaps(Android.Views.View view) =>
+			view.HasClickListener || view.Clickable || view is Android.Widget.Button || view is Android.Widget.ImageButton;
+
+		/// <summary>A person's tap, delivered as Android delivers a touch: to the view if it takes taps, else
+		/// to its nearest parent that does; a list row that takes none makes the list's item click.</summary>
+		public static void Tap(Android.Views.View view)
+		{
+			for (var v = view; v != null; v = v.Parent)
+			{
+				if (TakesTaps(v)) { v.PerformClick(); return; }
+				if (v.Parent is Android.Widget.AdapterView list) { list.PerformItemClick(list.Children.ToList().IndexOf(v)); return; }
+			}
+		}
 
 		public static void ShowDialog(Dialog dialog)
 		{
-			dialog.Owner = Top;
+			dialog.Owner = dialog.Context as Activity ?? Top;
 			Dialogs.Add(dialog);
 			Print("dialog: " + dialog.Describe() + (dialog.Buttons.Count > 0 ? " [" + string.Join("] [", dialog.Buttons.Select(b => b.Text)) + "]" : ""));
 		}
 
 		public static void DismissDialog(Dialog dialog) => Dialogs.Remove(dialog);
 
+		static readonly Dictionary<int, int> notificationIds = new Dictionary<int, int>();
+
+		/// <summary>Shows a notification; one posted again under the same id takes the earlier one's place.</summary>
 		public static void Notify(int id, Notification notification)
 		{
-			Notifications.Add(notification);
-			Print("notification " + (Notifications.Count - 1) + ": " + notification.Title + " | " + notification.Text);
+			if (!notificationIds.TryGetValue(id, out var n) || Notifications[n] == null)
+			{
+				Notifications.Add(notification);
+				notificationIds[id] = n = Notifications.Count - 1;
+			}
+			Notifications[n] = notification;
+			Print("notification " + n + ": " + notification.Title + " | " + notification.Text);
 		}
 
 		/// <summary>A person taps notification n: its intent starts as a new task.</summary>
 		public static void OpenNotification(int n)
 		{
-			var notification = Notifications[n];
+			var notification = n >= 0 && n < Notifications.Count ? Notifications[n] : null;
+			if (notification == null) throw new InvalidOperationException("no notification " + n);
 			if (notification.AutoCancel) Notifications[n] = null;
 			if (notification.ContentIntent != null) StartActivity(Top, notification.ContentIntent.Intent, -1);
 			RunUntilIdle();

@@ -25,13 +25,6 @@ public class AssessmentTests : AppTest
 		Assert.True(Top == "TblofContentActivity", Log);
 	}
 
-	/// <summary>Taps option N (0-based) of a question: the views the fragment adds to this container.</summary>
-	static void Option(string container, int n)
-	{
-		var group = Commands.Find<Android.Views.ViewGroup>(container);
-		Device.Do(() => group.Children[n].PerformClick());
-	}
-
 	/// <summary>Where the server last received this call with these values (in whichever URL form), -1 if not.</summary>
 	int Received(string call, params int[] values)
 	{
@@ -58,10 +51,11 @@ public class AssessmentTests : AppTest
 		Assert.Contains("TxtfillblankspagerQue TextView \"In town the usual limit is ____ km/h.\"", Screen);
 		Run("tap Btn_Fillblankspager");
 		Assert.Contains("toast: Please Fill Your Answer", Log);          // nothing chosen yet
-		Option("DragTopLayout", 1);
+		Assert.Contains("DragTopLayout LinearLayout\n        #0 TextView \"30\"\n        #1 TextView \"50\"", Screen);   // the options, made in code
+		Run("tap #1");
 		Run("tap Btn_Fillblankspager");
 		Assert.Contains("RadioButton \"Slow down and look for children\"", Screen);
-		Option("rgrMCQPager_Answer", 1);
+		Run("tap #1");
 		Run("tap btnMCQPager_Submit");
 		// the end prompt: the question as its title, Yes and No as its buttons
 		Assert.Contains("dialog: Are you sure you want to start the post-assessment? [0: Yes] [1: No]", Screen);
@@ -88,13 +82,13 @@ public class AssessmentTests : AppTest
 		Assert.Equal("CommanAssesmentClass", Top);
 		Run("tap imgTrueFalsePagerTrue");                                 // wrong
 		Assert.Contains("MMCQ_PagerQuestion_TxtView TextView \"What do you do?\"", Screen);
-		Option("MMCQ_PagerOptionTitle_Layout", 2);                        // right, in another order, one tapped twice
-		Option("MMCQ_PagerOptionTitle_Layout", 0);
-		Option("MMCQ_PagerOptionTitle_Layout", 2);
+		Run("tap #2");   // right, in another order, one tapped twice
+		Run("tap #0");
+		Run("tap #2");
 		Run("tap MMCQ_Pager_Yes");
-		Option("rgrMCQPager_Answer", 1);                                  // right
+		Run("tap #1");   // right
 		Run("tap btnMCQPager_Submit");
-		Option("DragTopLayout", 0);                                       // wrong
+		Run("tap #0");   // wrong
 		Run("tap Btn_Fillblankspager", "dialog 0", "wait 300");
 		Assert.True(Top == "FinalScoreActivity", Log);
 		var screen = Screen;
@@ -105,13 +99,13 @@ public class AssessmentTests : AppTest
 		Assert.True(Received("UpdateScorm", 1, 101, 50, 27) >= 0, Server.State());
 		Assert.True(Received("GetTrainingPlan") > Received("UpdateScorm", 1, 101, 50, 27), Server.State());   // the plan reloaded after
 
-		Option("LayoutFinalScoreMain", 1);                                // the multi-choice row
+		Run("tap #1");   // the multi-choice row
 		Assert.Equal("ResultDetailActivity", Top);
 		Assert.Contains("UserAnswer TextView \"Switch on dipped headlights, Increase your gap\"", Screen);
 		Assert.Contains("RightAsnwer TextView \"Switch on dipped headlights, Increase your gap\"", Screen);
 		Assert.Contains("txtisright TextView \"Right\"", Screen);
 		Run("back");
-		Option("LayoutFinalScoreMain", 3);                                // the fill-in-the-blanks row
+		Run("tap #3");   // the fill-in-the-blanks row
 		Assert.Contains("UserAnswer TextView \"2\"", Screen);
 		Assert.Contains("RightAsnwer TextView \"6\"", Screen);
 		Assert.Contains("txtisright TextView \"Wrong\"", Screen);
@@ -143,16 +137,16 @@ public class AssessmentTests : AppTest
 		Assert.Contains("dialogTitle TextView \"Sorry,that's incorrect\"", Screen);
 		Assert.EndsWith("tf-101-17-wrong.mp3", Log);
 		Run("tap txtDissmiss", "tap LayoutCommanNextArrow");
-		Option("DragTopLayout", 1);
+		Run("tap #1");
 		Run("tap Btn_Fillblankspager");
 		Assert.Contains("dialogTitle TextView \"Congratulations, that's correct\"", Screen);
 		Run("tap txtDissmiss", "tap LayoutCommanNextArrow");
-		Option("MMCQ_PagerOptionTitle_Layout", 0);
-		Option("MMCQ_PagerOptionTitle_Layout", 0);                        // one right option twice is not both
+		Run("tap #0");
+		Run("tap #0");   // one right option twice is not both
 		Run("tap MMCQ_Pager_Yes");
 		Assert.Contains("dialogTitle TextView \"Sorry,that's incorrect\"", Screen);
 		Run("tap txtDissmiss");
-		Option("rgrMCQPager_Answer", 1);
+		Run("tap #1");
 		Run("tap btnMCQPager_Submit");
 		Assert.Contains("dialogTitle TextView \"Congratulations, that's correct\"", Screen);
 		Run("tap txtDissmiss", "tap LayoutCommanNextArrow");

@@ -4,8 +4,6 @@
 using System.Net;
 using System.Reflection;
 using Android.Host;
-using Android.Views;
-using Android.Widget;
 using ZALDEFEN.Core;
 using Xunit;
 
@@ -57,13 +55,13 @@ public class CourseTests : AppTest
 		string before = Row();
 
 		APIClient.getInstance().UpdateScormNew(2, 103, 0, 4, new List<int> { 1, 2, 3, 4 }).Wait();   // progress made elsewhere
-		Device.Do(() => Commands.Find<Android.Support.V4.Widget.SwipeRefreshLayout>("swipe_refreshLayout").PullToRefresh());
+		Run("pull prgresslist");
 		WaitFor(() => Row() != before);
 		Assert.NotEqual(before, Row());
 
 		Run("back");
 		Assert.Equal("ProgrammsActivity", Top);
-		Device.Do(() => Commands.Find<Android.Support.V4.Widget.SwipeRefreshLayout>("refresherprojects").PullToRefresh());
+		Run("pull ListProgramms");
 		WaitFor(() => Screen.Contains("Professional Driver Programme"));
 		Assert.Contains("\"Professional Driver Programme\"", Screen);
 	}
@@ -104,7 +102,7 @@ public class CourseTests : AppTest
 		OpenCourse(0);
 		Run("page pager 1");
 		WaitFor(() => Screen.Contains("ntvdothumbnail"));
-		Device.Do(() => ((View)Commands.Find<ImageView>("ntvdothumbnail").Parent).PerformClick());
+		Run("tap ntvdothumbnail");   // the row takes the tap
 		Assert.Equal("CourseDetailVideoActivity", Top);
 		Assert.Contains("video: http://videos.example/smart-training/Data/MobileCourses/commonvideos/mirror-checks.mp4", Log);
 
@@ -198,7 +196,7 @@ public class CourseTests : AppTest
 		Assert.Contains("TxtCourseDetailCount TextView \"(1)\"", screen);
 		Assert.Contains("txt_description TextView \"" + SQLClient.getInstance().GetCourse("102").Ar_Description + "\"", screen);
 
-		Device.Do(() => ((View)Commands.Find<ImageView>("imgTKThumnailImagePath").Parent).PerformClick());
+		Run("tap imgTKThumnailImagePath");
 		Assert.Contains("video: http://learning-portal.example/content/102/videos/greeting-passengers.mp4", Log);
 		Run("back", "page pager1 3", "tap layoutcertificate");
 		Assert.Contains("url=http://learning-portal.example/content/102/docs/certificate-102.pdf", Log);

@@ -164,9 +164,11 @@ public class HomeTests : AppTest
 
 		Run("back");
 		Assert.Equal("HomeTabActivity", Top);
-		Device.Do(() => ((Android.Views.ViewGroup)Device.Top.FindViewById(Resource.Id.Layouttabscr_thumb)).GetChildAt(1).PerformClick());
+		Run("tap tabscrheardersub 1");   // the second tile takes the tap on its title
 		Assert.Contains("started CourseDetailTabActivity", Log);
 		Assert.Equal("102", ZALDEFEN.Core.Util.selectedCourseID);
+		Run("back", "tap menu", "item listView1 2");   // the open menu's list, not the news under it
+		Assert.Equal("InformationActivity", Top);
 	}
 
 	[Fact]

@@ -63,18 +63,21 @@ public class NotificationTests : AppTest
 	public void PushMessageNotifiesAndOpensWorkingHome()
 	{
 		LogInPhone();
-		Run("push Exams open on Monday");
-		Assert.Contains("notification 0: Learning Portal | Exams open on Monday", Log);
+		Run("push Exams open on Monday", "push Exams open on Tuesday");   // the same id: the later one takes its place
+		Assert.Contains("notification 0: Learning Portal | Exams open on Monday\nnotification 0: Learning Portal | Exams open on Tuesday", Log);
 		Run("notification 0");
 		Assert.Equal("HomeActivity", Top);
 		var screen = Screen;
+		Assert.DoesNotContain("dialogBody", screen);   // the quote stays with the home screen below
+		Run("notification 0");   // opened, so gone
+		Assert.EndsWith("error: no notification 0", Log);
 		Assert.Contains("homePager2 ViewPager", screen);
 		Assert.Contains("page 0 of 1", screen);
 		Assert.Contains("TxtCoursesCount TextView \"(3)\"", screen);
 		foreach (var course in new[] { "Safe Driving Basics", "Customer Care", "Vehicle Care" })
 			Assert.Contains("Title TextView \"" + course + "\"", screen);
 
-		Device.Do(() => ((Android.Views.ViewGroup)Device.Top.FindViewById(Resource.Id.LayoutBottom)).GetChildAt(0).FindViewById(Resource.Id.TemplateImageClick).PerformClick());
+		Run("tap TemplateImageClick");
 		Assert.Contains("started CourseDetailsActivity", Log);
 		Assert.Equal("101", ZALDEFEN.Core.Util.selectedCourseID);
 		Run("back");

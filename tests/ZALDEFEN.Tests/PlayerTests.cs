@@ -12,9 +12,6 @@ public class PlayerTests : AppTest
 {
 	public PlayerTests(ServerFixture server) : base(server) { }
 
-	/// <summary>The sound playing now reaches its end.</summary>
-	static void SoundEnds() => Device.Do(() => Utility.player.Complete());
-
 	/// <summary>Phone, English, a user registered here (user1's progress stays as other tests read
 	/// it), course N of the programme downloaded, its contents open. Returns the user's id.</summary>
 	int OpenContents(int row = 0, bool tutorial = false)
@@ -54,7 +51,8 @@ public class PlayerTests : AppTest
 		OpenContents();
 		Run("item ListTblOfContent 1");
 		Assert.Contains("- TextView \"Keep a safe following distance\"", Screen);
-		Device.Do(() => ((Android.Views.ViewGroup)Commands.Find<Android.Widget.LinearLayout>("LayoutLearningObjMain").GetChildAt(0)).GetChildAt(0).PerformClick());
+		Assert.Contains("#0 ImageView src @drawable/VideoIcon", Screen);   // the first objective's video
+		Run("tap #0");
 		Assert.Equal("GenericVideoActivity", Top);
 		Assert.Contains("video: http", Log);
 		Run("back", "tap LayoutLearningObjNextArrow");
@@ -73,6 +71,7 @@ public class PlayerTests : AppTest
 		Run("tap Layoutloexpertnextarrow");
 		Assert.Equal("LoExpertActivity", Top);
 		Assert.Contains("ivImage ImageView src http://learning-portal.example/content/101/images/item-three-seconds.jpg", Screen);
+		Assert.Contains("TxtLoExpertDescription TextView \"Count three seconds behind the car in front.\"", Screen);   // the first page, as laid out
 		Run("tap ivImage");
 		Assert.Equal("LoExpertVideoActivity", Top);
 		Run("back", "tap LayoutLoExpertNextArrow");
@@ -83,9 +82,7 @@ public class PlayerTests : AppTest
 		Assert.Contains("video: http://learning-portal.example/content/101/videos/braking-animation.mp4", Log);
 		Run("tap linearLayoutFullAnimationnext");
 		Assert.Equal("ComparisionActivity", Top);
-		Assert.Contains("textviewcomparisonHeader TextView \"Dry road or wet road\"", Screen);
-		SoundEnds();
-		SoundEnds();
+		Assert.Contains("textviewcomparisonHeader TextView \"Dry road or wet road\"", Screen);   // its sounds have ended
 		Assert.Contains("textviewComparisionTopItem1 TextView \"About 25 metres at 50 km/h\"", Screen);
 		Assert.Contains("imageviewComparisionTopItem2 ImageView src http://learning-portal.example/content/101/images//cmp-101-1.jpg", Screen);   // the "Image" bullet
 		Assert.Contains("GET http://learning-portal.example/content/101/images//cmp-101-1.jpg -> 200", Server.State());
@@ -94,8 +91,9 @@ public class PlayerTests : AppTest
 		Run("tap LayoutLearningObjNextArrow");
 		Assert.Equal("ConversationActivity", Top);
 		Assert.Contains("Title TextView \"A passenger in a hurry\"", Screen);
-		SoundEnds();
-		Assert.True(Screen.Contains("Chat_PersonText TextView"), Log);
+		Assert.Contains("conv-intro-101.mp3\naudio: " + Data + "/Documents/101/conv-101-1.mp3", Log);   // each sound ends: the chat, then the summary
+		Assert.Contains("conv-101-2.mp3\naudio: " + Data + "/Documents/101/conv-summary-101.mp3", Log);
+		Assert.Contains("PageContainer_Conversatin_Paragraph TextView \"Stay polite and keep to the limit.\"", Screen);
 		Run("tap NextArrow");
 		Assert.Equal("FlashCardActivity", Top);
 		Assert.Contains("page 0 of", Screen);

@@ -37,8 +37,9 @@ public class ProfileTests : AppTest
 		Assert.Contains("ImgGenderToggle ImageView src @drawable/Toggle_ToggleF", screen);
 
 		Run("tap Layoutprofileediticon", "type TxtEditFirstName Leena", "type TxtEditAddress 9 Bay Street");
-		Run("tap Layoutprofiledob", "dialog 0");
-		Assert.Contains("TxtEditDOB TextView \"" + DateTime.Today.ToString("d") + "\"", Screen);
+		Run("tap Layoutprofiledob", "date 1990-05-17", "dialog 0");
+		var born = new DateTime(1990, 5, 17).ToString("d");
+		Assert.Contains("TxtEditDOB TextView \"" + born + "\"", Screen);
 		Run("tap Layoutprofilejobprofile", "item jobtitlelistview 1");
 		Run("tap Layoutprofilecountry", "type editsearch east", "item countryList 0");
 		Run("tap ImgToggleQuotation");
@@ -57,6 +58,7 @@ public class ProfileTests : AppTest
 		Assert.Equal("Leena", (string)user["_FirstName"]);
 		Assert.Equal("لينا", (string)user["_FirstNameAR"]);
 		Assert.Equal("9 Bay Street", (string)user["StreetAddress"]);
+		Assert.Equal(born, (string)user["BirthDate"]);
 		Assert.Equal("F", (string)user["Gender"]);
 		Assert.Equal("2", (string)user["JobTitleID"]);
 		Assert.Equal("3", (string)user["CountryRef"]);
@@ -175,8 +177,8 @@ public class ProfileTests : AppTest
 		Assert.Contains("txtnationalityedit TextView \"نورثلاند\" disabled", screen);
 
 		Run("tap profileediticon", "type txtfirstNameedit عمرو", "type txtaddressedit 3 Dock Lane", "tap gender");
-		Run("tap txtDOBedit", "dialog 0");
-		Assert.Contains("txtDOBedit TextView \"" + DateTime.Today.ToString("d") + "\"", Screen);
+		Run("tap txtDOBedit", "date 1988-11-02", "dialog 0");
+		Assert.Contains("txtDOBedit TextView \"" + new DateTime(1988, 11, 2).ToString("d") + "\"", Screen);
 		Run("tap profilefirstname", "item jobtitlelistview 3", "tap profilecountry", "item countryList 3");
 		var photo = Path.Combine(Data, "tab.gif");
 		Directory.CreateDirectory(Data);
