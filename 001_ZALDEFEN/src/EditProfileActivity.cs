@@ -838,7 +838,7 @@ namespace ZALDEFEN
 			else
 			{
 				ZALDEFEN.Core.Util.selectedCountryId = userInfo.CountryRef;
-				ZALDEFEN.Core.Util.selectedCountry = ZALDEFEN.Core.SQLClient.getInstance().GetCountry(userInfo.CountryRef, SharedPreferences.Instance.LanguagePreference);
+				ZALDEFEN.Core.Util.selectedCountry = ZALDEFEN.Core.SQLClient.getInstance().GetCountry(userInfo.CountryRef, SharedPreferences.Instance.LanguagePreference) ?? "UAE";
 				TxtEditNationality.Text = ZALDEFEN.Core.Util.selectedCountry;
 			}
 

@@ -146,6 +146,13 @@ namespace ZALDEFEN
                     mDialog.SetCancelable(false);
                     mDialog.Show();
                     try { 
+                    // When a different user signs in, the previous user's stored data is
+                    // deleted before Login stores the new user's.
+                    if (!string.IsNullOrEmpty(Util.GetCachedItemValue<string>("UserName")) &&
+                        !Util.GetCachedItemValue<string>("UserName").Equals(EditTxtusername.Text))
+                    {
+                        SQLClient.getInstance().DeleteUserInfo();
+                    }
                     // The request runs off the UI thread and the result is handled back on the UI
                     // thread because views, toasts and activities must be touched there.
                     Task.Run(() => APIClient.getInstance().Login(EditTxtusername.Text, EditTxtpasswrd.Text, "2").ContinueWith(t =>
@@ -157,14 +164,6 @@ namespace ZALDEFEN
                         // result is treated as wrong credentials.
                         if (!t.IsFaulted && t.Result == "success")
                         {
-
-                            // When a different user signs in, the previous user's stored data is
-                            // deleted before the new name is cached.
-                            if (!string.IsNullOrEmpty(Util.GetCachedItemValue<string>("UserName")) &&
-                                !Util.GetCachedItemValue<string>("UserName").Equals(EditTxtusername.Text))
-                            {
-                                SQLClient.getInstance().DeleteUserInfo();
-                            }
 
                             Util.PutCachedItemValue("UserName", EditTxtusername.Text);
 

@@ -262,6 +262,8 @@ namespace ZALDEFEN
 					try
 					{
 							   
+						languagepref = SharedPreferences.Instance.LanguagePreference = CommanAndroidClass.checkLanguage(null) ? "2" : "1";
+						CommanAndroidClass.SetLanguage();
 						checkFlag = true;
 						OnCreate(savedInstanceState);
 					}
@@ -747,7 +749,7 @@ namespace ZALDEFEN
 				else
 				{
 					Util.selectedCountryId = userInfo.CountryRef;
-					Util.selectedCountry = SQLClient.getInstance().GetCountry(userInfo.CountryRef, SharedPreferences.Instance.LanguagePreference);
+					Util.selectedCountry = SQLClient.getInstance().GetCountry(userInfo.CountryRef, SharedPreferences.Instance.LanguagePreference) ?? "UAE";
 					TxtEditNationality.Text = Util.selectedCountry;
 
 				}

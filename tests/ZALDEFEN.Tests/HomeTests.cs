@@ -83,7 +83,7 @@ public class HomeTests : AppTest
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu");
 		var screen = Screen;
 		Assert.Contains("listView1 ListView", screen);
-		Assert.Contains("Log out", screen, StringComparison.OrdinalIgnoreCase);
+		Assert.Contains("[6] \"Log Out\"", screen);
 		Run("item listView1 1");
 		Assert.Equal("ProgrammsActivity", Top);
 		Assert.Contains("Professional Driver Programme", Screen);

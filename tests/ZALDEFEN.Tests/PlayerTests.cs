@@ -44,6 +44,7 @@ public class PlayerTests : AppTest
 		Assert.Contains("TxtPageSliderno TextView \"2 / 17\"", screen);
 		Assert.Contains("TxtPostveEnergyTitle TextView \"Answer three questions before you start.\"", screen);
 		Assert.EndsWith("Documents/101/Pre-101.mp3", Log.Split('\n').Last(l => l.StartsWith("audio: ")));
+		Assert.Contains("btnpre Button \"Skip Pre-Assessment\"", screen);
 		Run("tap btnpre");   // past the pre-assessment
 		Assert.Equal("LearningObjActivity", Top);
 	}

@@ -104,7 +104,7 @@ public class ProfileTests : AppTest
 		Run("tap LayoutDriverBack", "tap LayoutProfileMenu", "item listView1 3");
 		Assert.Equal("HelpSupportActivity", Top);
 		Run("tap ButtonNext");
-		Assert.Contains("toast: ", Log);
+		Assert.Contains("toast: Please enter a subject and a message.\nPlease choose an inquiry type.", Log);
 		Run("tap LayoutInquiry");
 		WaitFor(() => Top == "InquiryTypeActivity");
 		Run("item lvInquiryList 1");
@@ -149,6 +149,18 @@ public class ProfileTests : AppTest
 		finally { HttpClient.DefaultProxy = proxy; }
 		Assert.Contains("toast: Service not available.", Log.Split('\n'));
 		Assert.Equal("Sami", ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(1).FirstName);
+	}
+
+	[Fact]
+	public void PhoneProfileOfUserInAppsDefaultCountrySaves()
+	{
+		var (login, id) = Server.Register(new JsonObject { ["_FirstName"] = "Ann", ["_LastName"] = "Lee", ["Mobile"] = "0501234567",
+			["CountryRef"] = "198" });   // the country the app's registration sends by default
+		OpenPhoneProfile(login, "pw1");
+		Assert.Contains("TxtEditNationality TextView \"UAE\"", Screen);
+		Run("tap Layoutprofileediticon", "tap Layoutrofiledonemark");
+		Until("toast: Your profile has been updated");
+		Assert.Equal("198", (string)ServerUser(id)["CountryRef"]);
 	}
 
 	/// <summary>Fresh process, tablet (Arabic); a new user registered on the server signs in and opens the profile from the side menu's header.</summary>
@@ -214,6 +226,20 @@ public class ProfileTests : AppTest
 		Assert.Equal(thumb, (string)ServerUser(id)["Thumbnail"]);
 		Run("tap profileediticon", "type txtfirstNameedit لا أحد", "tap profilecancelmark");
 		Assert.Contains("txtfirstNameedit EditText \"عمرو\" disabled", Screen);
+	}
+
+	[Fact]
+	public void TabletLanguageToggleSwitchesToEnglishAndSaves()
+	{
+		var id = OpenTabletProfile();
+		Run("tap profileediticon", "tap imgtoggleButton");
+		Assert.Contains("txtfirstNameedit EditText \"Omar\"", Screen);
+		Run("type txtfirstNameedit Omer", "tap profiledonemark");
+		Until("toast: SuccessYour profile has been updated");
+		var user = ServerUser(id);
+		Assert.Equal("Omer", (string)user["_FirstName"]);
+		Assert.Equal("عمر", (string)user["_FirstNameAR"]);
+		Assert.Equal("1", (string)user["_PreferedLang"]);
 	}
 
 	[Fact]

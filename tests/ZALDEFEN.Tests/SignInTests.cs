@@ -34,6 +34,22 @@ public class SignInTests : AppTest
 	}
 
 	[Fact]
+	public void SecondUserLogsInAfterFirstLogsOutAndKeepsOwnCourses()
+	{
+		StartPhoneInEnglish();
+		Run("type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
+		WaitFor(() => Top == "HomePageActivity");
+		Run("tap txtDissmiss", "back", "dialog 0");   // log out
+		Assert.Equal("LogInActivity", Top);
+		Run("type edittxtusername user2", "type edittxtpassword pass2", "tap loginbtn");
+		WaitFor(() => Log.Split("started HomePageActivity").Length > 2);
+		Assert.Equal("HomePageActivity", Top);
+		Assert.DoesNotContain("toast: No Data Available", Log);
+		Assert.Equal("user2", ZALDEFEN.Core.SQLClient.getInstance().GetAllUserInfo().LoginName);
+		Assert.All(ZALDEFEN.Core.SQLClient.getInstance().GetProgramms(), p => Assert.Equal("2", p.UserId));
+	}
+
+	[Fact]
 	public void PhoneWrongPasswordStaysWithMessage()
 	{
 		StartPhoneInEnglish();
@@ -61,6 +77,7 @@ public class SignInTests : AppTest
 		Assert.Equal("TabLogInActivity", Top);
 		Run("tap LayoutLoginFaqClick");
 		Assert.Contains("كيف أسجل الدخول؟", Screen);
+		Assert.DoesNotContain("LayoutQAList", Screen);   // the answer panel opens with a question
 		Run("type EditTxtLoginUsername user2", "type EditTxtLoginPasswrd pass2", "tap BtnLoginTab");
 		Until("started HomeTabActivity");
 		Assert.Equal(ZALDEFEN.Core.SQLClient.getInstance().GetAllUserInfo().UserId.ToString(), ZALDEFEN.Core.Util.loginUserID);
