@@ -110,13 +110,16 @@ namespace ZALDEFEN
 			menuLst.Add(resources.GetString(Resource.String.share));
 			menuLst.Add(resources.GetString(Resource.String.rate));
 			menuLst.Add(resources.GetString(Resource.String.logout));
+			menuLst.Add(resources.GetString(Resource.String.menu_sett_tutorial));
+			menuLst.Add(resources.GetString(Resource.String.menu_sett_lo_autoplay));
 			_menuadapter = new MenuAdapter (this, menuLst.ToArray ());
 			_menuadapter.NotifyDataSetChanged ();
 			list.Adapter = _menuadapter;
 			list.ItemClick += (object sender, ListView.ItemClickEventArgs e) => {
 				_listposition=e.Position;
 				_menuadapter.NotifyDataSetChanged ();
-				// Positions follow menuLst: home, programs, info, help, share, rate, logout.
+				// Positions follow menuLst: home, programs, info, help, share, rate, logout, then the
+				// tutorial and auto-play rows, whose switches (MenuAdapter) set their settings.
 				switch (e.Position){
 
 				case 0:

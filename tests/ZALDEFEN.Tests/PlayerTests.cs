@@ -13,16 +13,19 @@ public class PlayerTests : AppTest
 	public PlayerTests(ServerFixture server) : base(server) { }
 
 	/// <summary>Phone, English, a user registered here (user1's progress stays as other tests read
-	/// it), course N of the programme downloaded, its contents open. Returns the user's id.</summary>
-	int OpenContents(int row = 0, bool tutorial = false)
+	/// it), the side menu's switches turned on as asked, course N of the programme downloaded, its
+	/// contents open. Returns the user's id.</summary>
+	int OpenContents(int row = 0, bool tutorial = false, bool autoPlay = false)
 	{
 		var (login, id) = Server.Register(new System.Text.Json.Nodes.JsonObject { ["_FirstName"] = "Rami", ["_LastName"] = "Aziz",
 			["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["Gender"] = "M" });
 		Start();
 		Run("tap txtEnglish", "type edittxtusername " + login, "type edittxtpassword pw1", "tap loginbtn");
 		WaitFor(() => Top == "HomePageActivity");
-		if (tutorial) Util.PutCachedItemValue("Tutorial", true);   // the side menu's tutorial switch
-		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1", "item ListProgramms 0", $"item prgresslist {row}", "tap LayoutVideoThmubnail");
+		Run("tap txtDissmiss", "tap LayoutDashboardmenu");
+		if (tutorial) Run("tap imgTutorial 0");   // the switches of the menu's last two rows
+		if (autoPlay) Run("tap imgTutorial 1");
+		Run("item listView1 1", "item ListProgramms 0", $"item prgresslist {row}", "tap LayoutVideoThmubnail");
 		WaitFor(() => Top == "TblofContentActivity");
 		Assert.True(Top == "TblofContentActivity", Log);
 		return id;
@@ -131,6 +134,7 @@ public class PlayerTests : AppTest
 		Assert.Contains($"\"Safe Driving Basics\" \"2025-01-01 to 2027-12-31\" \"Tap to see more\" \"{progress}%\"", Screen);
 		Run("item prgresslist 2", "tap LayoutVideoThmubnail");   // course 103 ends on its comparison slide
 		WaitFor(() => Top == "TblofContentActivity");
+		Assert.True(Top == "TblofContentActivity", Log);
 		Run("item ListTblOfContent 4");
 		Assert.Equal("ComparisionActivity", Top);
 		Run("tap LayoutLearningObjNextArrow");
@@ -168,6 +172,18 @@ public class PlayerTests : AppTest
 		Run("tap LayoutLearningObjNextArrow");
 		Assert.Equal("AudioNarratorActivity", Top);
 		Assert.DoesNotContain("lnr_tutorialtab", Screen);
+	}
+
+	[Fact]
+	public void AutoPlayMovesOnWhenTheSoundEndsAndTheSwitchesSurviveARestart()
+	{
+		OpenContents(tutorial: true, autoPlay: true);
+		Run("item ListTblOfContent 2", "tap lnr_tutorialtab");   // the narration, once its overlay is closed
+		Assert.Contains("Documents/101/narrator-101.mp3\nstarted EnergyVideoActivity", Log);
+		Assert.Equal("EnergyVideoActivity", Top);
+		Start();
+		Run("tap LayoutDashboardmenu");
+		Assert.Contains("[7] \"Tutorial\" src @drawable/toggleon\n    [8] \"Auto Play Slides\" src @drawable/toggleon", Screen);
 	}
 
 	// ---- routing (CommanAndroidClass.contentTablePush) ----
