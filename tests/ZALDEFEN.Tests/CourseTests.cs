@@ -32,19 +32,6 @@ public class CourseTests : AppTest
 		Assert.True(Top == "CourseDetailsActivity", Log);
 	}
 
-	/// <summary>What a course row's PDF/RESULT/NOTES shortcut starts for the first course.</summary>
-	static void OpenWithTab(string tab)
-	{
-		Device.Do(() =>
-		{
-			ZALDEFEN.CommanAndroidClass.CourseProgramData = SQLClient.getInstance().GetCourse("101");
-			Util.selectedCourseID = "101";
-			var intent = new Android.Content.Intent(Device.Top, typeof(CourseDetailsActivity));
-			intent.PutExtra("Tab", tab);
-			Device.Top.StartActivity(intent);
-		});
-	}
-
 	[Fact]
 	public void ProgrammesListCoursesWithProgressAndRefreshReloadsThePlan()
 	{
@@ -147,7 +134,7 @@ public class CourseTests : AppTest
 		Assert.Contains("Smile at every passenger", Server.State());
 
 		Run("back", "back");
-		OpenWithTab("NOTES");   // the row shortcut of the first course
+		Run("tap imgMoveNotes");   // the row shortcut of the first course
 		WaitFor(() => Screen.Contains("Keep three seconds"));
 		Assert.Equal("NotesDetailActivity", Top);
 		Assert.Contains("EditTxtNotesDetail EditText \"Keep three seconds behind the car in front.\"", Screen);
@@ -164,7 +151,7 @@ public class CourseTests : AppTest
 	public void BookletOpensEachDocumentAndTheShortcutOpensThatTab()
 	{
 		OpenCourseList();
-		OpenWithTab("PDF");
+		Run("tap imgMovePdf");
 		Assert.Equal("CourseDetailsActivity", Top);
 		Assert.Contains("page 3 of 4", Screen);
 		foreach (var (id, doc) in new[] { ("layoutslides", "brochure"), ("layoutmedia", "jobaid"), ("layoutworkbook", "workbook"), ("layoutcertificate", "certificate") })
@@ -175,7 +162,7 @@ public class CourseTests : AppTest
 			Run("back");
 		}
 		Run("back");
-		OpenWithTab("RESULT");
+		Run("tap imgMoveResult");
 		Assert.Contains("page 2 of 4", Screen);
 	}
 
