@@ -75,10 +75,11 @@ namespace ZALDEFEN
             // The download runs off the UI thread; navigation is posted back with RunOnUiThread.
             Task.Run(async () =>
             {
-                await CashCourseData().ContinueWith((t) =>
+                await CashCourseData().ContinueWith((t) => RunOnUiThread(() =>
                 {
                     // The contents screen opens only once the screens are marked downloaded;
-                    // otherwise the user stays here.
+                    // otherwise the user stays here. Checked on the UI thread, after the progress
+                    // callbacks posted before it have stored their flags.
                     if (Util.GetCourseInfo(null) != null)
                     {
                         if (Util.GetCourseInfo(null).IsScreensDownloaded)
@@ -96,7 +97,7 @@ namespace ZALDEFEN
                             });
                         }
                     }
-                });
+                }));
             });
 
             BackLayout.Click += (s, e) =>
