@@ -13,12 +13,12 @@ public class NotificationTests : AppTest
 {
 	public NotificationTests(ServerFixture server) : base(server) { }
 
-	void LogInPhone()
+	void LogInPhone(bool dismissQuote = true)
 	{
 		Start();
 		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
 		Until("started HomePageActivity");
-		Run("tap txtDissmiss");
+		if (dismissQuote) Run("tap txtDissmiss");
 	}
 
 	static string Token() => Android.Gms.Gcm.Iid.InstanceID.GetInstance(null).GetToken("YOUR_SENDER_ID", Android.Gms.Gcm.GoogleCloudMessaging.InstanceIdScope, null);
@@ -62,13 +62,14 @@ public class NotificationTests : AppTest
 	[Fact]
 	public void PushMessageNotifiesAndOpensWorkingHome()
 	{
-		LogInPhone();
+		LogInPhone(dismissQuote: false);
 		Run("push Exams open on Monday", "push Exams open on Tuesday");   // the same id: the later one takes its place
 		Assert.Contains("notification 0: Learning Portal | Exams open on Monday\nnotification 0: Learning Portal | Exams open on Tuesday", Log);
 		Run("notification 0");
 		Assert.Equal("HomeActivity", Top);
 		var screen = Screen;
-		Assert.DoesNotContain("dialogBody", screen);   // the quote stays with the home screen below
+		Assert.Single(screen.Split('\n'), l => l.StartsWith("dialog:"));   // its own quote; the one left open stays with the home screen below
+		Run("tap txtDissmiss");
 		Run("notification 0");   // opened, so gone
 		Assert.EndsWith("error: no notification 0", Log);
 		Assert.Contains("homePager2 ViewPager", screen);
