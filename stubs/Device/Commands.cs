@@ -114,29 +114,21 @@ namespace Android.Host
 			throw new ArgumentException("no view " + idName + " on the screen");
 		}
 
-		static IEnumerable<View> Shown(View v)
+		/// <summary>The view and the shown views inside it, in the screen's order; a list's rows only if asked.</summary>
+		static IEnumerable<View> Shown(View v, bool rows = true)
 		{
 			if (v.Visibility != ViewStates.Visible) yield break;
 			yield return v;
-			if (v is ViewGroup g)
+			if (v is ViewGroup g && (rows || v is not AdapterView))
 				foreach (var c in g.Children.ToList())
-					foreach (var d in Shown(c)) yield return d;
+					foreach (var d in Shown(c, rows)) yield return d;
 		}
 
 		/// <summary>The views with no id name that take taps (the app makes them in code), in the screen's order.</summary>
 		static List<View> Handles()
 		{
 			var roots = new[] { Device.Top?.ContentView }.Concat(Device.TopDialogs.Select(d => d.ContentView)).Where(r => r != null);
-			return roots.SelectMany(Tappable).ToList();
-		}
-
-		static IEnumerable<View> Tappable(View v)
-		{
-			if (v.Visibility != ViewStates.Visible) yield break;
-			if (Name(v) == null && Device.TakesTaps(v)) yield return v;
-			if (v is ViewGroup g && v is not AdapterView)
-				foreach (var c in g.Children.ToList())
-					foreach (var d in Tappable(c)) yield return d;
+			return roots.SelectMany(r => Shown(r, rows: false)).Where(v => Name(v) == null && Device.TakesTaps(v)).ToList();
 		}
 
 		static string Name(View v) => v.Id > 0 ? ResourceTable.Name(v.Id) : null;

@@ -358,12 +358,12 @@ namespace Android.Host
 		/// <summary>Shows a notification; one posted again under the same id takes the earlier one's place.</summary>
 		public static void Notify(int id, Notification notification)
 		{
-			if (!notificationIds.TryGetValue(id, out var n) || Notifications[n] == null)
+			if (notificationIds.TryGetValue(id, out var n) && Notifications[n] != null) Notifications[n] = notification;
+			else
 			{
 				Notifications.Add(notification);
 				notificationIds[id] = n = Notifications.Count - 1;
 			}
-			Notifications[n] = notification;
 			Print("notification " + n + ": " + notification.Title + " | " + notification.Text);
 		}
 
