@@ -87,6 +87,24 @@ public abstract class AppTest : IDisposable
 
 	protected void Start(bool tablet = false) => Commands.Start(Data, tablet);
 
+	/// <summary>Fresh process, phone, English: this user signs in and the home screen opens (its quote left open).</summary>
+	protected void LogInPhone(string user = "user1", string password = "pass1")
+	{
+		Start();
+		Run("tap txtEnglish", $"type edittxtusername {user}", $"type edittxtpassword {password}", "tap loginbtn");
+		WaitFor(() => Top == "HomePageActivity");
+		Assert.True(Top == "HomePageActivity", Log);
+	}
+
+	/// <summary>Fresh process, tablet (Arabic): this user signs in and the home screen opens (its quote left open).</summary>
+	protected void LogInTablet(string user = "user1", string password = "pass1")
+	{
+		Start(tablet: true);
+		Run($"type EditTxtLoginUsername {user}", $"type EditTxtLoginPasswrd {password}", "tap BtnLoginTab");
+		WaitFor(() => Top == "HomeTabActivity");
+		Assert.True(Top == "HomeTabActivity", Log);
+	}
+
 	protected static void Run(params string[] lines)
 	{
 		foreach (var l in lines) Commands.Run(l);

@@ -17,9 +17,7 @@ public class AssessmentTests : AppTest
 	/// <summary>Fresh process, phone, English, user1; course 101 downloaded through its detail page into the table of contents.</summary>
 	void Download101()
 	{
-		Start();
-		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
-		WaitFor(() => Top == "HomePageActivity");
+		LogInPhone();
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1", "item ListProgramms 0", "item prgresslist 0", "tap LayoutVideoThmubnail");
 		WaitFor(() => Top == "TblofContentActivity");
 		Assert.True(Top == "TblofContentActivity", Log);

@@ -16,9 +16,7 @@ public class CourseTests : AppTest
 	/// <summary>Phone, English, logged in, through the side menu to the programme's course list.</summary>
 	void OpenCourseList(string user = "user1", string password = "pass1")
 	{
-		Start();
-		Run("tap txtEnglish", $"type edittxtusername {user}", $"type edittxtpassword {password}", "tap loginbtn");
-		WaitFor(() => Top == "HomePageActivity");
+		LogInPhone(user, password);
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1");
 		Assert.True(Top == "ProgrammsActivity", Log);
 		Run("item ListProgramms 0");
@@ -169,9 +167,7 @@ public class CourseTests : AppTest
 	[Fact]
 	public void TabletCourseDetailShowsCourseVideosAndBooklet()
 	{
-		Start(tablet: true);
-		Run("type EditTxtLoginUsername user1", "type EditTxtLoginPasswrd pass1", "tap BtnLoginTab");
-		WaitFor(() => Top == "HomeTabActivity");
+		LogInTablet();
 		Run("tap txtDissmiss", "tap imgfragment_slider");
 		Assert.Equal("PeresonalDevlopActivity", Top);
 		Run("item prgresslist 1");

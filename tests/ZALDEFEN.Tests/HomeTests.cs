@@ -13,23 +13,6 @@ public class HomeTests : AppTest
 {
 	public HomeTests(ServerFixture server) : base(server) { }
 
-	/// <summary>Fresh process, phone, English, user1 logged in through the sign-in screen; the quote of the day is left open.</summary>
-	void LogInPhone()
-	{
-		Start();
-		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
-		WaitFor(() => Top == "HomePageActivity");
-		Assert.True(Top == "HomePageActivity", Log);
-	}
-
-	void LogInTablet()
-	{
-		Start(tablet: true);
-		Run("type EditTxtLoginUsername user1", "type EditTxtLoginPasswrd pass1", "tap BtnLoginTab");
-		WaitFor(() => Top == "HomeTabActivity");
-		Assert.True(Top == "HomeTabActivity", Log);
-	}
-
 	[Fact]
 	public void PhoneHomeShowsProgrammeCoursesWithProgressAndQuoteOnce()
 	{

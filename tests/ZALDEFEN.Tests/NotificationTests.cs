@@ -13,14 +13,6 @@ public class NotificationTests : AppTest
 {
 	public NotificationTests(ServerFixture server) : base(server) { }
 
-	void LogInPhone(bool dismissQuote = true)
-	{
-		Start();
-		Run("tap txtEnglish", "type edittxtusername user1", "type edittxtpassword pass1", "tap loginbtn");
-		Until("started HomePageActivity");
-		if (dismissQuote) Run("tap txtDissmiss");
-	}
-
 	static string Token() => Android.Gms.Gcm.Iid.InstanceID.GetInstance(null).GetToken("YOUR_SENDER_ID", Android.Gms.Gcm.GoogleCloudMessaging.InstanceIdScope, null);
 
 	/// <summary>The subscriber token the server holds for this token, waited for (the service posts it from its worker thread).</summary>
@@ -40,6 +32,7 @@ public class NotificationTests : AppTest
 	public void PhoneHomeRegistersTokenForLoggedInUser()
 	{
 		LogInPhone();
+		Run("tap txtDissmiss");
 		Assert.Contains("service RegistrationIntentService", Log);
 		var saved = SavedToken(Token());
 		Assert.Equal(ZALDEFEN.Core.SQLClient.getInstance().GetAllUserInfo().UserId, (int)saved["UserId"]!);
@@ -50,9 +43,7 @@ public class NotificationTests : AppTest
 	[Fact]
 	public void TabletTokenRefreshRegistersTabletUser()
 	{
-		Start(tablet: true);
-		Run("type EditTxtLoginUsername user2", "type EditTxtLoginPasswrd pass2", "tap BtnLoginTab");
-		Until("started HomeTabActivity");
+		LogInTablet("user2", "pass2");
 		Device.Do(Android.Gms.Gcm.Iid.InstanceID.Refresh);
 		Assert.Contains("service RegistrationIntentService", Log);
 		var saved = SavedToken(Token());
@@ -62,7 +53,7 @@ public class NotificationTests : AppTest
 	[Fact]
 	public void PushMessageNotifiesAndOpensWorkingHome()
 	{
-		LogInPhone(dismissQuote: false);
+		LogInPhone();   // its quote left open
 		Run("push Exams open on Monday", "push Exams open on Tuesday");   // the same id: the later one takes its place
 		Assert.Contains("notification 0: Learning Portal | Exams open on Monday\nnotification 0: Learning Portal | Exams open on Tuesday", Log);
 		Run("notification 0");
@@ -103,7 +94,7 @@ public class NotificationTests : AppTest
 	public void CrashOnMainThreadRestartsHome()
 	{
 		LogInPhone();
-		Run("tap LayoutDashboardmenu", "item listView1 1");
+		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "item listView1 1");
 		Assert.Equal("ProgrammsActivity", Top);
 		Device.Post(() => throw new InvalidOperationException("boom"));
 		Run("wait 100");

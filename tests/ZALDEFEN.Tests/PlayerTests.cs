@@ -19,9 +19,7 @@ public class PlayerTests : AppTest
 	{
 		var (login, id) = Server.Register(new System.Text.Json.Nodes.JsonObject { ["_FirstName"] = "Rami", ["_LastName"] = "Aziz",
 			["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["Gender"] = "M" });
-		Start();
-		Run("tap txtEnglish", "type edittxtusername " + login, "type edittxtpassword pw1", "tap loginbtn");
-		WaitFor(() => Top == "HomePageActivity");
+		LogInPhone(login, "pw1");
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu");
 		if (tutorial) Run("tap imgTutorial 0");   // the switches of the menu's last two rows
 		if (autoPlay) Run("tap imgTutorial 1");

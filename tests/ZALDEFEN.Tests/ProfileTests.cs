@@ -17,11 +17,18 @@ public class ProfileTests : AppTest
 	/// <summary>Fresh process, phone, English; signs in and opens the profile from the side menu's header.</summary>
 	void OpenPhoneProfile(string user, string password)
 	{
-		Start();
-		Run("tap txtEnglish", "type edittxtusername " + user, "type edittxtpassword " + password, "tap loginbtn");
-		WaitFor(() => Top == "HomePageActivity");
+		LogInPhone(user, password);
 		Run("tap txtDissmiss", "tap LayoutDashboardmenu", "tap LayoutSidemenuTop");
 		Assert.True(Top == "EditProfileActivity", Log);
+	}
+
+	/// <summary>A small GIF in the data folder, as a picture the camera or gallery gives.</summary>
+	string Gif(string name)
+	{
+		var photo = Path.Combine(Data, name);
+		Directory.CreateDirectory(Data);
+		File.WriteAllBytes(photo, [.. "GIF89a"u8, 64, 0, 48, 0, 0, 0, 0, 0]);
+		return photo;
 	}
 
 	JsonNode ServerUser(int id) => JsonNode.Parse(Server.State())!["users"]!.AsArray().First(u => (int)u!["_UserId"]! == id)!;
@@ -43,9 +50,7 @@ public class ProfileTests : AppTest
 		Run("tap Layoutprofilejobprofile", "item jobtitlelistview 1");
 		Run("tap Layoutprofilecountry", "type editsearch east", "item countryList 0");
 		Run("tap ImgToggleQuotation");
-		var photo = Path.Combine(Data, "me.gif");
-		Directory.CreateDirectory(Data);
-		File.WriteAllBytes(photo, [.. "GIF89a"u8, 64, 0, 48, 0, 0, 0, 0, 0]);
+		var photo = Gif("me.gif");
 		Run("tap ImgvwJobProfile", "tap btnDialogTwo", "pick " + photo);
 		screen = Screen;
 		Assert.Contains("TxtEditJobProfile TextView \"Bus Driver\"", screen);
@@ -171,9 +176,7 @@ public class ProfileTests : AppTest
 		var (login, id) = Server.Register(new JsonObject { ["_FirstName"] = "Omar", ["_LastName"] = "Saleh", ["_FirstNameAR"] = "عمر",
 			["_LastNameAR"] = "صالح", ["_ValidFrom"] = "2025-01-01", ["_ValidTo"] = "2027-12-31", ["BirthDate"] = "1990-01-01", ["Mobile"] = "0501112222",
 			["CountryRef"] = "1", ["JobTitleID"] = "1", ["Gender"] = "M", ["Thumbnail"] = "", ["City"] = "Port Town" });
-		Start(tablet: true);
-		Run("type EditTxtLoginUsername " + login, "type EditTxtLoginPasswrd pw1", "tap BtnLoginTab");
-		WaitFor(() => Top == "HomeTabActivity");
+		LogInTablet(login, "pw1");
 		Run("tap txtDissmiss", "tap menu", "tap LayoutSidemenuTop");
 		Assert.True(Top == "ProfileTabActivity", Log);
 		return id;
@@ -192,9 +195,7 @@ public class ProfileTests : AppTest
 		Run("tap txtDOBedit", "date 1988-11-02", "dialog 0");
 		Assert.Contains("txtDOBedit TextView \"" + new DateTime(1988, 11, 2).ToString("d") + "\"", Screen);
 		Run("tap profilefirstname", "item jobtitlelistview 3", "tap profilecountry", "item countryList 3");
-		var photo = Path.Combine(Data, "tab.gif");
-		Directory.CreateDirectory(Data);
-		File.WriteAllBytes(photo, [.. "GIF89a"u8, 64, 0, 48, 0, 0, 0, 0, 0]);
+		var photo = Gif("tab.gif");
 		Run("tap bankaccountadd", "tap btnchoosephoto", "pick " + photo);
 		screen = Screen;
 		Assert.Contains("txteditjobprofile TextView \"متدرب\"", screen);
