@@ -39,6 +39,7 @@ namespace ZALDEFEN
 		public PagerIndicator homeIndicator2;
 		public homescreenFragmentAdapter2 HomeAdapter2;
 		string userid;
+		System.Action profileRefresh, profileTabRefresh;
 		protected override void OnCreate(Bundle savedInstanceState)
 		{
 			// base.OnCreate and RequestWindowFeature run only once per instance, and the title
@@ -85,16 +86,18 @@ namespace ZALDEFEN
 				userid = userInfo.UserId.ToString ();
 			}
 			SetUserInfo ();
-			// These handlers are added on every OnCreate and never removed, so each menu activity
-			// keeps refreshing its header after profile edits.
-			EditProfileActivity.ProfileRefresh += delegate {
+			// These handlers refresh the header after profile edits; each OnCreate replaces this
+			// activity's own, and OnDestroy removes them.
+			EditProfileActivity.ProfileRefresh -= profileRefresh;
+			EditProfileActivity.ProfileRefresh += profileRefresh = delegate {
 				userInfo= SQLClient.getInstance().GetAllUserInfo();
 				if (userInfo!= null) {
 					userid = userInfo.UserId.ToString ();
 				}
 				SetUserInfo ();
 			};
-			ProfileTabActivity.ProfileTabRefresh += delegate {
+			ProfileTabActivity.ProfileTabRefresh -= profileTabRefresh;
+			ProfileTabActivity.ProfileTabRefresh += profileTabRefresh = delegate {
 				userInfo= SQLClient.getInstance().GetAllUserInfo();
 				if (userInfo!= null) {
 					userid = userInfo.UserId.ToString ();
@@ -284,6 +287,13 @@ namespace ZALDEFEN
 		{
 			base.OnResume();
 			LayoutSidemenuTop.Enabled=true ;
+		}
+
+		protected override void OnDestroy()
+		{
+			EditProfileActivity.ProfileRefresh -= profileRefresh;
+			ProfileTabActivity.ProfileTabRefresh -= profileTabRefresh;
+			base.OnDestroy();
 		}
 	}
 }

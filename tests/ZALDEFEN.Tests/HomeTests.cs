@@ -76,6 +76,8 @@ public class HomeTests : AppTest
 		Assert.True(Top == "HelpSupportActivity", Log);
 		Run("back");
 		Assert.Equal("InformationActivity", Top);
+		var refresh = (Action)typeof(EditProfileActivity).GetField("ProfileRefresh", BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null)!;
+		Assert.Equal(Device.Stack.Count(a => a is SideMenuClass), refresh.GetInvocationList().Length);   // the closed screens' are gone
 		Run("tap side_menu", "tap LayoutSidemenuTop");
 		Assert.Contains("started EditProfileActivity", Log);
 	}
