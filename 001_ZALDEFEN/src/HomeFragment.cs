@@ -64,19 +64,19 @@ namespace ZALDEFEN {
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             var item = ListInfoItems[position];
-            // Text, image and mirroring are set only when a new row view is inflated.
+            // A row view is inflated once; text, image and mirroring are set on every bind.
             if (convertView == null)
             {
                 convertView = context.LayoutInflater.Inflate(Resource.Layout.Demopostlayout, null);
-                 convertView.FindViewById<TextView>(Resource.Id.demopostTextview).Text = item.Info_Title;
-                
-                  ImageView slidingimg = convertView.FindViewById<ImageView>(Resource.Id.ImageDemopost);
-                  slidingimg.SetImageResource(item.Info_img);
-                CommanAndroidClass.LanguagePref(context, convertView);
-                // Mirrors the image for right-to-left languages; 0 keeps it unmirrored for
-                // English.
-                slidingimg.RotationY = CommanAndroidClass.checkLanguage() ? 0 : 180;
             }
+            convertView.FindViewById<TextView>(Resource.Id.demopostTextview).Text = item.Info_Title;
+
+            ImageView slidingimg = convertView.FindViewById<ImageView>(Resource.Id.ImageDemopost);
+            slidingimg.SetImageResource(item.Info_img);
+            CommanAndroidClass.LanguagePref(context, convertView);
+            // Mirrors the image for right-to-left languages; 0 keeps it unmirrored for
+            // English.
+            slidingimg.RotationY = CommanAndroidClass.checkLanguage() ? 0 : 180;
             return convertView;
         }
     }
@@ -217,17 +217,27 @@ namespace ZALDEFEN {
        /// order for Positionoflayout to index correctly.
        /// </summary>
        private List<ZALDEFEN.Models.Programms> programmsData = Core.SQLClient.getInstance().GetProgramms();
-        public HomeFragment2(int layoutposition, Android.App.Activity context)
+        public HomeFragment2() { }
+        public HomeFragment2(int layoutposition, Android.App.Activity context) : this(layoutposition)
         {
             this.context = context;
-            Positionoflayout = layoutposition;
         }
+        /// <summary>
+        /// The position also goes into the arguments, which the system keeps when it re-creates
+        /// the fragment with the empty constructor; the context is then its activity.
+        /// </summary>
         public HomeFragment2(int layoutposition)
         {
             Positionoflayout = layoutposition;
+            Arguments = new Bundle();
+            Arguments.PutInt("Positionoflayout", layoutposition);
         }
         public override View OnCreateView(LayoutInflater inflater, Android.Views.ViewGroup container, Bundle savedInstanceState)
         {
+            if (context == null)
+                context = Activity;
+            if (Arguments != null)
+                Positionoflayout = Arguments.GetInt("Positionoflayout");
             View view = inflater.Inflate(Resource.Layout.homescreenfragment_layout, null);
             CommanAndroidClass.LanguagePref(context,view);
             // The direction is LTR only when the stored language string equals the English enum
