@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -69,7 +71,7 @@ namespace ZALDEFEN
             Utility.GetCourseBitmapAsync("", this.Activity, _newsHeaderLst[Positionoflayout].ThumbnailUrl).ContinueWith((t) =>
             {
                 hmimgbackBtn.SetImageBitmap(t.Result);
-            });
+            }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
 
             return view;
         }
