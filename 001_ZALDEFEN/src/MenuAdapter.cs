@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Android.Widget;
 using Android.Graphics.Drawables;
 using Android.Views;
@@ -18,6 +19,8 @@ namespace ZALDEFEN
     {
         string[] menuItems;
         private Activity context;
+        // The toggle handler each row view holds, so a rebind replaces it instead of adding one.
+        readonly Dictionary<View, EventHandler> toggleHandlers = new Dictionary<View, EventHandler>();
 
         public MenuAdapter(Activity context, string[] menuItems)
         {
@@ -69,6 +72,8 @@ namespace ZALDEFEN
 
             // Reset on every bind, because a recycled view may come from a toggle row.
             imgTutorial.Visibility = ViewStates.Invisible;
+            if (toggleHandlers.Remove(imgTutorial, out EventHandler oldHandler))
+                imgTutorial.Click -= oldHandler;
             string tutoral = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.GetString(Resource.String.menu_sett_tutorial);
             // Rows are matched by their displayed text against localized string resources, so menu
             // labels must equal those resources exactly in the current language.
@@ -84,7 +89,7 @@ namespace ZALDEFEN
                 {
                     imgTutorial.SetImageResource(Resource.Drawable.toggleoff);
                 }
-                imgTutorial.Click += delegate (object sender, EventArgs e)
+                imgTutorial.Click += toggleHandlers[imgTutorial] = delegate (object sender, EventArgs e)
                 {
                     // Reads the stored value again rather than the captured one, so each tap flips
                     // what is persisted. The image changes first, then the new value is written.
@@ -116,7 +121,7 @@ namespace ZALDEFEN
                 {
                     imgTutorial.SetImageResource(Resource.Drawable.toggleoff);
                 }
-                imgTutorial.Click += delegate (object sender, EventArgs e)
+                imgTutorial.Click += toggleHandlers[imgTutorial] = delegate (object sender, EventArgs e)
                 {
                     IsChecked = !ZALDEFEN.Core.Util.GetCachedItemValue<bool>("AutoPlaySilds");
                     if (IsChecked)
