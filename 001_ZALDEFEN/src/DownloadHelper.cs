@@ -78,6 +78,12 @@ namespace ZALDEFEN
                 CancelDownlaodAsync();
                 return 0;
             }
+            finally
+            {
+                stream?.Dispose();
+                ms?.Dispose();
+                client.Dispose();
+            }
         }
         public static void CancelDownlaodAsync()
         {
@@ -91,8 +97,8 @@ namespace ZALDEFEN
 
 
         /// <summary>
-        /// Downloads the whole file to path and returns a byte count; progress handlers are
-        /// attached only after the download has finished.
+        /// Downloads the whole file to path, reporting progress as it goes, and returns the bytes
+        /// received.
         /// </summary>
         public static  async Task<int> DownloadFileAsync(string url,string path, IProgress<DownloadBytesProgress> progessReporter)
         {
@@ -113,21 +119,19 @@ namespace ZALDEFEN
                     File.WriteAllBytes(path, bytes);
                 }
             };
-            await wc.DownloadDataTaskAsync(downloadUri);
 
             //2. use DownloadProgress
             wc.DownloadProgressChanged += (object sender, DownloadProgressChangedEventArgs e) =>
             {
                 if (progessReporter != null && !isDownloadFinished)
                 {
-                    receivedBytes += (int)e.BytesReceived;
+                    receivedBytes = (int)e.BytesReceived;
                     DownloadBytesProgress progress = new DownloadBytesProgress(url, (int)e.BytesReceived, (int)e.TotalBytesToReceive);
                     progessReporter.Report(progress);
                     isDownloadFinished |= e.ProgressPercentage == 100;
                 }
             };
-            // The progress handler was attached after the await, so this count is 0 unless a later
-            // event arrives.
+            await wc.DownloadDataTaskAsync(downloadUri);
             return receivedBytes;
         }
     }
