@@ -133,7 +133,7 @@ namespace ZALDEFEN
 					// values when the data is read back.
 					settings.DefaultValueHandling = DefaultValueHandling.Populate;
 
-					CourseProgramDataJSON = JsonConvert.SerializeObject(CourseProgramData, settings);
+					CourseProgramDataJSON = JsonConvert.SerializeObject(value, settings);
 				}
 				catch(Exception ex)
 				{
