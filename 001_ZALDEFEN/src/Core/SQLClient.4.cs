@@ -13,8 +13,10 @@ namespace ZALDEFEN.Core
         //----------------------------Clip Operations--------------------
         public BulletPointVideo GetBulletPointVideo(int BulletPointId)
         {
-            // This is the only query here that runs outside the lock on conn.
-            return conn.Table<BulletPointVideo>().Where(c => c.BulletPointId == BulletPointId).FirstOrDefault();
+            lock (conn)
+            {
+                return conn.Table<BulletPointVideo>().Where(c => c.BulletPointId == BulletPointId).FirstOrDefault();
+            }
         }
        
 

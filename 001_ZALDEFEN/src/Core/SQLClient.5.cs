@@ -126,12 +126,12 @@ namespace ZALDEFEN.Core
             }
         }
 
-        /// <summary>
-        /// This insert runs without taking the lock on conn, unlike the other writes here.
-        /// </summary>
         public int SaveProgram(Programms program)
         {
-            return conn.Insert(program);
+            lock (conn)
+            {
+                return conn.Insert(program);
+            }
         }
 
         /// <summary>
@@ -160,8 +160,8 @@ namespace ZALDEFEN.Core
         }
 
         /// <summary>
-        /// The read runs under the lock, but the update after it does not, so another thread can
-        /// change the row in between. Returns 0 when courseID has no row.
+        /// The read and the update run under one lock, so another thread cannot change the row in
+        /// between. Returns 0 when courseID has no row.
         /// </summary>
         public int UpdateProgram(string courseID, string notesMsg)
         {
@@ -170,13 +170,13 @@ namespace ZALDEFEN.Core
             {
                 userProgramms = conn.Table<Programms>()
                .Where(v => v.courseid == courseID).ToList();
-            }
 
-            if (userProgramms.Count > 0)
-            {
-                var program = userProgramms[0];
-                program.Notes = notesMsg;
-                return conn.Update(program);
+                if (userProgramms.Count > 0)
+                {
+                    var program = userProgramms[0];
+                    program.Notes = notesMsg;
+                    return conn.Update(program);
+                }
             }
             return 0;
         }
@@ -391,12 +391,12 @@ namespace ZALDEFEN.Core
             }
         }
 
-        /// <summary>
-        /// Reads the table without taking the lock on conn.
-        /// </summary>
         public List<TableOfContents> GetAllTableOfContentsList()
         {
+            lock (conn)
+            {
                return conn.Table<TableOfContents>().ToList();
+            }
         }
         /// <summary>
         /// Returns only the first table of contents for the course, or null when the course has

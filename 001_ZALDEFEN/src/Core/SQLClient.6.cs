@@ -15,21 +15,21 @@ namespace ZALDEFEN.Core
         public int UpdateContentIndex(int courseId, int number, string type, int currentSlideNumber)
         {
             List<ContentIndex> tableContentIndex;
-            // The read is done under the lock, but the lock is released before the write below, so
-            // another thread can change or delete the row in between.
+            // The read and the write below run under one lock, so another thread cannot change or
+            // delete the row in between.
             lock (conn)
             {
                 tableContentIndex = conn.Table<ContentIndex>().Where(c => c.CourseId == courseId && c.number == number).ToList();
-            }
 
-            if (tableContentIndex.Count > 0)
-            {
-                var objContentIndex = tableContentIndex.First();
-                objContentIndex.Type = type;
-                objContentIndex.currentSlideNumber = currentSlideNumber;
-                // Calls the UpdateContentIndex(ContentIndex) overload, which takes the lock again
-                // on its own.
-                return UpdateContentIndex(objContentIndex);
+                if (tableContentIndex.Count > 0)
+                {
+                    var objContentIndex = tableContentIndex.First();
+                    objContentIndex.Type = type;
+                    objContentIndex.currentSlideNumber = currentSlideNumber;
+                    // Calls the UpdateContentIndex(ContentIndex) overload, which takes the lock again;
+                    // the lock is re-entrant on the same thread.
+                    return UpdateContentIndex(objContentIndex);
+                }
             }
             return 0;
         }
@@ -473,32 +473,37 @@ namespace ZALDEFEN.Core
             }
         }
 
-        /// <summary>
-        /// Runs without taking the lock, unlike the other accessors in this class.
-        /// </summary>
         public List<TrueFalse> GetTrueFalseByCourseID(int CourseID)
         {
-            var trueFalse = conn.Table<TrueFalse>().Where(t => t.CourseId == CourseID).ToList();
-            return trueFalse;
+            lock (conn)
+            {
+                var trueFalse = conn.Table<TrueFalse>().Where(t => t.CourseId == CourseID).ToList();
+                return trueFalse;
+            }
         }
 
         /// <summary>
-        /// Runs without taking the lock; returns an empty list when the course has no
-        /// fill-in-the-blanks rows.
+        /// Returns an empty list when the course has no fill-in-the-blanks rows.
         /// </summary>
         public List<FillInBlanks> GetFillInBlanksByCourseID(int CourseID)
         {
-            var trueFalse = conn.Table<FillInBlanks>().Where(t => t.CourseId == CourseID).ToList();
-            return trueFalse;
+            lock (conn)
+            {
+                var trueFalse = conn.Table<FillInBlanks>().Where(t => t.CourseId == CourseID).ToList();
+                return trueFalse;
+            }
         }
 
         /// <summary>
-        /// Runs without taking the lock; returns an empty list when the course has no MMCQ rows.
+        /// Returns an empty list when the course has no MMCQ rows.
         /// </summary>
         public List<MMCQ> GetMMCQByCourseID(int CourseID)
         {
-            var trueFalse = conn.Table<MMCQ>().Where(t => t.CourseId == CourseID).ToList();
-            return trueFalse;
+            lock (conn)
+            {
+                var trueFalse = conn.Table<MMCQ>().Where(t => t.CourseId == CourseID).ToList();
+                return trueFalse;
+            }
         }
     }
 }
