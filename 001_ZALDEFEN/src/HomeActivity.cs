@@ -144,7 +144,7 @@ namespace ZALDEFEN
             base.OnResume();
 
             SideMenuClass._listposition = 0;
-            if (SlidingMenu != null && SlidingMenu.IsSecondaryMenuShowing)
+            if (SlidingMenu != null && SlidingMenu.IsMenuShowing)
             {
                 SlidingMenu.Toggle(false);
             }
@@ -285,7 +285,8 @@ namespace ZALDEFEN
                         poLayoutView.AddView(inlfaterView);
                     }
             }
-            catch (System.Exception) { }
+            catch (System.Exception ex)
+            { Console.Error.WriteLine(Class.SimpleName + "-->SetCourseData--> \n" + ex);}
         }
     }
 }

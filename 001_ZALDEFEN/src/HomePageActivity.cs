@@ -142,7 +142,7 @@ namespace ZALDEFEN
         {
             base.OnResume();
             _listposition = 0;
-            if (SlidingMenu != null && SlidingMenu.IsSecondaryMenuShowing)
+            if (SlidingMenu != null && SlidingMenu.IsMenuShowing)
             {
                 SlidingMenu.Toggle(false);
             }

@@ -25,6 +25,7 @@ namespace SlidingMenuSharp
 		public float FadeDegree { get; set; }
 
 		/// <summary>Whether the menu is open: the app reads it to close the menu on resume and on back.</summary>
+		public bool IsMenuShowing => open;
 		public bool IsSecondaryMenuShowing => open;
 
 		public event EventHandler Opened;
