@@ -114,9 +114,10 @@ namespace ZALDEFEN
 				CommanAndroidClass.OnPageBack(this);
             };
             ButtonNext.Click += (sender, e) => {
-				// All three fields must be non-empty before sending; otherwise the help and
-				// inquiry toasts are shown together.
-				if(TxtEditHelpThread.Text != "" && this.txtChooseLabel.Text != "" && this.TxteditHelpMsg.Text != ""){
+				// Both text fields must be non-empty and an inquiry type chosen (the label no longer
+				// shows "choose here") before sending; otherwise the help and inquiry toasts are
+				// shown together.
+				if(TxtEditHelpThread.Text != "" && this.txtChooseLabel.Text != this.Resources.GetString(Resource.String.choose_here) && this.TxteditHelpMsg.Text != ""){
 					if(CommanAndroidClass.IsNetworkAvailable){
 						var mDialog = new ProgressDialog(this);
 						mDialog.SetMessage(this.Resources.GetString(Resource.String.please_wait));

@@ -110,15 +110,18 @@ public class ProfileTests : AppTest
 		Assert.Contains("L-448120", screen);
 		Run("tap LayoutDriverBack", "tap LayoutProfileMenu", "item listView1 3");
 		Assert.Equal("HelpSupportActivity", Top);
-		Run("tap ButtonNext");
+		const string message = "The video stops, then starts? 50% / #2";
+		Run("type TxtEditHelpThread Video", "type TxteditHelpMsg " + message, "tap ButtonNext");   // no inquiry type chosen yet
 		Assert.Contains("toast: Please enter a subject and a message.\nPlease choose an inquiry type.", Log);
 		Run("tap LayoutInquiry");
 		WaitFor(() => Top == "InquiryTypeActivity");
 		Run("item lvInquiryList 1");
 		Assert.Contains("txtChooseLabel TextView \"Technical problem\"", Screen);
-		Run("type TxtEditHelpThread Video", "type TxteditHelpMsg The video stops, then starts", "tap ButtonNext");
+		Run("tap ButtonNext");
 		for (int i = 0; i < 50 && !Server.State().Contains("The video stops"); i++) Run("wait 100");
-		Assert.Contains("Technical problem", JsonNode.Parse(Server.State())!["support"]!.ToJsonString(new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+		var support = JsonNode.Parse(Server.State())!["support"]!.ToJsonString(new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+		Assert.Contains("Technical problem", support);
+		Assert.Contains("\"Message\":\"" + message + "\"", support);
 
 		Device.Do(() => Device.Top.StartActivity(new Android.Content.Intent(Device.Top, typeof(FAQsActivity))));
 		Assert.Equal("FAQsActivity", Top);

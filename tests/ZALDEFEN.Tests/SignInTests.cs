@@ -96,13 +96,13 @@ public class SignInTests : AppTest
 		Run("item countryList 0");
 		Assert.Equal("RegisterationActivity", Top);
 		Assert.Contains("Txtcountry TextView \"Southland\"", Screen);
-		Run("type EditTxtFirstname Ann", "type EditTxtLastname Lee", "type EditTxtemail " + mail, "type EditTxtpassword pw9",
-			"type EditTxtConfirmpassword pw9", "type EditTxtmobilenumber 0501234567", "tap regbtnlayout");
+		Run("type EditTxtFirstname Ann", "type EditTxtLastname Lee", "type EditTxtemail " + mail, "type EditTxtpassword pw#9",
+			"type EditTxtConfirmpassword pw#9", "type EditTxtmobilenumber 0501234567", "tap regbtnlayout");
 		Until("dialog: Your account has been created");
 		Assert.Contains(mail, Server.State());
 		Run("dialog 0");
 		Assert.Equal("LogInActivity", Top);
-		Run("type edittxtusername " + mail, "type edittxtpassword pw9", "tap loginbtn");
+		Run("type edittxtusername " + mail, "type edittxtpassword pw#9", "tap loginbtn");
 		Until("started HomePageActivity");
 	}
 

@@ -82,7 +82,7 @@ namespace ZALDEFEN.Core
 
 
 
-                var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/ValidateUser({"+ username + "},{"+ password + "},{"+ env + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
+                var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/ValidateUser({"+ Uri.EscapeDataString(username) + "},{"+ Uri.EscapeDataString(password) + "},{"+ env + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
 				jObj = JObject.Parse(response.ToString());
                 if (jObj["Result"].ToString() == "success")
@@ -397,7 +397,7 @@ namespace ZALDEFEN.Core
 			try
 			{
 				var httpclient = new HttpClient();
-				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/SupportMsg({"+ userId + "},{"+ subject+"},{"+ enquiryType+"},{"+ message+"},{"+ env+"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
+				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/SupportMsg({"+ userId + "},{"+ Uri.EscapeDataString(subject)+"},{"+ Uri.EscapeDataString(enquiryType)+"},{"+ Uri.EscapeDataString(message)+"},{"+ env+"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				return response.ToString();
 			}
 			catch(Exception ex)
@@ -427,7 +427,7 @@ namespace ZALDEFEN.Core
 			try
 			{
 				var httpclient = new HttpClient();
-				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/RecoverPassword({"+ email+"},{"+ env+"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
+				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/RecoverPassword({"+ Uri.EscapeDataString(email)+"},{"+ env+"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				return response.ToString();
 			}
 			catch (Exception ex)
@@ -475,7 +475,7 @@ namespace ZALDEFEN.Core
 
 				Console.WriteLine("URL : "+RestServiceBaseAddress + "/SetNotes("+ courseId + "," + userID + ","+ noteMsg +"," + env + ")");
 
-				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/SetNotes(" + courseId + "," + userID + ","+ (string.IsNullOrEmpty(noteMsg)?" ":noteMsg) + "," + env  + " )").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
+				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/SetNotes(" + courseId + "," + userID + ","+ Uri.EscapeDataString(string.IsNullOrEmpty(noteMsg)?" ":noteMsg) + "," + env  + " )").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				return response.ToString();
 			}
 			catch (Exception ex)
