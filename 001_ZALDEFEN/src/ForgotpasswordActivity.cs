@@ -120,30 +120,38 @@ namespace ZALDEFEN
 
                     try
                     {
-                        // Task.Run returns once RecoverPassword has been started, so the finally
-                        // block can dismiss the dialog before the server reply arrives.
+                        // The awaited task ends once the reply has been passed to the UI thread, so
+                        // the finally block dismisses the dialog after the server reply arrives.
                         await Task.Run(() =>
                         {
                             // The reply is handled in ContinueWith on another thread; its
                             // exceptions do not reach the catch block below.
-                            ZALDEFEN.Core.APIClient.getInstance().RecoverPassword(TxtEditMail.Text, "2").ContinueWith(t =>
+                            return ZALDEFEN.Core.APIClient.getInstance().RecoverPassword(TxtEditMail.Text, "2").ContinueWith(t =>
                             {
                                 RunOnUiThread(() =>
                                 {
-                                    // Toasts touch views, so the reply is parsed and shown on the
-                                    // UI thread.
-                                    JObject result = JObject.Parse(t.Result);
-
-                                    // Replies whose Result is neither success nor failure show
-                                    // nothing.
-                                    if (result["Result"].ToString() == "success")
+                                    try
                                     {
-                                        Toast.MakeText(this, "Mail Sent" + result["successMsg"], ToastLength.Short).Show();
+                                        // Toasts touch views, so the reply is parsed and shown on the
+                                        // UI thread; a failed request or a reply that can't be read
+                                        // shows the retry message.
+                                        JObject result = JObject.Parse(t.Result);
+
+                                        // Replies whose Result is neither success nor failure show
+                                        // nothing.
+                                        if (result["Result"].ToString() == "success")
+                                        {
+                                            Toast.MakeText(this, "Mail Sent" + result["successMsg"], ToastLength.Short).Show();
+                                        }
+                                        else if (result["Result"].ToString() == "failure")
+                                        {
+
+                                            Toast.MakeText(this, "Oops..." + result["errorMsg"], ToastLength.Short).Show();
+                                        }
                                     }
-                                    else if (result["Result"].ToString() == "failure")
+                                    catch (Exception)
                                     {
-
-                                        Toast.MakeText(this, "Oops..." + result["errorMsg"], ToastLength.Short).Show();
+                                        Toast.MakeText(this, "Please try after some time", ToastLength.Short).Show();
                                     }
                                 });
                             });

@@ -185,8 +185,8 @@ namespace ZALDEFEN
                {
                    try
                    {
-                       // A reply that fails to parse falls into the empty catch and only the
-                       // dialog is dismissed.
+                       // A failed request or a reply that fails to parse falls into the catch,
+                       // which asks the user to try again.
                        JObject result = JObject.Parse(t.Result);
                       
                        if (result["Result"].ToString() == "success")
@@ -205,7 +205,7 @@ namespace ZALDEFEN
                    }
                    catch
                    {
-
+                       AlertDialogClass.ShowAlert(this, Resources.GetString(Resource.String.tryagain), "OK", null, HandleClicked);
                    }
                    finally
                    {

@@ -11,6 +11,15 @@ public class SignInTests : AppTest
 {
 	public SignInTests(ServerFixture server) : base(server) { }
 
+	/// <summary>Runs these steps with the server out of reach.</summary>
+	static void Offline(Action steps)
+	{
+		var proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+		try { steps(); }
+		finally { HttpClient.DefaultProxy = proxy; }
+	}
+
 	/// <summary>Phone start, switched to English so the messages read in English.</summary>
 	void StartPhoneInEnglish()
 	{
@@ -114,6 +123,9 @@ public class SignInTests : AppTest
 		Assert.Contains("toast: Please fill in all fields.", Log);
 		Assert.Equal("RegisterationActivity", Top);
 		Assert.DoesNotContain("x@mail.example", Server.State());
+		Run("type EditTxtLastname Lee", "type EditTxtpassword pw9", "type EditTxtConfirmpassword pw9", "type EditTxtmobilenumber 0501234567");
+		Offline(() => { Run("tap regbtnlayout"); Until("dialog: Please try again."); });
+		Assert.Equal("RegisterationActivity", Top);
 	}
 
 	[Fact]
@@ -133,6 +145,7 @@ public class SignInTests : AppTest
 		Assert.Contains("toast: Please fill in all fields.", Log);
 		Run("type TxtEditMail nobody@mail.example", "tap BtnResendPasswrd");
 		Until("toast: Oops...");
+		Offline(() => { Run("tap BtnResendPasswrd"); Until("toast: Please try after some time"); });
 		Assert.Equal("ForgotpasswordActivity", Top);
 	}
 
