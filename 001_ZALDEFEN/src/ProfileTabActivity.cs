@@ -307,7 +307,7 @@ namespace ZALDEFEN
 					{
 					if (CommanAndroidClass.IsNetworkAvailable)
 					{
-						if (TxtEditFirstName.Text != "" && TxtEditLastName.Text != "" && TxtEditEmail.Text != "" && TxtEditPassword.Text != "" && TxtEditConfirmPassword.Text != "" && TxtEditMobileNumber.Text != "")
+						if (TxtEditFirstName.Text != "" && TxtEditLastName.Text != "" && TxtEditEmail.Text != "" && TxtEditPassword.Text != "" && TxtEditConfirmPassword.Text != "" && TxtEditMobileNumber.Text != "" && TxtEditPassword.Text == TxtEditConfirmPassword.Text)
 						{
 							OnTextDisable();
 							try

@@ -207,6 +207,8 @@ public class ProfileTests : AppTest
 
 		Run("type txtLoginemailedit", "tap profiledonemark", "type txtLoginemailedit " + ServerUser(id)["_Email"]);   // the code's own check
 		Assert.Contains("toast: Please fill in the mandatory fields.\nPasswords do not match.", Log);
+		Run("type txtconfirmpasswordedit pw2", "tap profiledonemark", "type txtconfirmpasswordedit pw1");
+		Assert.Equal(3, Log.Split("toast: Please fill in the mandatory fields.\nPasswords do not match.").Length);
 		Run("tap profiledonemark");
 		Until("toast: SuccessYour profile has been updated");
 		var user = ServerUser(id);
