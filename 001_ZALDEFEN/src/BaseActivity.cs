@@ -124,9 +124,9 @@ namespace ZALDEFEN
         /// <param name="newConfig"></param>
         public override void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
         {
-            // Any configuration change is forced to Arabic with its right-to-left layout
+            // Any configuration change is put back to the selected language and its layout
             // direction, whatever language the new configuration carries.
-            Java.Util.Locale locale = new Java.Util.Locale("ar");
+            Java.Util.Locale locale = CommanAndroidClass.checkLanguage() ? Java.Util.Locale.Us : new Java.Util.Locale("ar");
             newConfig.SetLocale(locale);
             newConfig.SetLayoutDirection(locale);
 

@@ -73,18 +73,18 @@ namespace ZALDEFEN
 		}
 
 		/// <summary>
-		/// The notify is posted to the UI thread because this can be called from the filter's
-		/// worker thread.
+		/// The reset and notify are posted to the UI thread because this can be called from the
+		/// filter's worker thread.
 		/// </summary>
 		public void ResetSearch()
 		{
-			MatchItems = AllItems;
-			_activity.RunOnUiThread(() => { NotifyDataSetChanged(); });
+			_activity.RunOnUiThread(() => { MatchItems = AllItems; NotifyDataSetChanged(); });
 		}
 
 		class SuggestionsFilter : Filter	
 		{
 			private readonly ContryListAdapter _adapter;
+			Country[] matchItems;
 
 			public SuggestionsFilter(ContryListAdapter adapter) : base()
 			{
@@ -92,8 +92,8 @@ namespace ZALDEFEN
 			}
 
 			/// <summary>
-			/// The filter runs off the UI thread, yet it replaces MatchItems directly. The Values
-			/// it returns are not read by PublishResults.
+			/// The filter runs off the UI thread, so it keeps the matches for PublishResults, which
+			/// replaces MatchItems on the UI thread; a set Values marks that there are matches to show.
 			/// </summary>
 			protected override FilterResults PerformFiltering(Java.Lang.ICharSequence constraint)
 			{
@@ -110,7 +110,7 @@ namespace ZALDEFEN
 						matchList.Add(item);
 					}
 
-					_adapter.MatchItems = matchList.ToArray();
+					matchItems = matchList.ToArray();
 
 					Java.Lang.Object[] matches = new Java.Lang.Object[matchList.Count];
 					for (int i = 0; i < matchList.Count; i++)
@@ -130,6 +130,8 @@ namespace ZALDEFEN
 
 			protected override void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results)
 			{
+				if (results.Values != null)
+					_adapter.MatchItems = matchItems;
 				_adapter.NotifyDataSetChanged();
 			}
 		}

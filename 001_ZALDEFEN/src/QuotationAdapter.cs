@@ -79,14 +79,13 @@ namespace ZALDEFEN
             // not from this adapter's activity.
             if (CommanAndroidClass.Orientationflag())
             {
-                // GetDimension returns pixels, while TextSize treats the value as sp, so the
-                // resulting size is scaled by density a second time.
-                txtquotes.TextSize = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.GetDimension(ZALDEFEN.Resource.Dimension.sp_16);
+                // GetDimension returns pixels, so the size is set in pixels.
+                txtquotes.SetTextSize(Android.Util.ComplexUnitType.Px, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.GetDimension(ZALDEFEN.Resource.Dimension.sp_16));
             }
 
             else
             {
-                txtquotes.TextSize = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.GetDimension(ZALDEFEN.Resource.Dimension.sp_14);
+                txtquotes.SetTextSize(Android.Util.ComplexUnitType.Px, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.GetDimension(ZALDEFEN.Resource.Dimension.sp_14));
             }
 
            

@@ -22,7 +22,7 @@ namespace ZALDEFEN
 	[Activity(Theme = "@style/Theme.Splash", MainLauncher = true, NoHistory = true,ScreenOrientation =Android.Content.PM.ScreenOrientation.Portrait ,ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation)]
 	public class SplashActivity : BaseActivity
 	{
-		protected override void OnCreate(Bundle savedInstanceState)
+		protected override async void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
 			DisplayMetrics displayMetrics = Resources.DisplayMetrics;
@@ -80,9 +80,9 @@ namespace ZALDEFEN
 			ZALDEFEN.Core.Util.PutCachedItemValue("language", CommanAndroidClass.CurrentLanguage.Arabic.ToString());
 			CrossCurrentActivity.Current.Activity.Resources.UpdateConfiguration(con, CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics);
 
-			// Blocks the UI thread on .Result until the server answers. Returning here leaves the
-			// user on the update dialog and never opens login or home.
-			if (CommanAndroidClass.IsNetworkAvailable && ZALDEFEN.Core.APIClient.getInstance().ForceApplicationUpdate().Result)
+			// Waits for the server's answer off the UI thread. Returning here leaves the user on
+			// the update dialog and never opens login or home.
+			if (CommanAndroidClass.IsNetworkAvailable && await System.Threading.Tasks.Task.Run(() => ZALDEFEN.Core.APIClient.getInstance().ForceApplicationUpdate()))
 			{
 				string message = "ليتسنى لك استخدام التطبيق يرجى تحديث التطبيق لديك";
 				string title = "تحديث التطبيق";

@@ -370,8 +370,8 @@ namespace ZALDEFEN.Core
         }
 
         /// <summary>
-        /// Writes only when the key is new, the cached value is null, or the hash codes differ, so
-        /// storing the same value again skips the disk write; Value must not be null.
+        /// Writes only when the key is new, the cached value or Value is null, or the hash codes
+        /// differ, so storing the same value again skips the disk write.
         /// </summary>
         private static void PutCachedItemValue<T>(string Propertykey, object Value)
         {
@@ -379,7 +379,7 @@ namespace ZALDEFEN.Core
                 CachedItems = new Dictionary<string, object>();
             if (CachedItems.ContainsKey(Propertykey))
             {
-                if (CachedItems[Propertykey] == null || CachedItems[Propertykey].GetHashCode() != Value.GetHashCode())
+                if (CachedItems[Propertykey] == null || Value == null || CachedItems[Propertykey].GetHashCode() != Value.GetHashCode())
                 {
                     PutApplicationProperty<T>(Propertykey, Value);
                 }
