@@ -140,9 +140,9 @@ namespace ZALDEFEN
                 {
                      login = new Intent(this, typeof(LogInActivity));
                 }
-                // SetFlags replaces the flags, so only NewTask remains after the second call.
+                // SetFlags replaces the flags, so NewTask is added to ClearTop with AddFlags.
                 login.SetFlags(ActivityFlags.ClearTop);
-                login.SetFlags(ActivityFlags.NewTask);
+                login.AddFlags(ActivityFlags.NewTask);
                 StartActivity(login);
                 OverridePendingTransition(Resource.Animation.go_up, Resource.Animation.go_down);
 

@@ -207,9 +207,11 @@ namespace ZALDEFEN
                                 }
                                 catch
                                 {
-                                    // Any exception while handling the result only dismisses the
-                                    // dialog, so the spinner never stays stuck.
+                                    // Any exception while handling the result dismisses the
+                                    // dialog, so the spinner never stays stuck, and asks the user
+                                    // to try again.
                                     mDialog.Dismiss();
+                                    Toast.MakeText(this.ApplicationContext, this.Resources.GetString(Resource.String.tryagain), ToastLength.Short).Show();
                                 }
                             });
                         });
