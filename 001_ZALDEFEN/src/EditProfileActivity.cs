@@ -851,7 +851,7 @@ namespace ZALDEFEN
 		{
 			base.OnResume ();
 			if (SlidingMenu != null) {
-				if (SlidingMenu.IsSecondaryMenuShowing) {
+				if (SlidingMenu.IsMenuShowing) {
 					SlidingMenu.Toggle (false);
 				}
 			}

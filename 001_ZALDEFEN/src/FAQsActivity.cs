@@ -54,8 +54,8 @@ namespace ZALDEFEN
         protected override void OnResume()
         {
             base.OnResume();
-            // A secondary menu left open when leaving the screen is closed on return.
-            if (SlidingMenu.IsSecondaryMenuShowing)
+            // A menu left open when leaving the screen is closed on return.
+            if (SlidingMenu.IsMenuShowing)
             {
                 SlidingMenu.Toggle(false);
 

@@ -168,7 +168,7 @@ namespace ZALDEFEN
                 txtChooseLabel.Text = Util.selectedInquiryTag;
             }
 			// The menu is closed without animation so the screen never comes back with it open.
-			if(SlidingMenu.IsSecondaryMenuShowing)
+			if(SlidingMenu.IsMenuShowing)
 				SlidingMenu.Toggle(false);
 		}
 

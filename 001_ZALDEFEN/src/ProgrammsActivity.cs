@@ -152,7 +152,7 @@ namespace ZALDEFEN
         protected override void OnResume()
         {
             base.OnResume();
-            if (SlidingMenu.IsSecondaryMenuShowing)
+            if (SlidingMenu.IsMenuShowing)
             {
                 SlidingMenu.Toggle(false);
 
