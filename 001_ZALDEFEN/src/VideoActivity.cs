@@ -170,7 +170,8 @@ namespace ZALDEFEN
         async Task<bool> CashCourseData()
         {
             CVersion = await APIClient.getInstance().GetCourseVerstion(int.Parse(Util.selectedCourseID));
-            if (Util.GetCourseInfo(int.Parse(Util.selectedCourseID)).Version != CVersion)
+            courseinfo = Util.GetCourseInfo(int.Parse(Util.selectedCourseID));
+            if (courseinfo.Version != CVersion)
             {
                 await Utility.DeleteAllCourseObjects(int.Parse(Util.selectedCourseID));
                 courseinfo = Util.GetCourseInfo(null);
@@ -192,7 +193,8 @@ namespace ZALDEFEN
                 {
                     if (!courseinfo.IsScreensDownloaded)
                     {
-                        await APIClient.getInstance().GetScreens(course.JsonPath);
+                        // GetScreens answers null when the download or parse failed.
+                        if (await APIClient.getInstance().GetScreens(course.JsonPath) == null) { return false; }
                         courseinfo.IsScreensDownloaded = true;
                         courseinfo.DownloadDate = DateTime.Now;
                         SQLClient.getInstance().SaveCourseInfo(courseinfo);

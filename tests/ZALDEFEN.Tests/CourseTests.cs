@@ -81,6 +81,25 @@ public class CourseTests : AppTest
 	}
 
 	[Fact]
+	public void FailedScreensDownloadStaysOnTheProgressScreenAndTheNextOpenDownloads()
+	{
+		OpenCourseList();
+		OpenCourse(0);
+		var proxy = System.Net.Http.HttpClient.DefaultProxy;
+		try
+		{
+			System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // nothing listens
+			Run("tap LayoutVideoThmubnail", "wait 300");
+			Assert.True(Top == "VideoActivity", Log);   // not an empty table of contents
+		}
+		finally { System.Net.Http.HttpClient.DefaultProxy = proxy; }
+		Run("tap backLayout", "tap LayoutVideoThmubnail");
+		WaitFor(() => Top == "TblofContentActivity");
+		Assert.True(Top == "TblofContentActivity", Log);
+		Assert.Contains("[0] \"Pre assessment\"", Screen);
+	}
+
+	[Fact]
 	public void VideosTabPlaysAVideoAndACourseWithoutVideosSaysSo()
 	{
 		OpenCourseList();
