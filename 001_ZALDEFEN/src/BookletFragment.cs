@@ -24,6 +24,7 @@ namespace ZALDEFEN
     {
 
         ZALDEFEN.Models.Programms courseData;
+        Action dataUpdated;
 
         public BookletFragment()
         {
@@ -44,8 +45,12 @@ namespace ZALDEFEN
             RelativeLayout LayoutWorkbook = parent.FindViewById<RelativeLayout>(Resource.Id.layoutworkbook);
             RelativeLayout LayoutCertitficate = parent.FindViewById<RelativeLayout>(Resource.Id.layoutcertificate);
 
-            // courseData is set only by the one-argument constructor, so these reads need it to be
-            // non-null.
+            // courseData is set only by the one-argument constructor; a fragment the system
+            // recreates with the empty one reads the selected course back.
+            if (courseData == null)
+            {
+                courseData = SQLClient.getInstance().GetCourse(Util.selectedCourseID);
+            }
             if (!string.IsNullOrEmpty(courseData.BrochuresPth))
             {
                 LayoutSlides.Click += (object sender, EventArgs e) =>
@@ -84,22 +89,22 @@ namespace ZALDEFEN
             }
 
 
+            EventHandler openCertificate = (object sender, EventArgs e) =>
+            {
+                OpenPdfActivity(courseData.CertificatePath);
+            };
             if (!string.IsNullOrEmpty(courseData.CertificatePath))
             {
-                LayoutCertitficate.Click += (object sender, EventArgs e) =>
-                {
-                    OpenPdfActivity(courseData.CertificatePath);
-                };
+                LayoutCertitficate.Click += openCertificate;
             }
             else
             {
                 LayoutCertitficate.Visibility = ViewStates.Gone;
             }
 
-            // Subscribes to a static event. The handler keeps this fragment's views alive and runs
-            // again on every DataUpdated for as long as the subscription exists. Each event that
-            // finds a certificate path adds another click handler.
-            FinalScoreActivity.DataUpdated += delegate {
+            // Subscribes to a static event until the view is destroyed. Each event that finds a
+            // certificate path makes sure the certificate row has its one click handler.
+            FinalScoreActivity.DataUpdated += dataUpdated = delegate {
                 if (CrossCurrentActivity.Current.Activity != null)
                 {
                     CrossCurrentActivity.Current.Activity.RunOnUiThread(() =>
@@ -107,10 +112,8 @@ namespace ZALDEFEN
 
                         if (!string.IsNullOrEmpty(courseData.CertificatePath))
                         {
-                            LayoutCertitficate.Click += (object sender, EventArgs e) =>
-                            {
-                                OpenPdfActivity(courseData.CertificatePath);
-                            };
+                            LayoutCertitficate.Click -= openCertificate;
+                            LayoutCertitficate.Click += openCertificate;
                         }
                         else
                         {
@@ -133,6 +136,12 @@ namespace ZALDEFEN
             }
             return parent;
 
+        }
+
+        public override void OnDestroyView()
+        {
+            FinalScoreActivity.DataUpdated -= dataUpdated;
+            base.OnDestroyView();
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace ZALDEFEN
         List<ZALDEFEN.Models.ScoreResultHistory> GetAllScoreHistoryList;
         ZALDEFEN.Models.Programms courseData;
         LinearLayout LayoutResultInfo;
+        Action dataUpdated;
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container,
             Bundle savedInstanceState)
         {
@@ -36,9 +37,9 @@ namespace ZALDEFEN
 
             GetResultdata();
 
-            // Static event subscription: each time FinalScoreActivity raises DataUpdated, the
-            // history is fetched again and redrawn.
-            FinalScoreActivity.DataUpdated += delegate {
+            // Static event subscription, until the view is destroyed: each time FinalScoreActivity
+            // raises DataUpdated, the history is fetched again and redrawn.
+            FinalScoreActivity.DataUpdated += dataUpdated = delegate {
                 ResultData();
             };
             if (CommanAndroidClass.selectedlanguage == CommanAndroidClass.CurrentLanguage.English.ToString())
@@ -55,6 +56,11 @@ namespace ZALDEFEN
             return parent;
         }
 
+        public override void OnDestroyView()
+        {
+            FinalScoreActivity.DataUpdated -= dataUpdated;
+            base.OnDestroyView();
+        }
 
         /// <summary>
         /// Reads the cached history first, and falls back to the server when it is empty.

@@ -184,6 +184,20 @@ public class CourseTests : AppTest
 	}
 
 	[Fact]
+	public void AfterAnAssessmentScoreTheCertificateOpensOnce()
+	{
+		OpenCourseList();
+		OpenCourse(0);
+		Run("tap LayoutVideoThmubnail");
+		WaitFor(() => Top == "TblofContentActivity");
+		// the pre assessment answered: its score raises DataUpdated to the course's tabs
+		Run("item ListTblOfContent 0", "tap btnpost", "tap imgTrueFalsePagerFalse", "tap #1", "tap Btn_Fillblankspager", "tap #1", "tap btnMCQPager_Submit", "dialog 0", "wait 300");
+		Assert.True(Top == "FinalScoreActivity", Log);
+		Run("back", "tap LayoutTblCrossBack", "page pager 3", "tap layoutcertificate");
+		Assert.Single(Log.Split('\n'), l => l == "started BookletPdfActivity");
+	}
+
+	[Fact]
 	public void TabletCourseDetailShowsCourseVideosAndBooklet()
 	{
 		LogInTablet();
