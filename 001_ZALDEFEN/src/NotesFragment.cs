@@ -42,17 +42,19 @@ namespace ZALDEFEN
         {            
             if (CommanAndroidClass.IsNetworkAvailable)
             {
+                // Kept for the answer, which may come after the fragment has left its activity.
+                var activity = this.Activity;
                 var mDialog = new ProgressDialog(this.Activity);
                 mDialog.SetCancelable(false);
                 mDialog.SetMessage(this.Resources.GetString(Resource.String.Loading));
                 mDialog.Show();
                 new Thread(() =>
                 {
-                    this.Activity.RunOnUiThread(async () =>
+                    activity.RunOnUiThread(async () =>
                     {
                         await APIClient.getInstance().GetNotes(Util.selectedCourseID, Util.GetCachedItemValue<int>("UserID").ToString()).ContinueWith((r) =>
                         {
-                            this.Activity.RunOnUiThread(() =>
+                            activity.RunOnUiThread(() =>
                             {
                                 try
                                 {
