@@ -187,7 +187,7 @@ namespace ZALDEFEN
             CommanAndroidClass.OnReversePage(this);
         }
 
-        private void OnDoneClick()
+        private async void OnDoneClick()
         {
             // The local copy is written before any network check, so it holds the edit even if
             // sending fails.
@@ -201,29 +201,33 @@ namespace ZALDEFEN
 
                 try
                 {
-                    Task.Run(async () =>
+                    await Task.Run(async () =>
                     {
                         await APIClient.getInstance().SetNotes(Util.selectedCourseID, Util.GetCachedItemValue<int>("UserID").ToString(), EditTxtNotesDetail.Text, "2").ContinueWith(r =>
                         {
-                            try
+                            // As on the note's fetch, view and dialog work goes back to the UI thread.
+                            RunOnUiThread(() =>
                             {
-                                if (!r.IsFaulted && !string.IsNullOrEmpty(r.Result))
+                                try
                                 {
-                                    JObject Result = JObject.Parse(r.Result);
-                                    // Only a "success" result disables editing here; any other
-                                    // result leaves the field as it is.
-                                    if (Result["Result"].ToString() == "success")
+                                    if (!r.IsFaulted && !string.IsNullOrEmpty(r.Result))
                                     {
-                                        EditTxtNotesDetail.Enabled = false;
+                                        JObject Result = JObject.Parse(r.Result);
+                                        // Only a "success" result disables editing here; any other
+                                        // result leaves the field as it is.
+                                        if (Result["Result"].ToString() == "success")
+                                        {
+                                            EditTxtNotesDetail.Enabled = false;
+                                        }
                                     }
+                                    mDialog.Dismiss();
                                 }
-                                mDialog.Dismiss();
-                            }
-                            catch (Exception msg)
-                            {
-                                System.Console.Write("msg update:::" + msg.Message);
-                                mDialog.Dismiss();
-                            }
+                                catch (Exception msg)
+                                {
+                                    System.Console.Write("msg update:::" + msg.Message);
+                                    mDialog.Dismiss();
+                                }
+                            });
                         });
                     });
                 }
