@@ -579,11 +579,11 @@ namespace ZALDEFEN
                             {
                                 tabTextView.RotationY = 180;
                             }
-                            TextView info = (TextView)(childVg.GetChildAt(_pager.CurrentItem));
+                            TextView info = (TextView)(childVg.GetChildAt(0));
                             if (info != null)
                             {
                                 info.SetTextColor(this.Resources.GetColor(Resource.Color.font_title_disable));
-                                if (tabCounter == 0)
+                                if (tabCounter == _pager.CurrentItem)
                                 {
                                     info.SetTextColor(this.Resources.GetColor(Android.Resource.Color.Black));
                                 }
