@@ -354,8 +354,9 @@ namespace ZALDEFEN
 		public static async Task<bool> DownloadMe(Uri url, string localPath1)
 		{
 			using (var wc = new WebClient())  {
-				await wc.DownloadFileTaskAsync(url, localPath1).ContinueWith(t => {
-				});
+				try { await wc.DownloadFileTaskAsync(url, localPath1); }
+				// A failed download leaves no partial file that would pass for a downloaded one.
+				catch (Exception) { File.Delete(localPath1); return false; }
 			}
 			return true;
 		}
@@ -778,8 +779,8 @@ namespace ZALDEFEN
 
 		/// <summary>
 		/// Each Get*File step downloads its own kind of audio and then calls the next step, with a
-		/// fixed progress value and label, so one call runs the whole chain. Failed steps call the
-		/// next one without awaiting it, so the chain continues in the background.
+		/// fixed progress value and label, so one call runs the whole chain. Failed steps also
+		/// await the next one, so the chain goes on and the caller waits for its end.
 		/// </summary>
 		public static async Task GetComparisionFile(string baseURL)
 		{
@@ -828,7 +829,7 @@ namespace ZALDEFEN
 						await GetConversationFile(baseURL);
 					} catch (Exception ex) {
 						Console.WriteLine("Download Error: " + ex.Message);
-						GetConversationFile(baseURL);
+						await GetConversationFile(baseURL);
 					}
 				}
 			}
@@ -883,7 +884,7 @@ namespace ZALDEFEN
 						await GetPostAssessmentFile(baseURL);
 					} catch (Exception ex) {
 						Console.WriteLine("Download Error: " + ex.Message);
-						GetPostAssessmentFile(baseURL);
+						await GetPostAssessmentFile(baseURL);
 					}
 				}
 			}
@@ -948,11 +949,11 @@ namespace ZALDEFEN
 						await GetTrueFalseFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetPostAssessmentFile DownloadDataCompleted Error:" + ex.Message);
-						GetTrueFalseFile(baseURL);
+						await GetTrueFalseFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.Error.WriteLine("Download Error: " + e.Message);
-					GetTrueFalseFile(baseURL);
+					await GetTrueFalseFile(baseURL);
 				}
 			}
 			else { await GetTrueFalseFile(baseURL); }
@@ -995,11 +996,11 @@ namespace ZALDEFEN
 						await GetTrueFalseFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetTrueFalseFile DownloadDataCompleted Error:" + ex.Message);
-						GetFillInBlanksFile(baseURL);
+						await GetFillInBlanksFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetFillInBlanksFile(baseURL);
+					await GetFillInBlanksFile(baseURL);
 				}
 			}
 			else { await GetFillInBlanksFile(baseURL); }
@@ -1035,11 +1036,11 @@ namespace ZALDEFEN
 						await GetFillInBlanksFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetFillInBlanksFile DownloadDataCompleted Error:" + ex.Message);
-						GetMMCQFile(baseURL);
+						await GetMMCQFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetMMCQFile(baseURL);
+					await GetMMCQFile(baseURL);
 				}
 			}
 			else { await GetMMCQFile(baseURL); }
@@ -1074,11 +1075,11 @@ namespace ZALDEFEN
 						await GetMMCQFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetMMCQFile DownloadDataCompleted Error:" + ex.Message);
-						GetMCQFile(baseURL);
+						await GetMCQFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetMCQFile(baseURL);
+					await GetMCQFile(baseURL);
 				}
 			}
 			else { await GetMCQFile(baseURL); }
@@ -1113,11 +1114,11 @@ namespace ZALDEFEN
 						await GetMCQFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetMCQFile DownloadDataCompleted Error:" + ex.Message);
-						GetLOListFile(baseURL);
+						await GetLOListFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetLOListFile(baseURL);
+					await GetLOListFile(baseURL);
 				}
 			}
 			else { await GetLOListFile(baseURL); }
@@ -1152,12 +1153,12 @@ namespace ZALDEFEN
 						await GetLOListFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetLOListFile DownloadDataCompleted Error:" + ex.Message);
-						GetBulletPointFile(baseURL);
+						await GetBulletPointFile(baseURL);
 					}
 
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetBulletPointFile(baseURL);
+					await GetBulletPointFile(baseURL);
 				}
 			}
 			else { await GetBulletPointFile(baseURL); }
@@ -1191,11 +1192,11 @@ namespace ZALDEFEN
 						await GetBulletPointFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetBulletPointFile DownloadDataCompleted Error:" + ex.Message);
-						GetAudioNaratorFile(baseURL);
+						await GetAudioNaratorFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetAudioNaratorFile(baseURL);
+					await GetAudioNaratorFile(baseURL);
 				}
 			}
 			else { await GetAudioNaratorFile(baseURL); }
@@ -1230,11 +1231,11 @@ namespace ZALDEFEN
 						await GetAudioNaratorFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetAudioNaratorFile DownloadDataCompleted Error:" + ex.Message);
-						GetExpertsIntroFile(baseURL);
+						await GetExpertsIntroFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetExpertsIntroFile(baseURL);
+					await GetExpertsIntroFile(baseURL);
 				}
 			}
 			else { await GetExpertsIntroFile(baseURL); }
@@ -1269,11 +1270,11 @@ namespace ZALDEFEN
 						await GetExpertsIntroFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetExpertsIntroFile DownloadDataCompleted Error:" + ex.Message);
-						GetLOExpertFile(baseURL);
+						await GetLOExpertFile(baseURL);
 					}
 				} catch (Exception e) {
 					Console.WriteLine("Download Error: " + e.Message);
-					GetLOExpertFile(baseURL);
+					await GetLOExpertFile(baseURL);
 				}
 			}
 			else { await GetLOExpertFile(baseURL); }
@@ -1307,7 +1308,7 @@ namespace ZALDEFEN
 					await GetLOExpertFile(baseURL);
 				} catch (Exception ex) {
 					Console.WriteLine("Download Error: " + ex.Message);
-					GetSlidesContentFile(baseURL);
+					await GetSlidesContentFile(baseURL);
 				}
 			}
 			else { await GetSlidesContentFile(baseURL); }
