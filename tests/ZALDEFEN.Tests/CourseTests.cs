@@ -81,6 +81,25 @@ public class CourseTests : AppTest
 	}
 
 	[Fact]
+	public void FailedScreensDownloadStaysOnTheProgressScreenAndTheNextOpenDownloads()
+	{
+		OpenCourseList();
+		OpenCourse(0);
+		var proxy = System.Net.Http.HttpClient.DefaultProxy;
+		try
+		{
+			System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // nothing listens
+			Run("tap LayoutVideoThmubnail", "wait 300");
+			Assert.True(Top == "VideoActivity", Log);   // not an empty table of contents
+		}
+		finally { System.Net.Http.HttpClient.DefaultProxy = proxy; }
+		Run("tap backLayout", "tap LayoutVideoThmubnail");
+		WaitFor(() => Top == "TblofContentActivity");
+		Assert.True(Top == "TblofContentActivity", Log);
+		Assert.Contains("[0] \"Pre assessment\"", Screen);
+	}
+
+	[Fact]
 	public void VideosTabPlaysAVideoAndACourseWithoutVideosSaysSo()
 	{
 		OpenCourseList();
@@ -162,6 +181,20 @@ public class CourseTests : AppTest
 		Run("back");
 		Run("tap imgMoveResult");
 		Assert.Contains("page 2 of 4", Screen);
+	}
+
+	[Fact]
+	public void AfterAnAssessmentScoreTheCertificateOpensOnce()
+	{
+		OpenCourseList();
+		OpenCourse(0);
+		Run("tap LayoutVideoThmubnail");
+		WaitFor(() => Top == "TblofContentActivity");
+		// the pre assessment answered: its score raises DataUpdated to the course's tabs
+		Run("item ListTblOfContent 0", "tap btnpost", "tap imgTrueFalsePagerFalse", "tap #1", "tap Btn_Fillblankspager", "tap #1", "tap btnMCQPager_Submit", "dialog 0", "wait 300");
+		Assert.True(Top == "FinalScoreActivity", Log);
+		Run("back", "tap LayoutTblCrossBack", "page pager 3", "tap layoutcertificate");
+		Assert.Single(Log.Split('\n'), l => l == "started BookletPdfActivity");
 	}
 
 	[Fact]
