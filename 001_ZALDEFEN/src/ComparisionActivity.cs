@@ -113,7 +113,7 @@ namespace ZALDEFEN
             if (ComparisionItemsData != null && ComparisionItemsData.Count > 0) {
                 comparisionImage2.Visibility = ViewStates.Visible;
                 txtcontent2.Visibility = ViewStates.Gone;
-                Picasso.With(this).Load(ComparisionItem2.ComparisionImage).Placeholder(Resource.Drawable.icon).Into(comparisionImage2);
+                Picasso.With(this).Load(ComparisionItem1.ComparisionImage).Placeholder(Resource.Drawable.icon).Into(comparisionImage2);
                 txtHeader1.Visibility = ViewStates.Invisible;
                 txtcontent1.Visibility = ViewStates.Visible;
                 txtcontent1.Text = Html.FromHtml(ComparisionItem2.Lable).ToString();
@@ -350,7 +350,6 @@ namespace ZALDEFEN
                         // The list is used as consecutive pairs, so it needs at least two items.
                         // Index 0 and 1 form the first pair.
                         BuildiconsLinearLayout(_ComparisionItems);
-                        BindSwipActions();
                         var firt = _ComparisionItems[0];var secone=_ComparisionItems[1];
                         PlayView(_ComparisionItems, firt, secone);
                 });
@@ -407,6 +406,7 @@ namespace ZALDEFEN
                 LinearLayout layoutPowerLearningObj = view.FindViewById<LinearLayout>(Resource.Id.layoutPowerLearningObj);
                 LayoutLearningObjNextArrow.Click += LayoutNextArrow_Click;
                 LayoutLearningObjBack.Click += LayoutBack_Click;
+                BindSwipActions();
 
                 ql.SetUp(this,  "", null, null);
             }

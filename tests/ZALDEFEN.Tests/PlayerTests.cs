@@ -106,6 +106,19 @@ public class PlayerTests : AppTest
 	}
 
 	[Fact]
+	public void ComparisonShowsEachPairsFirstPictureAndASwipeAfterAReturnGoesBackOnePair()
+	{
+		OpenContents(row: 2);   // course 103: its comparison's last two pairs are pictures
+		Run("item ListTblOfContent 4");
+		Assert.Contains("imageviewComparisionTopItem2 ImageView src http://learning-portal.example/content/103/images//cmp-103-5.jpg", Screen);   // played to the last pair
+		Run("tap imageNotes", "back");   // the slide plays again from its start
+		int from = Device.Log.Count;
+		Run("swipe left");   // back one pair, which plays on to the last again
+		Assert.Equal(new[] { "cmp-103-3", "cmp-103-4", "cmp-103-5", "cmp-103-6" },
+			Device.Log.Skip(from).Where(l => l.StartsWith("audio: ")).Select(Path.GetFileNameWithoutExtension));
+	}
+
+	[Fact]
 	public void BackThenNextKeepsTheSlideCount()
 	{
 		OpenContents();
