@@ -191,6 +191,7 @@ namespace ZALDEFEN
 					if (selectedAnswer > 0)
 					{
 						((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
+						((CommanAssesmentClass)this.Activity)._currentindex = FillInBlanksObj.currentIndex;
 						DialogHelper.ShowFeedBackDialog(this.Activity, SelfEvaluationHelper.IsAnswerCorrect(FillInBlanksObj, (selectedAnswer - 1).ToString()));
 					}
 					else {

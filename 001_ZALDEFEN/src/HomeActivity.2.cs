@@ -28,7 +28,7 @@ namespace ZALDEFEN
 		Android.Support.V4.App.FragmentTransaction transaction;
 		TextView TxtCommanCurrentpgno;
 		public LinearLayout LayoutCommanNextArrow;
-		int _currentindex;
+		public int _currentindex;
 
 		protected override void OnCreate(Android.OS.Bundle savedInstanceState)
 		{
@@ -115,8 +115,9 @@ namespace ZALDEFEN
 				// Next stays disabled until a fragment enables it after an accepted answer, or
 				// until answeredScreenCount shows this screen was already passed.
 				LayoutCommanNextArrow.Enabled = false;
-				// The handler passes the _currentindex field at click time. MainSlide sets that
-				// field only on its background thread.
+				// The handler passes the _currentindex field at click time. A self-evaluation
+				// question sets it to its own index when it enables Next; MainSlide sets it on its
+				// background thread.
 				LayoutCommanNextArrow.Click += delegate { MainSlide(_currentindex); };
 
 				LayoutCommanBackArrow.Click += Back_Click;
@@ -158,11 +159,8 @@ namespace ZALDEFEN
 			if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
 			{
 				ZALDEFEN.Core.Util.selectedMainScreenCount++;
-
-				if (ZALDEFEN.Core.Util.answeredScreenCount > ZALDEFEN.Core.Util.selectedScreenCount)
-					LayoutCommanNextArrow.Enabled = true;
-				else
-					LayoutCommanNextArrow.Enabled = false;
+				// Main mode keeps no answered count: the next question starts unanswered.
+				LayoutCommanNextArrow.Enabled = false;
 
 				var obj = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
 				// Here only the plain "MMCQ" and "MCQ" types open a fragment. Any other type
@@ -193,6 +191,8 @@ namespace ZALDEFEN
 					TxtCommanCurrentpgno.Text = (ZALDEFEN.Core.Util.selectedMainScreenCount - 1) + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					CommanAndroidClass.contentTablePush(this, obj.Type);
 					newFragment = null;
+					// The answered question stays on this screen.
+					LayoutCommanNextArrow.Enabled = true;
 				}
 				// If the else branch ran, there is no fragment to commit and the current one stays.
 				FragmentCommit();
@@ -326,6 +326,8 @@ namespace ZALDEFEN
 				if (ZALDEFEN.Core.Util.selectedScreenCount == -1)
 				{
 					ZALDEFEN.Core.Util.selectedMainScreenCount--;
+					// The screen gone back to was passed already.
+					LayoutCommanNextArrow.Enabled = true;
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + (ZALDEFEN.Core.Util.MainContentList.Count);
 
 					var obj = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));

@@ -233,6 +233,7 @@ namespace ZALDEFEN
                     if (selectedAnswer > 0)
                     {
                         ((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
+                        ((CommanAssesmentClass)this.Activity)._currentindex = MCQObj.currentIndex;
                         DialogHelper.ShowFeedBackDialog(this.Activity, SelfEvaluationHelper.IsAnswerCorrect(MCQObj, selectedAnswer.ToString()));
                     }
                     else

@@ -218,6 +218,7 @@ namespace ZALDEFEN
             {
                 
                 ((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
+                ((CommanAssesmentClass)this.Activity)._currentindex = TrueFalseObj.currentIndex;
                 return;
             }
             else if (ZALDEFEN.Core.Util.selectedScreenCount == -1)

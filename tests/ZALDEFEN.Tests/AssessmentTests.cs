@@ -134,7 +134,8 @@ public class AssessmentTests : AppTest
 		Run("tap imgTrueFalsePagerFalse");
 		Assert.Contains("dialogTitle TextView \"Sorry,that's incorrect\"", Screen);
 		Assert.EndsWith("tf-101-17-wrong.mp3", Log);
-		Run("tap txtDissmiss", "tap LayoutCommanNextArrow");
+		Run("tap txtDissmiss", "tap LayoutCommanNextArrow", "tap LayoutCommanNextArrow");   // the next one is not answered yet: it stays
+		Assert.Contains("TxtCommanCurrentpgno TextView \"14 / 17\"", Screen);
 		Run("tap #1");
 		Run("tap Btn_Fillblankspager");
 		Assert.Contains("dialogTitle TextView \"Congratulations, that's correct\"", Screen);
@@ -149,6 +150,8 @@ public class AssessmentTests : AppTest
 		Assert.Contains("dialogTitle TextView \"Congratulations, that's correct\"", Screen);
 		Run("tap txtDissmiss", "tap LayoutCommanNextArrow");
 		Assert.True(Top == "PostAssestActivity", Log);
+		WaitFor(() => Received("UpdateScorm", 1, 101, 0, 21) >= 0);
+		Assert.All(new[] { 18, 19, 20, 21 }, slide => Assert.True(Received("UpdateScorm", 1, 101, 0, slide) >= 0, Server.State()));   // each question's own slide
 		Assert.DoesNotContain("exception", Log);
 		Assert.Empty(SQLClient.getInstance().GetAllScoreResultList(101, "Main"));
 	}
