@@ -296,7 +296,7 @@ namespace ZALDEFEN
                 ql.SetUp(this, loExpertData.Slides[mainClickCount].Contents[loexpertdataCurrentPosition].AudioFileName, null, null);
                 if (!tutorialIntro)
                 {
-                    LOExpertPager.SetCurrentItem(0, true);
+                    LOExpertPager.SetCurrentItem(loexpertdataCurrentPosition, true);
                 }
             }
             else

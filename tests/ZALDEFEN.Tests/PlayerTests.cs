@@ -119,6 +119,16 @@ public class PlayerTests : AppTest
 	}
 
 	[Fact]
+	public void ExpertSlideKeepsItsPageOverAReturn()
+	{
+		OpenContents();
+		Run("item ListTblOfContent 5", "tap Layoutloexpertnextarrow", "page loExpertPager 1", "tap imageNotes", "back");
+		var screen = Screen;
+		Assert.Contains("page 1 of 2", screen);
+		Assert.Contains("TxtLoExpertDescription TextView \"Wet roads need twice the gap.\"", screen);
+	}
+
+	[Fact]
 	public void BackThenNextKeepsTheSlideCount()
 	{
 		OpenContents();
