@@ -64,8 +64,7 @@ namespace ZALDEFEN
             }
             else
             {
-                // Returning null leaves MCQObj unset, so OnStart would throw when it reads
-                // MCQObj.AudioFileName.
+                // Returning null leaves MCQObj unset; OnStart and OnResume allow for that.
                 return null;
             }
 
@@ -98,7 +97,7 @@ namespace ZALDEFEN
 
             // Text holding "#cdata-section" is taken as a JSON object whose "#cdata-section" value
             // is the real text.
-            if (((string)MCQObj.QuestionText).ToString().Contains("#cdata-section"))
+            if (!string.IsNullOrEmpty(MCQObj.QuestionText) && ((string)MCQObj.QuestionText).ToString().Contains("#cdata-section"))
             {                    
                 JObject jsonObj = (MCQObj.QuestionText != null) ? JObject.Parse(((string)MCQObj.QuestionText).ToString()) : new JObject();
 
@@ -211,7 +210,7 @@ namespace ZALDEFEN
         public override void OnStart()
         {
             base.OnStart();
-            ql.SetUp((CommanAssesmentClass)this.Activity, MCQObj.AudioFileName, null, null);
+            ql.SetUp((CommanAssesmentClass)this.Activity, MCQObj?.AudioFileName, null, null);
         }
 
         private void Submit_Click(Object sender, EventArgs e)
