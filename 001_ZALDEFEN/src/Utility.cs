@@ -157,7 +157,7 @@ namespace ZALDEFEN
 		/// folder of the course selected at the time of the call. Playback is skipped when sound is
 		/// switched off or the file is missing.
 		/// </summary>
-		public static async void PlaySound(string filename, Action CompletionAction = null)
+		public static async void PlaySound(string filename, Action CompletionAction = null, bool retry = true)
 		{
 			await StopSound();
 			// The course ID is read before the background task starts, so a course switch during
@@ -188,10 +188,10 @@ namespace ZALDEFEN
 						{
 							Console.WriteLine("Error : " + exception.Message);
 							// After a failure the player is released and cleared so the next
-							// access to player builds a fresh instance, and playback is retried.
-							// The retry repeats for as long as the same failure recurs.
+							// access to player builds a fresh instance, and playback is retried
+							// once with it.
 							if (_player != null) { _player.Release(); _player = null; }
-							PlaySound(filename, CompletionAction);
+							if (retry) PlaySound(filename, CompletionAction, false);
 						}
 					}
 				}
