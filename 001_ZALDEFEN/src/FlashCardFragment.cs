@@ -61,6 +61,7 @@ namespace ZALDEFEN
                     mDialog.SetCancelable(false);
                     mDialog.SetMessage(this.Resources.GetString(Resource.String.Loading));
                     mDialog.Show();
+                    var uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
                     await Task.Run(() =>
                    {
 
@@ -68,8 +69,8 @@ namespace ZALDEFEN
                        Util.imagePath = programms.ImagesPath;
                        Util.audioPath = programms.AudiosPath;
                        // The download uses the course's JsonPath. The cards are then read from the
-                       // database, not from the result. A null result shows the error toast
-                       // instead.
+                       // database, not from the result, back on the UI thread. A null result shows
+                       // the error toast instead.
                        APIClient.getInstance().GetScreens(programms.JsonPath).ContinueWith((t) =>
                        {
                            try
@@ -90,7 +91,7 @@ namespace ZALDEFEN
                                mDialog.Dismiss();
                            }
                            mDialog.Dismiss();
-                       });
+                       }, uiScheduler);
                    });
                 }
                 else
