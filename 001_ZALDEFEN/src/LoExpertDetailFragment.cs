@@ -26,6 +26,7 @@ namespace ZALDEFEN
     public class LoExpertDetailFragment : BaseFragment
     {
         public int Layoutposition;
+        public LoExpertDetailFragment() { }
         public LoExpertDetailFragment(int layoutposition)
         {
             this.Layoutposition = layoutposition;
