@@ -39,7 +39,10 @@ namespace ZALDEFEN
             // Only the first page is built at BIG_SCALE; every other page is built small and
             // blurred.
             if (position == Utility.FIRST_PAGE)
+            {
                 scale = Utility.BIG_SCALE;
+                IsBlured = false;
+            }
             else
             {
                 scale = Utility.SMALL_SCALE;

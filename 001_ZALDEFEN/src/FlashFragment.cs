@@ -21,11 +21,11 @@ namespace ZALDEFEN
         LinearLayout container1;
         LinearLayout lytContain;
         /// <summary>
-        /// The card data and activity type are static, so every instance shares the last values
-        /// given. Both newInstance and the two-argument constructor overwrite them.
+        /// The card data and activity type belong to each instance; newInstance and the
+        /// two-argument constructor set them.
         /// </summary>
-        public static FlashCard _flashCardData;
-        private static string _typeofActivity = "";
+        public FlashCard _flashCardData;
+        private string _typeofActivity = "";
         int _position = 0;
         public FlashFragment() { }
         /// <summary>
@@ -38,8 +38,6 @@ namespace ZALDEFEN
         }
         public static Android.Support.V4.App.Fragment newInstance(Activity context, int pos, float scale,bool IsBlured, FlashCard flashCardData, String TypeofActivity = "")
         {
-            _flashCardData = flashCardData;
-            _typeofActivity = TypeofActivity;
             Bundle b = new Bundle();
             b.PutInt("pos", pos);
             b.PutFloat("scale", scale);
@@ -47,7 +45,10 @@ namespace ZALDEFEN
             FlashFragment fragment = new FlashFragment();
             // Position and blur flag travel in the arguments bundle, which the fragment keeps when
             // it is re-created.
-            return Android.Support.V4.App.Fragment.Instantiate(context, fragment.Class.Name, b);
+            fragment = (FlashFragment)Android.Support.V4.App.Fragment.Instantiate(context, fragment.Class.Name, b);
+            fragment._flashCardData = flashCardData;
+            fragment._typeofActivity = TypeofActivity;
+            return fragment;
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
