@@ -174,8 +174,9 @@ namespace ZALDEFEN
                 view.Id = i;
                 view.Click += (sender, e) =>
                 {
-                    // The last inflated row is disabled to stop repeat taps. OnPause re-enables
-                    // that same field.
+                    // The tapped row is disabled to stop repeat taps. OnPause re-enables it
+                    // through the same field.
+                    view = (View)sender;
                     view.Enabled = false;
                     View viewClicked = (View)sender;
                     Util.srSelected = srLst[viewClicked.Id];
@@ -225,11 +226,11 @@ namespace ZALDEFEN
                         {
                             APIClient.getInstance().UpdateScorm(Convert.ToInt32(Util.loginUserID), Convert.ToInt32(Util.selectedCourseID), percentage, ScoreObj.currentIndex);
                             // The data reload only runs when someone has subscribed to
-                            // DataUpdated.
+                            // DataUpdated; they are told once it has run.
                             if (DataUpdated != null)
                             {
+                                APIClient.getInstance().loadData().Wait();
                                 this.RunOnUiThread(() => DataUpdated());
-                                APIClient.getInstance().loadData();
                             }
                         }
                         catch (Exception ex)
