@@ -230,7 +230,7 @@ namespace ZALDEFEN
                             if (DataUpdated != null)
                             {
                                 APIClient.getInstance().loadData().Wait();
-                                this.RunOnUiThread(() => DataUpdated());
+                                this.RunOnUiThread(() => DataUpdated?.Invoke());
                             }
                         }
                         catch (Exception ex)

@@ -72,9 +72,9 @@ namespace ZALDEFEN
 
 		public override void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
 		{
-			// Every configuration change forces the Arabic locale and its layout direction onto
-			// the current activity's resources before the base handler runs.
-			Java.Util.Locale st = new Java.Util.Locale("ar");
+			// Every configuration change puts the selected language and its layout direction back
+			// onto the current activity's resources before the base handler runs.
+			Java.Util.Locale st = CommanAndroidClass.checkLanguage() ? Java.Util.Locale.Us : new Java.Util.Locale("ar");
 			newConfig.SetLocale(st);
 			newConfig.SetLayoutDirection(st);
 			Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.UpdateConfiguration(newConfig, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics);

@@ -178,6 +178,7 @@ namespace ZALDEFEN
                     if (answerLst.Count > 0)
                     {
                         ((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
+                        ((CommanAssesmentClass)this.Activity)._currentindex = MMCQObj.currentIndex;
 
                         // feedback for self evaluation
                         ZALDEFEN.Models.Feedback feedback = SelfEvaluationHelper.IsAnswerCorrect(MMCQObj, answerLst);

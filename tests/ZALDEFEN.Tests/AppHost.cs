@@ -105,6 +105,15 @@ public abstract class AppTest : IDisposable
 		Assert.True(Top == "HomeTabActivity", Log);
 	}
 
+	/// <summary>Runs these steps with the server out of reach: nothing listens where the proxy points.</summary>
+	protected static void Offline(Action steps)
+	{
+		var proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+		try { steps(); }
+		finally { HttpClient.DefaultProxy = proxy; }
+	}
+
 	protected static void Run(params string[] lines)
 	{
 		foreach (var l in lines) Commands.Run(l);

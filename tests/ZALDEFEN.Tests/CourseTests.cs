@@ -1,7 +1,6 @@
 // Issue 6's programme and course jobs, through the app's own activities against the server
 // replacement: programmes and their refresh, course detail (phone and tablet), download into the
 // table of contents, videos, results, notes, glossary, booklet; then the content parser's branches.
-using System.Net;
 using System.Reflection;
 using Android.Host;
 using ZALDEFEN.Core;
@@ -85,14 +84,11 @@ public class CourseTests : AppTest
 	{
 		OpenCourseList();
 		OpenCourse(0);
-		var proxy = System.Net.Http.HttpClient.DefaultProxy;
-		try
+		Offline(() =>
 		{
-			System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // nothing listens
 			Run("tap LayoutVideoThmubnail", "wait 300");
 			Assert.True(Top == "VideoActivity", Log);   // not an empty table of contents
-		}
-		finally { System.Net.Http.HttpClient.DefaultProxy = proxy; }
+		});
 		Run("tap backLayout", "tap LayoutVideoThmubnail");
 		WaitFor(() => Top == "TblofContentActivity");
 		Assert.True(Top == "TblofContentActivity", Log);
@@ -127,16 +123,13 @@ public class CourseTests : AppTest
 		Assert.Contains("- TextView \"40 %\"", Screen);
 		Assert.Contains("- TextView \"2025-03-02\"", Screen);
 
-		var proxy = System.Net.Http.HttpClient.DefaultProxy;
-		try
+		Offline(() =>
 		{
-			System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // nothing listens
 			Run("back");
 			OpenCourse(0);
 			Run("page pager 2", "wait 300");
 			Assert.Contains("- TextView \"40 %\"", Screen);
-		}
-		finally { System.Net.Http.HttpClient.DefaultProxy = proxy; }
+		});
 	}
 
 	[Fact]

@@ -2,7 +2,6 @@
 // (programme pager, course grid with progress, quote of the day), tablet home (tiles, pager, news
 // and its article), the side menu, the information pages, back to log out; then the branches the
 // jobs rest on (news service down; no programmes).
-using System.Net;
 using System.Reflection;
 using Android.Host;
 using Xunit;
@@ -161,18 +160,15 @@ public class HomeTests : AppTest
 	{
 		LogInTablet();
 		Run("tap txtDissmiss");
-		var proxy = System.Net.Http.HttpClient.DefaultProxy;
-		try
+		Offline(() =>   // every service is down
 		{
-			System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // nothing listens: every service is down
 			Start(tablet: true);
 			Assert.Equal("HomeTabActivity", Top);
 			var screen = Screen;
 			Assert.Contains("Tabhomecrssq TextView \"(3)\"", screen);
 			Assert.DoesNotContain("Final assessments in May.", screen);
 			Assert.Empty(Device.Crashes);
-		}
-		finally { System.Net.Http.HttpClient.DefaultProxy = proxy; }
+		});
 	}
 
 	[Fact]

@@ -3,7 +3,6 @@
 // cancel, language), the tablet profile, driver information, quotations, help and support, FAQs;
 // then the profile's validation branches and a failed save. Saves go to user2, whom no other test
 // reads back by name.
-using System.Net;
 using System.Text.Json.Nodes;
 using Android.Host;
 using Xunit;
@@ -149,14 +148,11 @@ public class ProfileTests : AppTest
 		Assert.Contains("toast: Service not available.\nPasswords do not match.", Log);
 		Assert.Equal(posts, Server.State().Split("UpdateUserInfoPost").Length);
 
-		var proxy = HttpClient.DefaultProxy;
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");   // the server can't be reached
-		try
+		Offline(() =>
 		{
 			Run("type TxtEditFirstName Nobody", "tap Layoutrofiledonemark");
 			for (int i = 0; i < 100 && !Log.Split('\n').Contains("toast: Service not available."); i++) Run("wait 100");
-		}
-		finally { HttpClient.DefaultProxy = proxy; }
+		});
 		Assert.Contains("toast: Service not available.", Log.Split('\n'));
 		Assert.Equal("Sami", ZALDEFEN.Core.SQLClient.getInstance().GetUserDetail(1).FirstName);
 	}

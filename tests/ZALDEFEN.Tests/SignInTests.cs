@@ -11,15 +11,6 @@ public class SignInTests : AppTest
 {
 	public SignInTests(ServerFixture server) : base(server) { }
 
-	/// <summary>Runs these steps with the server out of reach.</summary>
-	static void Offline(Action steps)
-	{
-		var proxy = HttpClient.DefaultProxy;
-		HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
-		try { steps(); }
-		finally { HttpClient.DefaultProxy = proxy; }
-	}
-
 	/// <summary>Phone start, switched to English so the messages read in English.</summary>
 	void StartPhoneInEnglish()
 	{
