@@ -14,7 +14,7 @@ using Android.Widget;
 using ZALDEFEN;
 using System.Threading;
 
-using Square.Picasso;
+using Squareup.Picasso;
 using Android.Graphics.Drawables;
 
 

@@ -9,7 +9,7 @@ using Android.Widget;
 using ZALDEFEN.Core;
 using ZALDEFEN.Models;
 using Android.Graphics.Drawables;
-using Universal_Image_Loader.Core;
+using UniversalImageLoader.Core;
 using Android.Graphics;
 using System.Threading;
 

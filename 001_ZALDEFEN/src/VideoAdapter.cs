@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V4.View;
-using Universal_Image_Loader.Core;
+using UniversalImageLoader.Core;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using UrlImageViewHelper;

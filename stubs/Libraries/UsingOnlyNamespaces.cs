@@ -1,6 +1,5 @@
-// Stand-in of the namespaces the app only imports (thirdparty.md A.0): each holds one internal placeholder so that it exists.
+// Stand-in of the namespaces the app only imports: each holds one internal placeholder so that it exists.
 namespace UniversalImageLoader.Core.Download { class Placeholder { } }
-namespace Universal_Image_Loader.Core { class Placeholder { } }
 namespace Com.Nostra13.Universalimageloader.Core { class Placeholder { } }
 namespace NineOldAndroids.Views { class Placeholder { } }
 namespace NineOldAndroids.Animation { class Placeholder { } }
@@ -8,7 +7,6 @@ namespace NineOldAndroids.Animators { class Placeholder { } }
 namespace NineOldAndroids.Animations { class Placeholder { } }
 namespace Xamarin.Mobile { class Placeholder { } }
 namespace Xamarin.Mobile.Media { class Placeholder { } }
-namespace Square.Picasso { class Placeholder { } }
 namespace ImageViews.Photo { class Placeholder { } }
 namespace SMS { class Placeholder { } }
 namespace ImageLoaderLibrary { class Placeholder { } }
