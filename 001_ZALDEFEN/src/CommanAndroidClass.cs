@@ -171,7 +171,7 @@ namespace ZALDEFEN
 		}
 		public static void OnBackPressed(Activity context)
 		{
-			context.OverridePendingTransition(2130968591, 2130968594);
+			context.OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
 		}
 		public static bool IsNetworkAvailable {
 			get {

@@ -128,7 +128,7 @@ namespace ZALDEFEN
 
             courseData = SQLClient.getInstance().GetCourse(Util.selectedCourseID);
 
-            RelativeLayout _tabsbar = (RelativeLayout)FindViewById<RelativeLayout>(Resource.Id.levelbars);
+            RelativeLayout _tabsbar = FindViewById<RelativeLayout>(Resource.Id.levelbars);
             _tabs = FindViewById<PagerSlidingTabStrip.PagerSlidingTabStrip>(Resource.Id.pager_stripc);
             _pager = FindViewById<Android.Support.V4.View.ViewPager>(Resource.Id.pager);
             _tabs.ShouldExpand = true;

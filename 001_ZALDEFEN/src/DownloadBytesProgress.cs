@@ -30,7 +30,7 @@ namespace ZALDEFEN
 		/// Fraction from 0 to 1, not a percentage: 512 of 2048 bytes gives 0.25. With TotalBytes 0
 		/// the float division yields NaN or infinity rather than throwing.
 		/// </summary>
-		public float PercentComplete { get { return (float)BytesReceived/(float)TotalBytes; } }
+		public float PercentComplete { get { return (float)BytesReceived/TotalBytes; } }
 		public string Filename { get; private set; }
 		/// <summary>
 		/// Also true when both counts are zero.

@@ -180,7 +180,7 @@ namespace ZALDEFEN
                     view.Enabled = false;
                     View viewClicked = (View)sender;
                     Util.srSelected = srLst[viewClicked.Id];
-                    ((Context)this).StartActivity(typeof(ResultDetailActivity));
+                    StartActivity(typeof(ResultDetailActivity));
                     CommanAndroidClass.OnPageBack(this);
                 };
                 LayoutFinalScoreMain.AddView(view);
@@ -191,7 +191,7 @@ namespace ZALDEFEN
             {
                 // The percentage is floored against the maximum of 2 per question. For example, 7
                 // marks over 5 questions gives floor(7/10*100) = 70.
-                percentage = Convert.ToInt32(Math.Floor(((double)totalMarks / (double)((2 * srLst.Count)) * 100)));
+                percentage = Convert.ToInt32(Math.Floor(((double)totalMarks / (2 * srLst.Count) * 100)));
             }
             else
             {

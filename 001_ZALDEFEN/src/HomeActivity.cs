@@ -36,7 +36,7 @@ namespace ZALDEFEN
 
             // The view is inflated by hand so the language preference can be applied to it before
             // it is set as content.
-            View mainView = (View)LayoutInflater.Inflate(Resource.Layout.Home, null, false);
+            View mainView = LayoutInflater.Inflate(Resource.Layout.Home, null, false);
             CommanAndroidClass.LanguagePref(this, mainView);
             SetContentView(mainView);
 
@@ -123,15 +123,15 @@ namespace ZALDEFEN
                 }
                 };
 
-            System.Threading.Tasks.Task.Run((Action)(() =>
+            System.Threading.Tasks.Task.Run(() =>
             {
                 if (this.IsPlayServicesAvailable())
                 {
-                    var intent = new Intent((Context)this,
+                    var intent = new Intent(this,
                                                 typeof(RegistrationIntentService));
                     this.StartService(intent);
                 }
-            }));
+            });
         }
 
         public  bool IsPlayServicesAvailable()

@@ -97,15 +97,15 @@ namespace ZALDEFEN
 
             // Text holding "#cdata-section" is taken as a JSON object whose "#cdata-section" value
             // is the real text.
-            if (!string.IsNullOrEmpty(MCQObj.QuestionText) && ((string)MCQObj.QuestionText).ToString().Contains("#cdata-section"))
+            if (!string.IsNullOrEmpty(MCQObj.QuestionText) && MCQObj.QuestionText.Contains("#cdata-section"))
             {                    
-                JObject jsonObj = (MCQObj.QuestionText != null) ? JObject.Parse(((string)MCQObj.QuestionText).ToString()) : new JObject();
+                JObject jsonObj = (MCQObj.QuestionText != null) ? JObject.Parse(MCQObj.QuestionText) : new JObject();
 
                 txtQuestion.Text = (string)jsonObj["#cdata-section"];
             }
             else
             {
-                txtQuestion.Text = (string)MCQObj.QuestionText;
+                txtQuestion.Text = MCQObj.QuestionText;
             }
 
             // With a picture the question text is hidden and the image takes its place.
@@ -129,15 +129,15 @@ namespace ZALDEFEN
             {
                 txtDesc.Visibility = ViewStates.Visible;
 
-                if (((string)MCQObj.TemplatePara).ToString().Contains("#cdata-section"))
+                if (MCQObj.TemplatePara.Contains("#cdata-section"))
                 {
-                    JObject jsonObj = (MCQObj.TemplatePara != null) ? JObject.Parse(((string)MCQObj.TemplatePara).ToString()) : new JObject();
+                    JObject jsonObj = (MCQObj.TemplatePara != null) ? JObject.Parse(MCQObj.TemplatePara) : new JObject();
 
                     txtDesc.Text = (string)jsonObj["#cdata-section"];
                 }
                 else
                 {
-                    txtDesc.Text = Android.Text.Html.FromHtml((string)(MCQObj.TemplatePara)).ToString();
+                    txtDesc.Text = Android.Text.Html.FromHtml(MCQObj.TemplatePara).ToString();
                 }
             }
 

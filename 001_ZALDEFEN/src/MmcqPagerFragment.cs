@@ -116,7 +116,7 @@ namespace ZALDEFEN
                 AdditionTextView.Click += delegate (object sender, EventArgs e)
                 {
                     TextView button = (TextView)sender;
-                    if (!answerLst.Contains(((int)button.Id + 1).ToString())) { answerLst.Add(((int)button.Id + 1).ToString()); answerLst.Sort(); }
+                    if (!answerLst.Contains((button.Id + 1).ToString())) { answerLst.Add((button.Id + 1).ToString()); answerLst.Sort(); }
                     button.SetBackgroundColor(Resources.GetColor(Resource.Color.mcq_pager_selected));
                 };
             }

@@ -570,8 +570,8 @@ namespace ZALDEFEN
 
 						if (height > desiredHeight || width > desiredWidth)
 						{
-							int halfHeight = (int)Math.Round((float)height / (float)desiredHeight);
-							int halfWidth = (int)Math.Round((float)width / (float)desiredWidth);
+							int halfHeight = (int)Math.Round((float)height / desiredHeight);
+							int halfWidth = (int)Math.Round((float)width / desiredWidth);
 							inSampleSize = System.Math.Min(halfHeight, halfWidth);
 						}
 

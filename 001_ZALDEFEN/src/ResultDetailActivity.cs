@@ -112,7 +112,7 @@ namespace ZALDEFEN
                 QuestionText.Text = howToUse_Eng.QuestionText;
                 QuestionParagraph.Text = howToUse_Eng.OptionsTitle;
                 // DragItem holds a JSON array of the draggable option texts.
-                var optionTitle = (JArray)JArray.Parse(howToUse_Eng.DragItem);
+                var optionTitle = JArray.Parse(howToUse_Eng.DragItem);
                 // QuestionAnswer is a comma list of flags, one per option, and the first "1" marks
                 // the right option. For "0,0,1" the right index is 2. With no "1", the index stays
                 // -1 and the lookup below throws.
@@ -155,7 +155,7 @@ namespace ZALDEFEN
                 // For multi-answer questions both strings are comma lists of 1-based option
                 // numbers; "1,3" becomes the first and third titles joined by ", ".
                 QuestionParagraph.Text = howToUse2.QuestionText;
-                var optionTitle = (JArray)JArray.Parse(howToUse2.OptionsTitle); 
+                var optionTitle = JArray.Parse(howToUse2.OptionsTitle); 
                 string txt = string.Empty;
                 var answer_array = sResult.QuestionAnswer.Split(',');
                 for (int i = 0; i < answer_array.Length; i++)
@@ -193,7 +193,7 @@ namespace ZALDEFEN
             else if (sResult.Type == "MCQ-Scenario")
             {
                 QuestionParagraph.Text = howToUse3.QuestionText;
-                var optionTitle = (JArray)JArray.Parse(howToUse3.OptionsTitle); 
+                var optionTitle = JArray.Parse(howToUse3.OptionsTitle); 
                 // Single-answer questions store one 1-based option number, so "2" selects
                 // optionTitle[1].
                 UserAnswer.Text = optionTitle[Convert.ToInt32(sResult.UserAnswer) - 1].ToString();

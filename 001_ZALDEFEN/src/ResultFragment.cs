@@ -83,7 +83,7 @@ namespace ZALDEFEN
                             APIClient.getInstance().GetUserScoresHistory(Util.GetCachedItemValue<int>("UserID").ToString(), Util.selectedCourseID).ContinueWith(
                                 t =>
                                 {
-                                    ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                                    Activity.RunOnUiThread(() =>
                                     {
                                         try
                                         {
@@ -137,7 +137,7 @@ namespace ZALDEFEN
                     APIClient.getInstance().GetUserScoresHistory(Util.GetCachedItemValue<int>("UserID").ToString(), Util.selectedCourseID).ContinueWith(
                         t =>
                         {
-                            ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                            Activity.RunOnUiThread(() =>
                             {
                                 try
                                 {

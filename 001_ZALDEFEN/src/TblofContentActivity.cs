@@ -110,7 +110,7 @@ namespace ZALDEFEN
                 ContentIndex table = tableContentData[0];
                 // The slide counter is set from the entry's slide number before pushing, because
                 // the target screen reads Util.selectedMainScreenCount to load its data.
-                Util.selectedMainScreenCount = (int)(table.currentSlideNumber);
+                Util.selectedMainScreenCount = table.currentSlideNumber;
                 CommanAndroidClass.contentTablePush(this, table.Type);
             }
             else
@@ -124,7 +124,7 @@ namespace ZALDEFEN
         {
 
             ContentIndex table = tableContentData[e.Position];
-            Util.selectedMainScreenCount = (int)(table.currentSlideNumber);
+            Util.selectedMainScreenCount = table.currentSlideNumber;
             CommanAndroidClass.contentTablePush(this, table.Type);
         }
 

@@ -83,29 +83,29 @@ namespace ZALDEFEN
 
             if (!string.IsNullOrEmpty(TrueFalseObj.TemplatePara))
             {
-                if (((string)TrueFalseObj.TemplatePara).ToString().Contains("#cdata-section"))
+                if (TrueFalseObj.TemplatePara.Contains("#cdata-section"))
                 {
-                    JObject jsonObj = (TrueFalseObj.TemplatePara != null) ? JObject.Parse(((string)TrueFalseObj.TemplatePara).ToString()) : new JObject();
+                    JObject jsonObj = (TrueFalseObj.TemplatePara != null) ? JObject.Parse(TrueFalseObj.TemplatePara) : new JObject();
 
                     txtTitle.Text = (string)jsonObj["#cdata-section"];
                 }
                 else
                 {
-                    txtTitle.Text = (string)TrueFalseObj.TemplatePara;
+                    txtTitle.Text = TrueFalseObj.TemplatePara;
                 }
             }
 
             if (!string.IsNullOrEmpty(TrueFalseObj.QuestionText))
             {
-                if (((string)TrueFalseObj.QuestionText).ToString().Contains("#cdata-section"))
+                if (TrueFalseObj.QuestionText.Contains("#cdata-section"))
                 {
-                    JObject jsonObj = (TrueFalseObj.QuestionText != null) ? JObject.Parse(((string)TrueFalseObj.QuestionText).ToString()) : new JObject();
+                    JObject jsonObj = (TrueFalseObj.QuestionText != null) ? JObject.Parse(TrueFalseObj.QuestionText) : new JObject();
 
                     txtTitlevalue.Text = (string)jsonObj["#cdata-section"];
                 }
                 else
                 {
-                    txtTitlevalue.Text = (string)TrueFalseObj.QuestionText;
+                    txtTitlevalue.Text = TrueFalseObj.QuestionText;
                 }
             }
 
@@ -115,29 +115,29 @@ namespace ZALDEFEN
             // the label from the layout.
             if (!string.IsNullOrEmpty(TrueFalseObj.Option2))
             {
-                if (((string)TrueFalseObj.Option2).ToString().Contains("#cdata-section"))
+                if (TrueFalseObj.Option2.Contains("#cdata-section"))
                 {
-                    JObject jsonObj = (TrueFalseObj.Option2 != null) ? JObject.Parse(((string)TrueFalseObj.Option2).ToString()) : new JObject();
+                    JObject jsonObj = (TrueFalseObj.Option2 != null) ? JObject.Parse(TrueFalseObj.Option2) : new JObject();
 
                     imgTrueFalsePagerFalse.Text = (string)jsonObj["#cdata-section"];
                 }
                 else
                 {
-                    imgTrueFalsePagerFalse.Text = (string)TrueFalseObj.Option2;
+                    imgTrueFalsePagerFalse.Text = TrueFalseObj.Option2;
                 }
             }
 
             if (!string.IsNullOrEmpty(TrueFalseObj.Option1))
             {
-                if (((string)TrueFalseObj.Option1).ToString().Contains("#cdata-section"))
+                if (TrueFalseObj.Option1.Contains("#cdata-section"))
                 {
-                    JObject jsonObj = (TrueFalseObj.Option1 != null) ? JObject.Parse(((string)TrueFalseObj.Option1).ToString()) : new JObject();
+                    JObject jsonObj = (TrueFalseObj.Option1 != null) ? JObject.Parse(TrueFalseObj.Option1) : new JObject();
 
                     imgTrueFalsePagerTrue.Text = (string)jsonObj["#cdata-section"];
                 }
                 else
                 {
-                    imgTrueFalsePagerTrue.Text = (string)TrueFalseObj.Option1;
+                    imgTrueFalsePagerTrue.Text = TrueFalseObj.Option1;
                 }
             }
 

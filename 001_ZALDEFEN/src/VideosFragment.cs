@@ -74,7 +74,7 @@ namespace ZALDEFEN
                         APIClient.getInstance().GetVideos(Util.selectedCourseID).ContinueWith(
                             t =>
                             {
-                                ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                                Activity.RunOnUiThread(() =>
                                 {
                                     try
                                     {
@@ -111,7 +111,7 @@ namespace ZALDEFEN
 
                                                         // The lock overlay from the shared item layout is
                                                         // hidden, because every video here is playable.
-                                                        NotesVideoview = ((Android.App.Activity)Activity).LayoutInflater.Inflate(Resource.Layout.itm_ntvdo, null);
+                                                        NotesVideoview = Activity.LayoutInflater.Inflate(Resource.Layout.itm_ntvdo, null);
                                                         NotesVideoview.FindViewById<LinearLayout>(Resource.Id.mLayoutLock).Visibility = ViewStates.Gone;
                                                         ImageView videothumb = NotesVideoview.FindViewById<ImageView>(Resource.Id.ntvdothumbnail);
                                                         CommanAndroidClass.SetRemoteImage(videothumb, response[i]["thumbpath"].ToString(), Resource.Drawable.videopreload);
