@@ -94,8 +94,7 @@ namespace Squareup.OkHttp {
 			global::System.Collections.Generic.IDictionary<string, global::System.Collections.Generic.IList<string>> p2 = global::Android.Runtime.JavaDictionary<string, global::System.Collections.Generic.IList<string>>.FromJniHandle (native_p2, JniHandleOwnership.DoNotTransfer);
 			// The result is handed back to Java as a new local ref, which the Java caller then
 			// owns.
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Get (p0, p1, p2));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.Get (p0, p1, p2));
 		}
 #pragma warning restore 0169
 
@@ -164,8 +163,7 @@ namespace Squareup.OkHttp {
 			IOkResponseCache __this = global::Java.Lang.Object.GetObject<IOkResponseCache> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Java.Net.URI p0 = global::Java.Lang.Object.GetObject<global::Java.Net.URI> (native_p0, JniHandleOwnership.DoNotTransfer);
 			global::Java.Net.URLConnection p1 = global::Java.Lang.Object.GetObject<global::Java.Net.URLConnection> (native_p1, JniHandleOwnership.DoNotTransfer);
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Put (p0, p1));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.Put (p0, p1));
 		}
 #pragma warning restore 0169
 
@@ -175,8 +173,7 @@ namespace Squareup.OkHttp {
 			if (id_put_Ljava_net_URI_Ljava_net_URLConnection_ == IntPtr.Zero)
 				id_put_Ljava_net_URI_Ljava_net_URLConnection_ = JNIEnv.GetMethodID (class_ref, "put", "(Ljava/net/URI;Ljava/net/URLConnection;)Ljava/net/CacheRequest;");
 			// Both arguments already hold Java handles, so no temporary refs are made here.
-			global::Java.Net.CacheRequest __ret = global::Java.Lang.Object.GetObject<global::Java.Net.CacheRequest> (JNIEnv.CallObjectMethod  (Handle, id_put_Ljava_net_URI_Ljava_net_URLConnection_, new JValue (p0), new JValue (p1)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Java.Net.CacheRequest> (JNIEnv.CallObjectMethod  (Handle, id_put_Ljava_net_URI_Ljava_net_URLConnection_, new JValue (p0), new JValue (p1)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static Delegate cb_trackConditionalCacheHit;

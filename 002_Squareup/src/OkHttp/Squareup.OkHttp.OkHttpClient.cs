@@ -54,25 +54,22 @@ namespace Squareup.OkHttp {
 			if (Handle != IntPtr.Zero)
 				return;
 
-			try {
-				if (GetType () != typeof (OkHttpClient)) {
-					SetHandle (
-							JNIEnv.StartCreateInstance (GetType (), "()V"),
-							JniHandleOwnership.TransferLocalRef);
-					JNIEnv.FinishCreateInstance (Handle, "()V");
-					return;
-				}
-				// The constructor ID is resolved once and reused for every later instance.
-				if (id_ctor == IntPtr.Zero)
-					id_ctor = JNIEnv.GetMethodID (class_ref, "<init>", "()V");
-				// Start and finish are separate steps so that the handle is attached to this
-				// wrapper before the Java constructor completes.
+			if (GetType () != typeof (OkHttpClient)) {
 				SetHandle (
-						JNIEnv.StartCreateInstance (class_ref, id_ctor),
+						JNIEnv.StartCreateInstance (GetType (), "()V"),
 						JniHandleOwnership.TransferLocalRef);
-				JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor);
-			} finally {
+				JNIEnv.FinishCreateInstance (Handle, "()V");
+				return;
 			}
+			// The constructor ID is resolved once and reused for every later instance.
+			if (id_ctor == IntPtr.Zero)
+				id_ctor = JNIEnv.GetMethodID (class_ref, "<init>", "()V");
+			// Start and finish are separate steps so that the handle is attached to this
+			// wrapper before the Java constructor completes.
+			SetHandle (
+					JNIEnv.StartCreateInstance (class_ref, id_ctor),
+					JniHandleOwnership.TransferLocalRef);
+			JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor);
 		}
 
 		static IntPtr id_getAuthenticator;
@@ -85,13 +82,9 @@ namespace Squareup.OkHttp {
 				// lookup fails.
 				if (id_getAuthenticator == IntPtr.Zero)
 					id_getAuthenticator = JNIEnv.GetMethodID (class_ref, "getAuthenticator", "()Lcom/squareup/okhttp/OkAuthenticator;");
-				try {
-
-					// The call returns a local reference; TransferLocalRef hands it to the
-					// wrapper, so no DeleteLocalRef is needed here.
-					return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.IOkAuthenticator> (JNIEnv.CallObjectMethod  (Handle, id_getAuthenticator), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				// The call returns a local reference; TransferLocalRef hands it to the
+				// wrapper, so no DeleteLocalRef is needed here.
+				return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.IOkAuthenticator> (JNIEnv.CallObjectMethod  (Handle, id_getAuthenticator), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -106,11 +99,8 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getConnectTimeout == IntPtr.Zero)
 					id_getConnectTimeout = JNIEnv.GetMethodID (class_ref, "getConnectTimeout", "()I");
-				try {
-					// Primitive results come back by value, so there is no reference to release.
-					return JNIEnv.CallIntMethod (Handle, id_getConnectTimeout);
-				} finally {
-				}
+				// Primitive results come back by value, so there is no reference to release.
+				return JNIEnv.CallIntMethod (Handle, id_getConnectTimeout);
 			}
 		}
 
@@ -121,11 +111,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getConnectionPool == IntPtr.Zero)
 					id_getConnectionPool = JNIEnv.GetMethodID (class_ref, "getConnectionPool", "()Lcom/squareup/okhttp/ConnectionPool;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.ConnectionPool> (JNIEnv.CallObjectMethod  (Handle, id_getConnectionPool), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.ConnectionPool> (JNIEnv.CallObjectMethod  (Handle, id_getConnectionPool), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -136,11 +122,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getCookieHandler == IntPtr.Zero)
 					id_getCookieHandler = JNIEnv.GetMethodID (class_ref, "getCookieHandler", "()Ljava/net/CookieHandler;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Java.Net.CookieHandler> (JNIEnv.CallObjectMethod  (Handle, id_getCookieHandler), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Java.Net.CookieHandler> (JNIEnv.CallObjectMethod  (Handle, id_getCookieHandler), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -151,11 +133,8 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getFollowProtocolRedirects == IntPtr.Zero)
 					id_getFollowProtocolRedirects = JNIEnv.GetMethodID (class_ref, "getFollowProtocolRedirects", "()Z");
-				try {
-					// The Java boolean is converted directly; no object reference is involved.
-					return JNIEnv.CallBooleanMethod (Handle, id_getFollowProtocolRedirects);
-				} finally {
-				}
+				// The Java boolean is converted directly; no object reference is involved.
+				return JNIEnv.CallBooleanMethod (Handle, id_getFollowProtocolRedirects);
 			}
 		}
 
@@ -166,11 +145,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getHostnameVerifier == IntPtr.Zero)
 					id_getHostnameVerifier = JNIEnv.GetMethodID (class_ref, "getHostnameVerifier", "()Ljavax/net/ssl/HostnameVerifier;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Javax.Net.Ssl.IHostnameVerifier> (JNIEnv.CallObjectMethod  (Handle, id_getHostnameVerifier), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Javax.Net.Ssl.IHostnameVerifier> (JNIEnv.CallObjectMethod  (Handle, id_getHostnameVerifier), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -181,11 +156,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getOkResponseCache == IntPtr.Zero)
 					id_getOkResponseCache = JNIEnv.GetMethodID (class_ref, "getOkResponseCache", "()Lcom/squareup/okhttp/OkResponseCache;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.IOkResponseCache> (JNIEnv.CallObjectMethod  (Handle, id_getOkResponseCache), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.IOkResponseCache> (JNIEnv.CallObjectMethod  (Handle, id_getOkResponseCache), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -196,11 +167,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getProxy == IntPtr.Zero)
 					id_getProxy = JNIEnv.GetMethodID (class_ref, "getProxy", "()Ljava/net/Proxy;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Java.Net.Proxy> (JNIEnv.CallObjectMethod  (Handle, id_getProxy), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Java.Net.Proxy> (JNIEnv.CallObjectMethod  (Handle, id_getProxy), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -211,11 +178,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getProxySelector == IntPtr.Zero)
 					id_getProxySelector = JNIEnv.GetMethodID (class_ref, "getProxySelector", "()Ljava/net/ProxySelector;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Java.Net.ProxySelector> (JNIEnv.CallObjectMethod  (Handle, id_getProxySelector), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Java.Net.ProxySelector> (JNIEnv.CallObjectMethod  (Handle, id_getProxySelector), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -226,10 +189,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getReadTimeout == IntPtr.Zero)
 					id_getReadTimeout = JNIEnv.GetMethodID (class_ref, "getReadTimeout", "()I");
-				try {
-					return JNIEnv.CallIntMethod (Handle, id_getReadTimeout);
-				} finally {
-				}
+				return JNIEnv.CallIntMethod (Handle, id_getReadTimeout);
 			}
 		}
 
@@ -240,11 +200,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getResponseCache == IntPtr.Zero)
 					id_getResponseCache = JNIEnv.GetMethodID (class_ref, "getResponseCache", "()Ljava/net/ResponseCache;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Java.Net.ResponseCache> (JNIEnv.CallObjectMethod  (Handle, id_getResponseCache), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Java.Net.ResponseCache> (JNIEnv.CallObjectMethod  (Handle, id_getResponseCache), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -255,11 +211,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getRoutesDatabase == IntPtr.Zero)
 					id_getRoutesDatabase = JNIEnv.GetMethodID (class_ref, "getRoutesDatabase", "()Lcom/squareup/okhttp/RouteDatabase;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.RouteDatabase> (JNIEnv.CallObjectMethod  (Handle, id_getRoutesDatabase), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.RouteDatabase> (JNIEnv.CallObjectMethod  (Handle, id_getRoutesDatabase), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -270,11 +222,7 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getSslSocketFactory == IntPtr.Zero)
 					id_getSslSocketFactory = JNIEnv.GetMethodID (class_ref, "getSslSocketFactory", "()Ljavax/net/ssl/SSLSocketFactory;");
-				try {
-
-					return global::Java.Lang.Object.GetObject<global::Javax.Net.Ssl.SSLSocketFactory> (JNIEnv.CallObjectMethod  (Handle, id_getSslSocketFactory), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				return global::Java.Lang.Object.GetObject<global::Javax.Net.Ssl.SSLSocketFactory> (JNIEnv.CallObjectMethod  (Handle, id_getSslSocketFactory), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -285,12 +233,9 @@ namespace Squareup.OkHttp {
 			get {
 				if (id_getTransports == IntPtr.Zero)
 					id_getTransports = JNIEnv.GetMethodID (class_ref, "getTransports", "()Ljava/util/List;");
-				try {
-					// The returned Java list is wrapped and the wrapper takes ownership of its
-					// local reference.
-					return global::Android.Runtime.JavaList<string>.FromJniHandle (JNIEnv.CallObjectMethod  (Handle, id_getTransports), JniHandleOwnership.TransferLocalRef);
-				} finally {
-				}
+				// The returned Java list is wrapped and the wrapper takes ownership of its
+				// local reference.
+				return global::Android.Runtime.JavaList<string>.FromJniHandle (JNIEnv.CallObjectMethod  (Handle, id_getTransports), JniHandleOwnership.TransferLocalRef);
 			}
 		}
 
@@ -324,8 +269,7 @@ namespace Squareup.OkHttp {
 				id_open_Ljava_net_URL_ = JNIEnv.GetMethodID (class_ref, "open", "(Ljava/net/URL;)Ljava/net/HttpURLConnection;");
 			// The URL is already a Java object, so its handle is passed as is and no local
 			// reference is created here or needs deleting.
-			global::Java.Net.HttpURLConnection __ret = global::Java.Lang.Object.GetObject<global::Java.Net.HttpURLConnection> (JNIEnv.CallObjectMethod (Handle, id_open_Ljava_net_URL_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Java.Net.HttpURLConnection> (JNIEnv.CallObjectMethod (Handle, id_open_Ljava_net_URL_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setAuthenticator_Lcom_squareup_okhttp_OkAuthenticator_;
@@ -337,8 +281,7 @@ namespace Squareup.OkHttp {
 				id_setAuthenticator_Lcom_squareup_okhttp_OkAuthenticator_ = JNIEnv.GetMethodID (class_ref, "setAuthenticator", "(Lcom/squareup/okhttp/OkAuthenticator;)Lcom/squareup/okhttp/OkHttpClient;");
 			// Setters with an object result return the client from Java's return value, which
 			// allows calls to be chained; the result is wrapped like any other returned object.
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setAuthenticator_Lcom_squareup_okhttp_OkAuthenticator_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setAuthenticator_Lcom_squareup_okhttp_OkAuthenticator_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		/// <summary>
@@ -363,8 +306,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setConnectionPool_Lcom_squareup_okhttp_ConnectionPool_ == IntPtr.Zero)
 				id_setConnectionPool_Lcom_squareup_okhttp_ConnectionPool_ = JNIEnv.GetMethodID (class_ref, "setConnectionPool", "(Lcom/squareup/okhttp/ConnectionPool;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setConnectionPool_Lcom_squareup_okhttp_ConnectionPool_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setConnectionPool_Lcom_squareup_okhttp_ConnectionPool_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setCookieHandler_Ljava_net_CookieHandler_;
@@ -374,8 +316,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setCookieHandler_Ljava_net_CookieHandler_ == IntPtr.Zero)
 				id_setCookieHandler_Ljava_net_CookieHandler_ = JNIEnv.GetMethodID (class_ref, "setCookieHandler", "(Ljava/net/CookieHandler;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setCookieHandler_Ljava_net_CookieHandler_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setCookieHandler_Ljava_net_CookieHandler_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setFollowProtocolRedirects_Z;
@@ -386,8 +327,7 @@ namespace Squareup.OkHttp {
 			if (id_setFollowProtocolRedirects_Z == IntPtr.Zero)
 				id_setFollowProtocolRedirects_Z = JNIEnv.GetMethodID (class_ref, "setFollowProtocolRedirects", "(Z)Lcom/squareup/okhttp/OkHttpClient;");
 			// The bool is passed as a JNI boolean matching the Z in the signature.
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setFollowProtocolRedirects_Z, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setFollowProtocolRedirects_Z, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setHostnameVerifier_Ljavax_net_ssl_HostnameVerifier_;
@@ -397,8 +337,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setHostnameVerifier_Ljavax_net_ssl_HostnameVerifier_ == IntPtr.Zero)
 				id_setHostnameVerifier_Ljavax_net_ssl_HostnameVerifier_ = JNIEnv.GetMethodID (class_ref, "setHostnameVerifier", "(Ljavax/net/ssl/HostnameVerifier;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setHostnameVerifier_Ljavax_net_ssl_HostnameVerifier_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setHostnameVerifier_Ljavax_net_ssl_HostnameVerifier_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setProxy_Ljava_net_Proxy_;
@@ -408,8 +347,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setProxy_Ljava_net_Proxy_ == IntPtr.Zero)
 				id_setProxy_Ljava_net_Proxy_ = JNIEnv.GetMethodID (class_ref, "setProxy", "(Ljava/net/Proxy;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setProxy_Ljava_net_Proxy_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setProxy_Ljava_net_Proxy_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setProxySelector_Ljava_net_ProxySelector_;
@@ -419,8 +357,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setProxySelector_Ljava_net_ProxySelector_ == IntPtr.Zero)
 				id_setProxySelector_Ljava_net_ProxySelector_ = JNIEnv.GetMethodID (class_ref, "setProxySelector", "(Ljava/net/ProxySelector;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setProxySelector_Ljava_net_ProxySelector_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setProxySelector_Ljava_net_ProxySelector_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		/// <summary>
@@ -444,8 +381,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setResponseCache_Ljava_net_ResponseCache_ == IntPtr.Zero)
 				id_setResponseCache_Ljava_net_ResponseCache_ = JNIEnv.GetMethodID (class_ref, "setResponseCache", "(Ljava/net/ResponseCache;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setResponseCache_Ljava_net_ResponseCache_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setResponseCache_Ljava_net_ResponseCache_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setSslSocketFactory_Ljavax_net_ssl_SSLSocketFactory_;
@@ -455,8 +391,7 @@ namespace Squareup.OkHttp {
 		{
 			if (id_setSslSocketFactory_Ljavax_net_ssl_SSLSocketFactory_ == IntPtr.Zero)
 				id_setSslSocketFactory_Ljavax_net_ssl_SSLSocketFactory_ = JNIEnv.GetMethodID (class_ref, "setSslSocketFactory", "(Ljavax/net/ssl/SSLSocketFactory;)Lcom/squareup/okhttp/OkHttpClient;");
-			global::Squareup.OkHttp.OkHttpClient __ret = global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setSslSocketFactory_Ljavax_net_ssl_SSLSocketFactory_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-			return __ret;
+			return global::Java.Lang.Object.GetObject<global::Squareup.OkHttp.OkHttpClient> (JNIEnv.CallObjectMethod (Handle, id_setSslSocketFactory_Ljavax_net_ssl_SSLSocketFactory_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static IntPtr id_setTransports_Ljava_util_List_;
