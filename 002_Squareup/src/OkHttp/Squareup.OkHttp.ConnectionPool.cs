@@ -78,7 +78,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetGetConnectionCountHandler ()
 		{
 			if (cb_getConnectionCount == null)
-				cb_getConnectionCount = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, int>) n_GetConnectionCount);
+				cb_getConnectionCount = JNINativeWrapper.CreateDelegate (n_GetConnectionCount);
 			return cb_getConnectionCount;
 		}
 
@@ -129,7 +129,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetGetHttpConnectionCountHandler ()
 		{
 			if (cb_getHttpConnectionCount == null)
-				cb_getHttpConnectionCount = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, int>) n_GetHttpConnectionCount);
+				cb_getHttpConnectionCount = JNINativeWrapper.CreateDelegate (n_GetHttpConnectionCount);
 			return cb_getHttpConnectionCount;
 		}
 
@@ -161,7 +161,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetGetSpdyConnectionCountHandler ()
 		{
 			if (cb_getSpdyConnectionCount == null)
-				cb_getSpdyConnectionCount = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, int>) n_GetSpdyConnectionCount);
+				cb_getSpdyConnectionCount = JNINativeWrapper.CreateDelegate (n_GetSpdyConnectionCount);
 			return cb_getSpdyConnectionCount;
 		}
 
@@ -192,7 +192,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetEvictAllHandler ()
 		{
 			if (cb_evictAll == null)
-				cb_evictAll = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr>) n_EvictAll);
+				cb_evictAll = JNINativeWrapper.CreateDelegate (n_EvictAll);
 			return cb_evictAll;
 		}
 
@@ -225,7 +225,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetGet_Lcom_squareup_okhttp_Address_Handler ()
 		{
 			if (cb_get_Lcom_squareup_okhttp_Address_ == null)
-				cb_get_Lcom_squareup_okhttp_Address_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, IntPtr>) n_Get_Lcom_squareup_okhttp_Address_);
+				cb_get_Lcom_squareup_okhttp_Address_ = JNINativeWrapper.CreateDelegate (n_Get_Lcom_squareup_okhttp_Address_);
 			return cb_get_Lcom_squareup_okhttp_Address_;
 		}
 
@@ -261,7 +261,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetMaybeShare_Lcom_squareup_okhttp_Connection_Handler ()
 		{
 			if (cb_maybeShare_Lcom_squareup_okhttp_Connection_ == null)
-				cb_maybeShare_Lcom_squareup_okhttp_Connection_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_MaybeShare_Lcom_squareup_okhttp_Connection_);
+				cb_maybeShare_Lcom_squareup_okhttp_Connection_ = JNINativeWrapper.CreateDelegate (n_MaybeShare_Lcom_squareup_okhttp_Connection_);
 			return cb_maybeShare_Lcom_squareup_okhttp_Connection_;
 		}
 
@@ -295,7 +295,7 @@ namespace Squareup.OkHttp {
 		static Delegate GetRecycle_Lcom_squareup_okhttp_Connection_Handler ()
 		{
 			if (cb_recycle_Lcom_squareup_okhttp_Connection_ == null)
-				cb_recycle_Lcom_squareup_okhttp_Connection_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_Recycle_Lcom_squareup_okhttp_Connection_);
+				cb_recycle_Lcom_squareup_okhttp_Connection_ = JNINativeWrapper.CreateDelegate (n_Recycle_Lcom_squareup_okhttp_Connection_);
 			return cb_recycle_Lcom_squareup_okhttp_Connection_;
 		}
 
