@@ -1005,7 +1005,6 @@ namespace ZALDEFEN
 			}
 			else { await GetFillInBlanksFile(baseURL); }
 		}
-		#region PropertyKeyCou25
 
 		public static async Task GetFillInBlanksFile(string baseURL)
 		{
@@ -1313,7 +1312,6 @@ namespace ZALDEFEN
 			}
 			else { await GetSlidesContentFile(baseURL); }
 		}
-		#endregion
 
 
 		/// <summary>
@@ -1462,8 +1460,7 @@ namespace ZALDEFEN
 		/// </summary>
 		public static Bitmap ScaleBitmap(Bitmap unscaledBitmap, int wantedWidth, int wantedHeight, bool filter)
 		{
-			var bitmap1 = Bitmap.CreateScaledBitmap(unscaledBitmap, wantedWidth, wantedHeight, true);
-			return bitmap1;
+			return Bitmap.CreateScaledBitmap(unscaledBitmap, wantedWidth, wantedHeight, true);
 		}
 
 		/// <summary>
