@@ -901,16 +901,16 @@ namespace ZALDEFEN
 				WebClient wc = new WebClient();
 				var uri = new Uri(url);
 
-				byte[] mediaAudio = await wc.DownloadDataTaskAsync(uri);
+				byte[] imageBytes = await wc.DownloadDataTaskAsync(uri);
 
-				if (mediaAudio != null)
+				if (imageBytes != null)
 				{
 					string fileNameStr = "profilePic.png";
 					string localPath1 = Path.Combine(Utility.documentsPath, fileNameStr);
 					ZALDEFEN.Core.Util.profileImgPath = localPath1;
 					Console.WriteLine("localPath1" + localPath1);
 					if (File.Exists(localPath1)) { File.Delete(localPath1); }
-					File.WriteAllBytes(localPath1, mediaAudio);
+					File.WriteAllBytes(localPath1, imageBytes);
 				}
 
 			}
@@ -972,11 +972,11 @@ namespace ZALDEFEN
 				UpdateProgress(20, "TrueFalseFile");
 			} Console.WriteLine("20-GetTrueFalseFile");
 
-			TrueFalse TrueFalseLst = SQLClient.getInstance().GetNextAudioTrueFalse();
+			TrueFalse trueFalse = SQLClient.getInstance().GetNextAudioTrueFalse();
 
-			if (TrueFalseLst != null)
+			if (trueFalse != null)
 			{
-				string url = baseURL + TrueFalseLst.AudioFileName + Util.audioExtension;
+				string url = baseURL + trueFalse.AudioFileName + Util.audioExtension;
 				try {
 					WebClient wc = new WebClient();
 					var uri = new Uri(url);
@@ -984,15 +984,15 @@ namespace ZALDEFEN
 						byte[] mediaAudio = await wc.DownloadDataTaskAsync(uri);
 						if (mediaAudio != null)
 						{
-							string fileNameStr = TrueFalseLst.AudioFileName + Util.audioExtension;
+							string fileNameStr = trueFalse.AudioFileName + Util.audioExtension;
 							string localPath1 = Path.Combine(Utility.documentsPath + "/" + Util.selectedCourseID, fileNameStr);
 							if (File.Exists(localPath1)) { File.Delete(localPath1); }
 							File.WriteAllBytes(localPath1, mediaAudio);
 						}
 						// Marking the item is what moves GetNextAudioTrueFalse on to the next
 						// item; without it this recursion never ends.
-						TrueFalseLst.isAudioDownloaded = true;
-						SQLClient.getInstance().UpdateTrueFalse(TrueFalseLst);
+						trueFalse.isAudioDownloaded = true;
+						SQLClient.getInstance().UpdateTrueFalse(trueFalse);
 						await GetTrueFalseFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetTrueFalseFile DownloadDataCompleted Error:" + ex.Message);
@@ -1178,13 +1178,13 @@ namespace ZALDEFEN
 					var uri = new Uri(url);
 					try {
 						// Unlike the other steps, this download blocks the calling thread.
-						byte[] mediaAudio1 = wc.DownloadData(uri);
-						if (mediaAudio1 != null)
+						byte[] mediaAudio = wc.DownloadData(uri);
+						if (mediaAudio != null)
 						{
 							string fileNameStr = BulletPoint.AudioFileName + Util.audioExtension;
 							string localPath1 = Path.Combine(Utility.documentsPath + "/" + Util.selectedCourseID, fileNameStr);
 							if (File.Exists(localPath1)) { File.Delete(localPath1); }
-							File.WriteAllBytes(localPath1, mediaAudio1);
+							File.WriteAllBytes(localPath1, mediaAudio);
 						}
 						BulletPoint.isAudioDownloaded = true;
 						SQLClient.getInstance().UpdateBulletPoint(BulletPoint);
