@@ -160,8 +160,8 @@ namespace ZALDEFEN
 		public static async void PlaySound(string filename, Action CompletionAction = null, bool retry = true)
 		{
 			await StopSound();
-			// The course ID is read before the background task starts, so a course switch during
-			// StopSound cannot change which folder is used.
+			// The course ID is read before the background task starts, so a course switch while
+			// the task waits or runs cannot change which folder is used.
 			var scid = Util.selectedCourseID;
             if (CompletionAction != null)
             {
