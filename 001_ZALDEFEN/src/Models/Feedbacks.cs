@@ -31,9 +31,9 @@ namespace ZALDEFEN.Models
 			var feedbacks = new List<Feedback>();
 			var objects = JArray.Parse (Feedbacksjson);
 			foreach (JToken item in objects) {
-				var ff = ParseItem (item.ToString (),objectType,ObjectID,CourseId);
-				if (ff!=null) {
-					feedbacks.Add (ff);
+				var feedback = ParseItem (item.ToString (),objectType,ObjectID,CourseId);
+				if (feedback!=null) {
+					feedbacks.Add (feedback);
 				}
 			}
 			return feedbacks;
