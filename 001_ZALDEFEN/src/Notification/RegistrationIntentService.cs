@@ -45,7 +45,7 @@ namespace ZALDEFEN.Notification
         {
             // loginUserID must hold an integer string, otherwise int.Parse throws and the catch
             // above only logs it.
-            var addToListResult = APIClient.getInstance().SaveSubscrption(int.Parse(Util.loginUserID), PlatformType.Android, token);
+            APIClient.getInstance().SaveSubscrption(int.Parse(Util.loginUserID), PlatformType.Android, token);
         }
         void Subscribe(string token)
         {
