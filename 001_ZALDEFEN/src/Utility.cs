@@ -160,8 +160,8 @@ namespace ZALDEFEN
 		public static async void PlaySound(string filename, Action CompletionAction = null, bool retry = true)
 		{
 			await StopSound();
-			// The course ID is read before the background task starts, so a course switch during
-			// StopSound cannot change which folder is used.
+			// The course ID is read before the background task starts, so a course switch while
+			// the task waits or runs cannot change which folder is used.
 			var scid = Util.selectedCourseID;
             if (CompletionAction != null)
             {
@@ -901,16 +901,16 @@ namespace ZALDEFEN
 				WebClient wc = new WebClient();
 				var uri = new Uri(url);
 
-				byte[] mediaAudio = await wc.DownloadDataTaskAsync(uri);
+				byte[] imageBytes = await wc.DownloadDataTaskAsync(uri);
 
-				if (mediaAudio != null)
+				if (imageBytes != null)
 				{
 					string fileNameStr = "profilePic.png";
 					string localPath1 = Path.Combine(Utility.documentsPath, fileNameStr);
 					ZALDEFEN.Core.Util.profileImgPath = localPath1;
 					Console.WriteLine("localPath1" + localPath1);
 					if (File.Exists(localPath1)) { File.Delete(localPath1); }
-					File.WriteAllBytes(localPath1, mediaAudio);
+					File.WriteAllBytes(localPath1, imageBytes);
 				}
 
 			}
@@ -972,11 +972,11 @@ namespace ZALDEFEN
 				UpdateProgress(20, "TrueFalseFile");
 			} Console.WriteLine("20-GetTrueFalseFile");
 
-			TrueFalse TrueFalseLst = SQLClient.getInstance().GetNextAudioTrueFalse();
+			TrueFalse trueFalse = SQLClient.getInstance().GetNextAudioTrueFalse();
 
-			if (TrueFalseLst != null)
+			if (trueFalse != null)
 			{
-				string url = baseURL + TrueFalseLst.AudioFileName + Util.audioExtension;
+				string url = baseURL + trueFalse.AudioFileName + Util.audioExtension;
 				try {
 					WebClient wc = new WebClient();
 					var uri = new Uri(url);
@@ -984,15 +984,15 @@ namespace ZALDEFEN
 						byte[] mediaAudio = await wc.DownloadDataTaskAsync(uri);
 						if (mediaAudio != null)
 						{
-							string fileNameStr = TrueFalseLst.AudioFileName + Util.audioExtension;
+							string fileNameStr = trueFalse.AudioFileName + Util.audioExtension;
 							string localPath1 = Path.Combine(Utility.documentsPath + "/" + Util.selectedCourseID, fileNameStr);
 							if (File.Exists(localPath1)) { File.Delete(localPath1); }
 							File.WriteAllBytes(localPath1, mediaAudio);
 						}
 						// Marking the item is what moves GetNextAudioTrueFalse on to the next
 						// item; without it this recursion never ends.
-						TrueFalseLst.isAudioDownloaded = true;
-						SQLClient.getInstance().UpdateTrueFalse(TrueFalseLst);
+						trueFalse.isAudioDownloaded = true;
+						SQLClient.getInstance().UpdateTrueFalse(trueFalse);
 						await GetTrueFalseFile(baseURL);
 					} catch (Exception ex) {
 						Console.Error.WriteLine("Class name: UtilityMethod Name: GetTrueFalseFile DownloadDataCompleted Error:" + ex.Message);
@@ -1005,7 +1005,6 @@ namespace ZALDEFEN
 			}
 			else { await GetFillInBlanksFile(baseURL); }
 		}
-		#region PropertyKeyCou25
 
 		public static async Task GetFillInBlanksFile(string baseURL)
 		{
@@ -1179,13 +1178,13 @@ namespace ZALDEFEN
 					var uri = new Uri(url);
 					try {
 						// Unlike the other steps, this download blocks the calling thread.
-						byte[] mediaAudio1 = wc.DownloadData(uri);
-						if (mediaAudio1 != null)
+						byte[] mediaAudio = wc.DownloadData(uri);
+						if (mediaAudio != null)
 						{
 							string fileNameStr = BulletPoint.AudioFileName + Util.audioExtension;
 							string localPath1 = Path.Combine(Utility.documentsPath + "/" + Util.selectedCourseID, fileNameStr);
 							if (File.Exists(localPath1)) { File.Delete(localPath1); }
-							File.WriteAllBytes(localPath1, mediaAudio1);
+							File.WriteAllBytes(localPath1, mediaAudio);
 						}
 						BulletPoint.isAudioDownloaded = true;
 						SQLClient.getInstance().UpdateBulletPoint(BulletPoint);
@@ -1313,7 +1312,6 @@ namespace ZALDEFEN
 			}
 			else { await GetSlidesContentFile(baseURL); }
 		}
-		#endregion
 
 
 		/// <summary>
@@ -1462,8 +1460,7 @@ namespace ZALDEFEN
 		/// </summary>
 		public static Bitmap ScaleBitmap(Bitmap unscaledBitmap, int wantedWidth, int wantedHeight, bool filter)
 		{
-			var bitmap1 = Bitmap.CreateScaledBitmap(unscaledBitmap, wantedWidth, wantedHeight, true);
-			return bitmap1;
+			return Bitmap.CreateScaledBitmap(unscaledBitmap, wantedWidth, wantedHeight, true);
 		}
 
 		/// <summary>
