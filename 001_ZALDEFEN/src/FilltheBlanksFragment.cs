@@ -186,7 +186,7 @@ namespace ZALDEFEN
 			{
 				// In SelfEvaluation mode nothing is saved. A choice enables Next and shows its
 				// feedback, and the learner advances by hand.
-				if (FillInBlanksObj.TemplateMode == "SelfEvaluation")
+				if (FillInBlanksObj.TemplateMode == ZALDEFEN.Core.Util.SelfEvaluationTemplateMode)
 				{
 					if (selectedAnswer > 0)
 					{

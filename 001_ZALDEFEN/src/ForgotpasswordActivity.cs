@@ -60,7 +60,7 @@ namespace ZALDEFEN
                 var width = displayMetrics.WidthPixels;
                 var height = displayMetrics.HeightPixels;
 
-                LinearLayout.LayoutParams imgLayout_Innner = new LinearLayout.LayoutParams(-1, -2);
+                LinearLayout.LayoutParams imgLayout_Innner = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
                 // Margins are worked out from the screen size, e.g. a height of 1200 px gives a
                 // top margin from 200 px and a width of 900 px gives side margins from 300 px
                 // each.

@@ -117,7 +117,7 @@ namespace ZALDEFEN
                             // own video.
                             image.Click += (sender, e) => {
                                 Intent intentGenericVideo = new Intent(this, (typeof(GenericVideoActivity)));
-                                intentGenericVideo.PutExtra("VideoURL", bvideo.VideoURL);
+                                intentGenericVideo.PutExtra(GenericVideoActivity.VideoURL, bvideo.VideoURL);
                                 this.StartActivity(intentGenericVideo);
                             };
                         }
