@@ -60,7 +60,7 @@ namespace ZALDEFEN
                     string stripped = Regex.Replace(GlossaryDetail.Contents[j].Word, @"<(.|\n)*?>", string.Empty);
                     string AnsStripped = Regex.Replace(GlossaryDetail.Contents[j].Description, @"<(.|\n)*?>", string.Empty);
 
-                    string GlossaryWord = HttpUtility.HtmlDecode(stripped).ToString();
+                    string GlossaryWord = HttpUtility.HtmlDecode(stripped);
                     string GlossaryAnswer = HttpUtility.HtmlDecode(AnsStripped);
 
 

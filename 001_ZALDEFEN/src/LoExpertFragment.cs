@@ -59,8 +59,8 @@ namespace ZALDEFEN
                 _imageview.LayoutParameters = rLayout;
             }
             // The play icon and click handler appear only when a video file name exists. A null
-            // VideoFileName counts as empty because of the ?. operator.
-            if (!string.IsNullOrEmpty(_contentSubData[Imgposition].VideoFileName?.ToString()))
+            // VideoFileName counts as empty.
+            if (!string.IsNullOrEmpty(_contentSubData[Imgposition].VideoFileName))
             {
                 imgPlayicon.Visibility = ViewStates.Visible;
                 _imageview.Click += delegate
