@@ -74,9 +74,9 @@ namespace ZALDEFEN
 		{
 			// Every configuration change puts the selected language and its layout direction back
 			// onto the current activity's resources before the base handler runs.
-			Java.Util.Locale st = CommanAndroidClass.checkLanguage() ? Java.Util.Locale.Us : new Java.Util.Locale("ar");
-			newConfig.SetLocale(st);
-			newConfig.SetLayoutDirection(st);
+			Java.Util.Locale locale = CommanAndroidClass.checkLanguage() ? Java.Util.Locale.Us : new Java.Util.Locale("ar");
+			newConfig.SetLocale(locale);
+			newConfig.SetLayoutDirection(locale);
 			Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.UpdateConfiguration(newConfig, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics);
 			base.OnConfigurationChanged(newConfig);
 		}

@@ -28,7 +28,7 @@ namespace ZALDEFEN
 			this.RequestWindowFeature (WindowFeatures.NoTitle);
 			CommanAndroidClass.OnOrientationCheck (this);
 			SetContentView (Resource.Layout.getCountryLayout);
-			ListView QuestionList = FindViewById<ListView> (Resource.Id.countryList);
+			ListView CountryList = FindViewById<ListView> (Resource.Id.countryList);
 			LinearLayout btncancel = FindViewById<LinearLayout>(Resource.Id.backbtncontainer);
 			LinearLayout btndone = FindViewById<LinearLayout>(Resource.Id.donebtncontainer);
 			ImageView backbtn = FindViewById<ImageView>(Resource.Id.backbtn);
@@ -44,8 +44,8 @@ namespace ZALDEFEN
 
 			CountryListNameData = SQLClient.getInstance ().GetAllCountriesList ();
 			ContryListAdapter _adapter = new ContryListAdapter(this, Resource.Layout.rowOfCountryList, CountryListNameData.ToArray());
-			QuestionList.Adapter = _adapter;
-			QuestionList.ItemClick += OnCountryListClick;
+			CountryList.Adapter = _adapter;
+			CountryList.ItemClick += OnCountryListClick;
 
 			if (editSearch.Text.Length == 0)
 				btnClearSearch.Visibility = ViewStates.Gone;
@@ -100,16 +100,16 @@ namespace ZALDEFEN
 		private void OnCountryListClick(object sender , AdapterView.ItemClickEventArgs e)
 		{
 			// The position indexes the currently filtered MatchItems, not the full list.
-			var Value = ((ContryListAdapter)((ListView)sender).Adapter).MatchItems;
-			var name = Value[e.Position];
+			var matchItems = ((ContryListAdapter)((ListView)sender).Adapter).MatchItems;
+			var country = matchItems[e.Position];
 			
 			// The display name follows the language, but the filter matches the English Name only.
 			if (!CommanAndroidClass.checkLanguage(this))
-				Util.selectedCountry =name.NameAr;
+				Util.selectedCountry =country.NameAr;
 			else
-				Util.selectedCountry =name.Name;
+				Util.selectedCountry =country.Name;
 			
-			Util.selectedCountryId=name.CountryId;
+			Util.selectedCountryId=country.CountryId;
 			this.Finish ();
 			CommanAndroidClass.OnReversePage(this);
 		}

@@ -37,11 +37,11 @@ namespace ZALDEFEN
 
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
-			var layout = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
+			var inflater = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
 			// A recycled view is returned as is, since every cell shows the same layout.
 			if (convertView == null)
 			{
-				convertView = layout.Inflate(Resource.Layout.homescreen_adapter, null);
+				convertView = inflater.Inflate(Resource.Layout.homescreen_adapter, null);
 			}
 			return convertView;
 		}
