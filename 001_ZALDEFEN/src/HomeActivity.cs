@@ -73,20 +73,20 @@ namespace ZALDEFEN
                 Util.loginUserID = userInfo.UserId.ToString();
             }
          
-            var q = SQLClient.getInstance().GetAllQuotesList();
+            var quote = SQLClient.getInstance().GetAllQuotesList();
             // The quote must be longer than one character; the English or Arabic text is then
             // chosen by the current language.
-            if (q != null && q.QuotesText.Length > 1)
+            if (quote != null && quote.QuotesText.Length > 1)
             {
   						string QuotesText;
 
                       if(CommanAndroidClass.selectedlanguage == CommanAndroidClass.CurrentLanguage.English.ToString())
   						{
-  							QuotesText = q.QuotesText + "\n- " + q.QuotesAuthor;
+  							QuotesText = quote.QuotesText + "\n- " + quote.QuotesAuthor;
   						}
   						else
   						{
-  							QuotesText = q.QuotesTextAr + "\n- " + q.QuotesAuthorAr;
+  							QuotesText = quote.QuotesTextAr + "\n- " + quote.QuotesAuthorAr;
   						}
   						// The quote dialog appears only while the flag set at login is true.
   						if (Util.GetCachedItemValue<bool>("PopUp"))
@@ -223,9 +223,9 @@ namespace ZALDEFEN
 			if(isClick) {
 				Util.PutCachedItemValue("Login", false);
 				SQLClient.getInstance().DeleteUserInfo();
-				Intent SplashIntent = new Intent(this, typeof(LogInActivity));
-				SplashIntent.AddFlags(ActivityFlags.ClearTop);
-				StartActivity(SplashIntent);
+				Intent LoginIntent = new Intent(this, typeof(LogInActivity));
+				LoginIntent.AddFlags(ActivityFlags.ClearTop);
+				StartActivity(LoginIntent);
 				Finish();
 			}
         }
@@ -257,7 +257,7 @@ namespace ZALDEFEN
                 var dwidth = this.Resources.DisplayMetrics.WidthPixels;
                 LayoutBottom.RemoveAllViews();
 
-                LinearLayout poLayoutView = null;
+                LinearLayout rowItem = null;
                 // Each card is half the screen wide, so two cards fill one row.
                 LinearLayout.LayoutParams LayoutParam = new LinearLayout.LayoutParams(dwidth / 2, LinearLayout.LayoutParams.WrapContent);
                 coursesData = SQLClient.getInstance().GetAllSubCourses()
@@ -276,13 +276,13 @@ namespace ZALDEFEN
                         // and 1, 2 and 3, and so on; the i == 0 test adds nothing.
                         if (i % 2 == 0 || i == 0)
                         {
-                            poLayoutView = new LinearLayout(this);
-                            poLayoutView.Orientation = Orientation.Horizontal;
-                            LayoutBottom.AddView(poLayoutView);
+                            rowItem = new LinearLayout(this);
+                            rowItem.Orientation = Orientation.Horizontal;
+                            LayoutBottom.AddView(rowItem);
                         }
                         View inlfaterView = GetCourseItemView(coursesData[i], dwidth);
                         inlfaterView.LayoutParameters = LayoutParam;
-                        poLayoutView.AddView(inlfaterView);
+                        rowItem.AddView(inlfaterView);
                     }
             }
             catch (System.Exception ex)

@@ -73,19 +73,19 @@ namespace ZALDEFEN
                 Util.PutCachedItemValue("UserID", user.UserId);
                 Util.loginUserID = user.UserId.ToString();
             }
-            Quotes quoteslist = SQLClient.getInstance().GetAllQuotesList();
+            Quotes quote = SQLClient.getInstance().GetAllQuotesList();
             // A quote is shown only when its English text has more than one character, even when
             // the Arabic text is the one displayed.
-            if (quoteslist != null && quoteslist.QuotesText.Length> 1)
+            if (quote != null && quote.QuotesText.Length> 1)
             {
                 string QuotesText = "";
                 if (CommanAndroidClass.selectedlanguage == CommanAndroidClass.CurrentLanguage.English.ToString())
                 {
-                    QuotesText = quoteslist.QuotesText + "\n- " + quoteslist.QuotesAuthor;
+                    QuotesText = quote.QuotesText + "\n- " + quote.QuotesAuthor;
                 }
                 else
                 {
-                    QuotesText = quoteslist.QuotesTextAr +"\n- "+ quoteslist.QuotesAuthorAr;
+                    QuotesText = quote.QuotesTextAr +"\n- "+ quote.QuotesAuthorAr;
                 }
                 if (Util.GetCachedItemValue<bool>("PopUp"))
                 {

@@ -57,11 +57,11 @@ namespace ZALDEFEN
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            View _inflator = LayoutInflater.Inflate(Resource.Layout.layouttabhomescreen, null);
+            View mainView = LayoutInflater.Inflate(Resource.Layout.layouttabhomescreen, null);
             // Applies the language layout preference to the inflated tree before it becomes the
             // content view.
-            CommanAndroidClass.LanguagePref(this, _inflator);
-            SetContentView(_inflator);
+            CommanAndroidClass.LanguagePref(this, mainView);
+            SetContentView(mainView);
             LayoutTabscrThumb = FindViewById<LinearLayout>(Resource.Id.Layouttabscr_thumb);
             TextView TxtTabhomecrssq = FindViewById<TextView>(Resource.Id.Tabhomecrssq);
             ImageView imgmenu = FindViewById<ImageView>(Resource.Id.menu);
@@ -187,9 +187,9 @@ namespace ZALDEFEN
                     View s = (View)sender;
                     if ((coursesData != null) && (coursesData.Count > 0))
                     {
-                        Programms BtnClicked = coursesData[s.Id];                       
-                        CommanAndroidClass.CourseProgramData = BtnClicked;
-                        Util.selectedCourseID = BtnClicked.courseid;
+                        Programms course = coursesData[s.Id];                       
+                        CommanAndroidClass.CourseProgramData = course;
+                        Util.selectedCourseID = course.courseid;
                         StartActivity(typeof(CourseDetailTabActivity));
                         CommanAndroidClass.OnPageBack(this);
                     }
