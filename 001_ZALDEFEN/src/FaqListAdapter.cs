@@ -44,7 +44,7 @@ namespace ZALDEFEN
 
                 // "subItems" must be a JSON array, because it is serialized and parsed again as
                 // one.
-                Newtonsoft.Json.Linq.JArray suArray = Newtonsoft.Json.Linq.JArray.Parse(array[i]["subItems"].ToString());
+                Newtonsoft.Json.Linq.JArray subItems = Newtonsoft.Json.Linq.JArray.Parse(array[i]["subItems"].ToString());
 
                 FaqListItem section = new FaqListItem(FaqListItem.SECTION, itemTitle);
                 section.sectionPosition = sectionPosition;
@@ -52,12 +52,12 @@ namespace ZALDEFEN
                 onSectionAdded(section, sectionPosition);
                 Add(section);
 
-                int itemsNumber = suArray.Count;
+                int itemsNumber = subItems.Count;
 
                 for (int j = 0; j < itemsNumber; j++)
                 {
-                    var itemQue = suArray[j]["Que"].ToString();
-                    var itemAns = suArray[j]["Ans"].ToString();
+                    var itemQue = subItems[j]["Que"].ToString();
+                    var itemAns = subItems[j]["Ans"].ToString();
                     FaqListItem item = new FaqListItem(FaqListItem.ITEM, itemQue, itemAns);
                     item.sectionPosition = sectionPosition;
                     item.listPosition = listPosition++;

@@ -113,22 +113,22 @@ namespace ZALDEFEN
 				FillblankspagerAnswer.LayoutParameters = lParams;
 				FillblankspagerAnswer.SetTextColor(Resources.GetColor(Resource.Color.black));
 
-				var txt_intimg4 = "";
+				var optionText = "";
 				// An item is either a plain string or an object holding its text under
 				// "#cdata-section". The object form is parsed and unwrapped.
 				if (!string.IsNullOrEmpty(dragItems[i].ToString()))
 				{
 					if (dragItems[i].ToString().Contains("#cdata-section"))
 					{
-						txt_intimg4 = ((dragItems[i] != null ? JObject.Parse(dragItems[i].ToString()) : new JObject()))["#cdata-section"].ToString();
+						optionText = ((dragItems[i] != null ? JObject.Parse(dragItems[i].ToString()) : new JObject()))["#cdata-section"].ToString();
 					}
 					else
 					{
-						txt_intimg4 = dragItems[i].ToString();
+						optionText = dragItems[i].ToString();
 					}
 				}
 
-				FillblankspagerAnswer.Text = txt_intimg4;
+				FillblankspagerAnswer.Text = optionText;
 				answertxt[i] = FillblankspagerAnswer;
 				// The view Id is the option index, so index 0 stores selectedAnswer 1.
 				FillblankspagerAnswer.Id = i;

@@ -55,12 +55,12 @@ namespace ZALDEFEN
             if (container == null)
                 return null;
 
-            LinearLayout r = (LinearLayout)inflater.Inflate(Resource.Layout.Fragment_FlashFlip, container, false);
-            LinearLayout root = r.FindViewById<LinearLayout>(Resource.Id.flash_root);
-            lytContain = r.FindViewById<LinearLayout>(Resource.Id.flash_fragmentContainer);
-            container1 = r.FindViewById<LinearLayout>(Resource.Id.flashscreen_container);
-            TextView txtFrontTest = (TextView)r.FindViewById(Resource.Id.flashCardTxtFront);
-            TextView txtBckTest = (TextView)r.FindViewById(Resource.Id.flashCardTxtBack);
+            LinearLayout view = (LinearLayout)inflater.Inflate(Resource.Layout.Fragment_FlashFlip, container, false);
+            LinearLayout root = view.FindViewById<LinearLayout>(Resource.Id.flash_root);
+            lytContain = view.FindViewById<LinearLayout>(Resource.Id.flash_fragmentContainer);
+            container1 = view.FindViewById<LinearLayout>(Resource.Id.flashscreen_container);
+            TextView txtFrontTest = (TextView)view.FindViewById(Resource.Id.flashCardTxtFront);
+            TextView txtBckTest = (TextView)view.FindViewById(Resource.Id.flashCardTxtBack);
             int position = _position;
             bool IsBlured = false;
             if (this.Arguments != null)
@@ -114,7 +114,7 @@ namespace ZALDEFEN
                 flipAnimation.Reset();
                 root.StartAnimation(flipAnimation);
             };
-            return r;
+            return view;
         }
 
     }

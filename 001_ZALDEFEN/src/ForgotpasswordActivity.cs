@@ -60,18 +60,18 @@ namespace ZALDEFEN
                 var width = displayMetrics.WidthPixels;
                 var height = displayMetrics.HeightPixels;
 
-                LinearLayout.LayoutParams imgLayout_Innner = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
+                LinearLayout.LayoutParams innerTextLayout = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
                 // Margins are worked out from the screen size, e.g. a height of 1200 px gives a
                 // top margin from 200 px and a width of 900 px gives side margins from 300 px
                 // each.
-                imgLayout_Innner.TopMargin = (int)CommanAndroidClass.ConvertPixelsToDp(height / 6);
-                imgLayout_Innner.MarginStart = (int)CommanAndroidClass.ConvertPixelsToDp(width / 3);
-                imgLayout_Innner.MarginEnd = (int)CommanAndroidClass.ConvertPixelsToDp(width / 3);
-                LinearLayout_innertext.LayoutParameters = imgLayout_Innner;
+                innerTextLayout.TopMargin = (int)CommanAndroidClass.ConvertPixelsToDp(height / 6);
+                innerTextLayout.MarginStart = (int)CommanAndroidClass.ConvertPixelsToDp(width / 3);
+                innerTextLayout.MarginEnd = (int)CommanAndroidClass.ConvertPixelsToDp(width / 3);
+                LinearLayout_innertext.LayoutParameters = innerTextLayout;
 
                 // Fixed button size of 550 by 80 px, only applied when Orientationflag is false.
-                LinearLayout.LayoutParams _loginButtonLayout = new LinearLayout.LayoutParams(550, 80);
-                BtnResendPasswrd.LayoutParameters = _loginButtonLayout;
+                LinearLayout.LayoutParams _resendButtonLayout = new LinearLayout.LayoutParams(550, 80);
+                BtnResendPasswrd.LayoutParameters = _resendButtonLayout;
             }
 
             Tvdialogcancel.Click += (c, e) =>

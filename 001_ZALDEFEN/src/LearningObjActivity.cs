@@ -32,7 +32,7 @@ namespace ZALDEFEN
         LinearLayout LayoutLearningObjBack, LayoutLearningObjNextArrow;
         ImageView PreviousArrow;
 
-        List<BulletPoint> dragItems;
+        List<BulletPoint> bulletPoints;
         int objectiveCount = 0;
         /// <summary>
         /// Every step sits inside one try with an empty catch, so any failure leaves a partly built
@@ -98,10 +98,10 @@ namespace ZALDEFEN
                     TxtLearningObjQue.Text = Html.FromHtml(loListdata.MainHeader).ToString();
                     (llp2).SetMargins(0, 15, 0, 15);
                     llp1.Gravity = GravityFlags.CenterVertical;
-                    // dragItems stays null when loListdata is null, so startObjective must only
+                    // bulletPoints stays null when loListdata is null, so startObjective must only
                     // run on the non-null branch, which SetData ensures.
-                    dragItems = SQLClient.getInstance().GetAllBulletPointList(loListdata.LOListId);
-                    for (int i = 0; i < dragItems.Count; i++)
+                    bulletPoints = SQLClient.getInstance().GetAllBulletPointList(loListdata.LOListId);
+                    for (int i = 0; i < bulletPoints.Count; i++)
                     {
                         LinearLayout linear = new LinearLayout(this);
                         linear.LayoutParameters = llp2; linear.Orientation = Orientation.Horizontal;
@@ -109,7 +109,7 @@ namespace ZALDEFEN
                         // changes all rows, including those already added.
                         linear.TextAlignment = TextAlignment.Center; llp2.Gravity = GravityFlags.Top | GravityFlags.Right;
                         ImageView image = new ImageView(this);
-                        BulletPointVideo bvideo = SQLClient.getInstance().GetBulletPointVideo(dragItems[i].BulletPointId);
+                        BulletPointVideo bvideo = SQLClient.getInstance().GetBulletPointVideo(bulletPoints[i].BulletPointId);
                         if (bvideo != null)
                         {
                             image.SetImageResource(Resource.Drawable.VideoIcon);
@@ -130,7 +130,7 @@ namespace ZALDEFEN
                         TextView txtView = new TextView(this);
                         txtView.SetTextColor(base.Resources.GetColor(Resource.Color.middlegreytext));
                         txtView.LayoutParameters = llp1;
-                        txtView.Text = dragItems.ElementAt(i).label;
+                        txtView.Text = bulletPoints.ElementAt(i).label;
                         linear.AddView(image);
                         linear.AddView(txtView);
                         linearlayouut.AddView(linear);
@@ -252,9 +252,9 @@ namespace ZALDEFEN
         void startObjective()
         {
 
-            if (objectiveCount < dragItems.Count)
+            if (objectiveCount < bulletPoints.Count)
             {
-                Utility.PlaySound(dragItems[objectiveCount].AudioFileName, () =>
+                Utility.PlaySound(bulletPoints[objectiveCount].AudioFileName, () =>
                 {
                     objectiveCount++;
                     startObjective();

@@ -80,8 +80,8 @@ namespace ZALDEFEN
             }
             txtslidebarheader.Text = Util.selectedCourseName;
 
-            int current = (int)CommanAndroidClass.ConvertDpToPixel(50);
-            imgLoexpertTutorial_NextChapter.SetPadding(current, current, current, current);
+            int padding = (int)CommanAndroidClass.ConvertDpToPixel(50);
+            imgLoexpertTutorial_NextChapter.SetPadding(padding, padding, padding, padding);
 
             rltTransperant.Visibility = ViewStates.Gone;
 
