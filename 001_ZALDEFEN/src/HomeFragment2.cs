@@ -116,7 +116,7 @@ namespace ZALDEFEN {
             var item = ProgrammsListItems[position];
             // The sub-courses are queried from the database each time a row is bound, including
             // when a row is recycled.
-            var coursesdemo = Core.SQLClient.getInstance().GetSubCourses(item.ProgramRef);
+            var subCourses = Core.SQLClient.getInstance().GetSubCourses(item.ProgramRef);
             // The field gathers the sum for one row, so it must start at zero on every GetView
             // call.
             totalprogress = 0;
@@ -126,12 +126,12 @@ namespace ZALDEFEN {
             }
         
             view.FindViewById<TextView>(Resource.Id.ods_listitem_title).Text = context.Resources.GetString(Resource.String.Personal_Development);
-            ImageView slidingmenuimg = view.FindViewById<ImageView>(Resource.Id.ods_listitem_img);
+            ImageView programImg = view.FindViewById<ImageView>(Resource.Id.ods_listitem_img);
             ImageView imgarrow = view.FindViewById<ImageView>(Resource.Id.ods_listitem_arrow);
-            CommanAndroidClass.SetRemoteImage(slidingmenuimg, item.ThumbnailPath, Resource.Drawable.emptysliderimg3);
-            slidingmenuimg.DrawingCacheEnabled = true;
-            view.FindViewById<TextView>(Resource.Id.ods_courseCount).Text = coursesdemo.Count.ToString();
-            TextView slidemenutitletext = view.FindViewById<TextView>(Resource.Id.ods_listitem_title2);
+            CommanAndroidClass.SetRemoteImage(programImg, item.ThumbnailPath, Resource.Drawable.emptysliderimg3);
+            programImg.DrawingCacheEnabled = true;
+            view.FindViewById<TextView>(Resource.Id.ods_courseCount).Text = subCourses.Count.ToString();
+            TextView programTitleText = view.FindViewById<TextView>(Resource.Id.ods_listitem_title2);
             // When checkLanguage is false, the ProgramName field comes first and ProgramName_En is
             // the fallback. The other branch uses the reverse order. If both are empty, the title
             // is hidden.
@@ -139,48 +139,48 @@ namespace ZALDEFEN {
             {
                 if (!string.IsNullOrEmpty(item.ProgramName))
                 {
-                    slidemenutitletext.Text = item.ProgramName;
+                    programTitleText.Text = item.ProgramName;
                 }
                 else if (!string.IsNullOrEmpty(item.ProgramName_En))
                 {
-                    slidemenutitletext.Text = item.ProgramName_En;
+                    programTitleText.Text = item.ProgramName_En;
                 }
                 else
                 {
-                    slidemenutitletext.Visibility = ViewStates.Gone;
+                    programTitleText.Visibility = ViewStates.Gone;
                 }
             }
             else
             {
                 if (!string.IsNullOrEmpty(item.ProgramName_En))
                 {
-                    slidemenutitletext.Text = item.ProgramName_En;
+                    programTitleText.Text = item.ProgramName_En;
                 }
                 else if (!string.IsNullOrEmpty(item.ProgramName))
                 {
-                    slidemenutitletext.Text = item.ProgramName;
+                    programTitleText.Text = item.ProgramName;
                 }
                 else
                 {
-                    slidemenutitletext.Visibility = ViewStates.Gone;
+                    programTitleText.Visibility = ViewStates.Gone;
                 }
             }
-            if (coursesdemo != null && coursesdemo.Count > 0)
+            if (subCourses != null && subCourses.Count > 0)
             {
                 int progressoverallvalue = 0;
-                for (var i = 0; i < coursesdemo.Count;i++ )
+                for (var i = 0; i < subCourses.Count;i++ )
                 {
                     // Empty progress is not added to the total but still counts in the divisor. A
                     // null Progress passes this check, and Convert.ToInt32 turns it into 0.
-                    if (coursesdemo[i].Progress != "")
+                    if (subCourses[i].Progress != "")
                     {
-                    int progressvalue = Convert.ToInt32(coursesdemo[i].Progress);
+                    int progressvalue = Convert.ToInt32(subCourses[i].Progress);
                     totalprogress = totalprogress + progressvalue;
                     // The divisor is the full course count, so courses with an empty Progress
                     // count as zero. The average uses integer division and is rewritten on each
                     // pass; the last pass leaves the final value. For example, "50", "" and "80"
                     // give 130 / 3 = 43.
-                    progressoverallvalue = totalprogress / coursesdemo.Count;
+                    progressoverallvalue = totalprogress / subCourses.Count;
                     view.FindViewById<TextView>(Resource.Id.ods_listitem_Progress).Text = progressoverallvalue.ToString() + "%";
                     view.FindViewById<ProgressBar>(Resource.Id.ods_listitem_progressbarID).Progress = progressoverallvalue;
                         
