@@ -219,7 +219,7 @@ namespace ZALDEFEN
 		void RegVideoPlay()
 		{
 			Intent videoIntent = new Intent(this, typeof(GenericVideoActivity));
-			videoIntent.PutExtra("VideoURL", Util.RegistrationVideoURL);
+			videoIntent.PutExtra(GenericVideoActivity.VideoURL, Util.RegistrationVideoURL);
 			this.StartActivity(videoIntent);
 		}
     }

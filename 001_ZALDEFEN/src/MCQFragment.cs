@@ -226,7 +226,7 @@ namespace ZALDEFEN
         {
             try
             {
-                if (MCQObj.TemplateMode == "SelfEvaluation")
+                if (MCQObj.TemplateMode == Util.SelfEvaluationTemplateMode)
                 {
                     // Without a pick selectedAnswer is still 0, so the user gets a toast instead.
                     if (selectedAnswer > 0)

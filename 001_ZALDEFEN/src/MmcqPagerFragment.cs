@@ -173,7 +173,7 @@ namespace ZALDEFEN
             {
                 // Self-evaluation enables the next arrow and shows feedback without saving; the
                 // slide moves on only when the dialog closes.
-                if (MMCQObj.TemplateMode == "SelfEvaluation")
+                if (MMCQObj.TemplateMode == Util.SelfEvaluationTemplateMode)
                 {
                     if (answerLst.Count > 0)
                     {

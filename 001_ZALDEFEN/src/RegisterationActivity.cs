@@ -75,7 +75,7 @@ namespace ZALDEFEN
             if (!CommanAndroidClass.Orientationflag())
             {
              var screenWidth = Resources.DisplayMetrics.WidthPixels;
-                LinearLayout.LayoutParams imgLayout_Innner = new LinearLayout.LayoutParams(-1, -1);
+                LinearLayout.LayoutParams imgLayout_Innner = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent);
                 // Side margins are a fifth of the width each, e.g. 1000 px wide gives 200 px on
                 // both sides.
                 imgLayout_Innner.MarginStart = screenWidth / 5;

@@ -146,7 +146,7 @@ namespace ZALDEFEN
             // itself.
             imgTrueFalsePagerFalse.Click += delegate
             {
-                if (TrueFalseObj.TemplateMode == "SelfEvaluation")
+                if (TrueFalseObj.TemplateMode == Util.SelfEvaluationTemplateMode)
                 {
                     answer(2);
                 }
@@ -162,7 +162,7 @@ namespace ZALDEFEN
 
             imgTrueFalsePagerTrue.Click += delegate
             {
-                if (TrueFalseObj.TemplateMode == "SelfEvaluation")
+                if (TrueFalseObj.TemplateMode == Util.SelfEvaluationTemplateMode)
                 {
                     answer(1);
                 }
@@ -214,7 +214,7 @@ namespace ZALDEFEN
         /// </summary>
         void GetData(string id)
         {
-            if (TrueFalseObj.TemplateMode == "SelfEvaluation")
+            if (TrueFalseObj.TemplateMode == Util.SelfEvaluationTemplateMode)
             {
                 
                 ((CommanAssesmentClass)this.Activity).LayoutCommanNextArrow.Enabled = true;
