@@ -83,16 +83,16 @@ namespace ZALDEFEN
                 string option1 = "",option2 ="";
                 if (!string.IsNullOrEmpty(howToUse_de.Option1))
                 {
-                    if (howToUse_de.Option1.ToString().Contains("#cdata-section"))
-                        option1 = JObject.Parse(howToUse_de.Option1.ToString())["#cdata-section"].ToString();
+                    if (howToUse_de.Option1.Contains("#cdata-section"))
+                        option1 = JObject.Parse(howToUse_de.Option1)["#cdata-section"].ToString();
                     else
-                        option1 = howToUse_de.Option1.ToString();
+                        option1 = howToUse_de.Option1;
                 } if (!string.IsNullOrEmpty(howToUse_de.Option2))
                 {
-                    if (howToUse_de.Option2.ToString().Contains("#cdata-section"))
-                        option2 = JObject.Parse(howToUse_de.Option2.ToString())["#cdata-section"].ToString();
+                    if (howToUse_de.Option2.Contains("#cdata-section"))
+                        option2 = JObject.Parse(howToUse_de.Option2)["#cdata-section"].ToString();
                     else
-                        option2 = howToUse_de.Option2.ToString();
+                        option2 = howToUse_de.Option2;
                 }
 
                 // UserAnswer and QuestionAnswer are 1-based here: "1" picks option1, "2" picks
@@ -133,9 +133,9 @@ namespace ZALDEFEN
                 if (!string.IsNullOrEmpty(UserAnswer.Text))
                 {
                     if (UserAnswer.Text.Contains("#cdata-section"))
-                        tAnswer = JObject.Parse(UserAnswer.Text.ToString())["#cdata-section"].ToString();
+                        tAnswer = JObject.Parse(UserAnswer.Text)["#cdata-section"].ToString();
                     else
-                        tAnswer = UserAnswer.Text.ToString();
+                        tAnswer = UserAnswer.Text;
                 }
                 UserAnswer.Text = tAnswer;
 
@@ -144,9 +144,9 @@ namespace ZALDEFEN
                 if (!string.IsNullOrEmpty(RightAsnwer.Text))
                 {
                     if (RightAsnwer.Text.Contains("#cdata-section"))
-                        tAnswer1 = JObject.Parse(RightAsnwer.Text.ToString())["#cdata-section"].ToString();
+                        tAnswer1 = JObject.Parse(RightAsnwer.Text)["#cdata-section"].ToString();
                     else
-                        tAnswer1 = RightAsnwer.Text.ToString();
+                        tAnswer1 = RightAsnwer.Text;
                 }
                 RightAsnwer.Text = tAnswer1;
             }
@@ -201,9 +201,9 @@ namespace ZALDEFEN
                 if (!string.IsNullOrEmpty(UserAnswer.Text))
                 {
                     if (UserAnswer.Text.Contains("#cdata-section"))
-                        tAnswer = JObject.Parse(UserAnswer.Text.ToString())["#cdata-section"].ToString();
+                        tAnswer = JObject.Parse(UserAnswer.Text)["#cdata-section"].ToString();
                     else
-                        tAnswer = UserAnswer.Text.ToString();
+                        tAnswer = UserAnswer.Text;
                 }
                 UserAnswer.Text = tAnswer;
 
@@ -212,9 +212,9 @@ namespace ZALDEFEN
                 if (!string.IsNullOrEmpty(RightAsnwer.Text))
                 {
                     if (RightAsnwer.Text.Contains("#cdata-section"))
-                        tAnswer1 = JObject.Parse(RightAsnwer.Text.ToString())["#cdata-section"].ToString();
+                        tAnswer1 = JObject.Parse(RightAsnwer.Text)["#cdata-section"].ToString();
                     else
-                        tAnswer1 = RightAsnwer.Text.ToString();
+                        tAnswer1 = RightAsnwer.Text;
                 }
                 RightAsnwer.Text = tAnswer1;
             }

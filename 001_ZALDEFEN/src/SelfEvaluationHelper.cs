@@ -85,11 +85,11 @@ namespace ZALDEFEN
 			var correct = "";
 			// The key may be a JSON object wrapping the value under "#cdata-section". Either way
 			// the comparison is exact and case-sensitive.
-			if (mCQ.QuestionAnswer.ToString().Contains("#cdata-section")) {
-				correct = JObject.Parse (mCQ.QuestionAnswer.ToString ()) ["#cdata-section"].ToString ();
+			if (mCQ.QuestionAnswer.Contains("#cdata-section")) {
+				correct = JObject.Parse (mCQ.QuestionAnswer) ["#cdata-section"].ToString ();
 			}
 			else{
-				correct = mCQ.QuestionAnswer.ToString ();
+				correct = mCQ.QuestionAnswer;
 			}
 			var isCorrect = correct == Answer;
 
