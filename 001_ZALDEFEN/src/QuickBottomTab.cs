@@ -58,7 +58,6 @@ public class QuickBottomTab
         imgHome = activity.FindViewById<ImageView>(Resource.Id.imageHome);
         imgGlossary = activity.FindViewById<ImageView>(Resource.Id.imageGlossary);
         ImgSound = activity.FindViewById<ImageView>(Resource.Id.imageSound);
-        ImgSound = activity.FindViewById<ImageView>(Resource.Id.imageSound);
         ImgFlashcard = activity.FindViewById<ImageView>(Resource.Id.imageFlashcard);
 
         if (!CommanAndroidClass.checkLanguage(activity))
@@ -135,7 +134,6 @@ public class QuickBottomTab
         imgnotes = activity.FindViewById<ImageView>(Resource.Id.imageNotes);
         imgHome = activity.FindViewById<ImageView>(Resource.Id.imageHome);
         imgGlossary = activity.FindViewById<ImageView>(Resource.Id.imageGlossary);
-        ImgSound = activity.FindViewById<ImageView>(Resource.Id.imageSound);
         ImgSound = activity.FindViewById<ImageView>(Resource.Id.imageSound);
         ImgFlashcard = activity.FindViewById<ImageView>(Resource.Id.imageFlashcard);
 
