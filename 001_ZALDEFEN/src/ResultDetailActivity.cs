@@ -30,10 +30,10 @@ namespace ZALDEFEN
 
             SetContentView(Resource.Layout.resultDetail);
 
-            TrueFalse howToUse_de = null;
-            FillInBlanks howToUse_Eng = null;
-            MMCQ howToUse2 = null;
-            MCQ howToUse3 = null;           
+            TrueFalse trueFalseDetail = null;
+            FillInBlanks fillInBlanksDetail = null;
+            MMCQ mmcqDetail = null;
+            MCQ mcqDetail = null;           
 
             LinearLayout BackLayout = FindViewById<LinearLayout>(Resource.Id.backLayout);
             TextView QuestionText = FindViewById<TextView>(Resource.Id.QuestionText);
@@ -60,39 +60,39 @@ namespace ZALDEFEN
             switch (sResult.Type)
             {
                 case "True-False":
-                    howToUse_de = SQLClient.getInstance().GetTrueFalseDetail(sResult.QuestionText, type, sResult.courseId);
+                    trueFalseDetail = SQLClient.getInstance().GetTrueFalseDetail(sResult.QuestionText, type, sResult.courseId);
                     break;
                 case "FillInTheBlanks":
-                    howToUse_Eng = SQLClient.getInstance().GetFillInBlanksDetail(sResult.QuestionText, type, sResult.courseId);
+                    fillInBlanksDetail = SQLClient.getInstance().GetFillInBlanksDetail(sResult.QuestionText, type, sResult.courseId);
                     break;
                 case "MMCQ-Scenario":
-                    howToUse2 = SQLClient.getInstance().GetMMCQDetail(sResult.QuestionText, type, sResult.courseId);
+                    mmcqDetail = SQLClient.getInstance().GetMMCQDetail(sResult.QuestionText, type, sResult.courseId);
                     break;
                 case "MCQ-Scenario":
-                    howToUse3 = SQLClient.getInstance().GetMCQDetail(sResult.QuestionText, type, sResult.courseId);
+                    mcqDetail = SQLClient.getInstance().GetMCQDetail(sResult.QuestionText, type, sResult.courseId);
                     break;
             }
 
             if (sResult.Type == "True-False")
             {
-                QuestionText.Text = howToUse_de.QuestionText;
-                QuestionParagraph.Text = howToUse_de.TemplatePara;
+                QuestionText.Text = trueFalseDetail.QuestionText;
+                QuestionParagraph.Text = trueFalseDetail.TemplatePara;
 
                 // Options stored as a JSON object keep their text under "#cdata-section"; plain
                 // strings are used as is. An empty option stays "".
                 string option1 = "",option2 ="";
-                if (!string.IsNullOrEmpty(howToUse_de.Option1))
+                if (!string.IsNullOrEmpty(trueFalseDetail.Option1))
                 {
-                    if (howToUse_de.Option1.Contains("#cdata-section"))
-                        option1 = JObject.Parse(howToUse_de.Option1)["#cdata-section"].ToString();
+                    if (trueFalseDetail.Option1.Contains("#cdata-section"))
+                        option1 = JObject.Parse(trueFalseDetail.Option1)["#cdata-section"].ToString();
                     else
-                        option1 = howToUse_de.Option1;
-                } if (!string.IsNullOrEmpty(howToUse_de.Option2))
+                        option1 = trueFalseDetail.Option1;
+                } if (!string.IsNullOrEmpty(trueFalseDetail.Option2))
                 {
-                    if (howToUse_de.Option2.Contains("#cdata-section"))
-                        option2 = JObject.Parse(howToUse_de.Option2)["#cdata-section"].ToString();
+                    if (trueFalseDetail.Option2.Contains("#cdata-section"))
+                        option2 = JObject.Parse(trueFalseDetail.Option2)["#cdata-section"].ToString();
                     else
-                        option2 = howToUse_de.Option2;
+                        option2 = trueFalseDetail.Option2;
                 }
 
                 // UserAnswer and QuestionAnswer are 1-based here: "1" picks option1, "2" picks
@@ -102,17 +102,17 @@ namespace ZALDEFEN
                 else if (sResult.UserAnswer == "2")
                     UserAnswer.Text = option2;
                 
-                if (howToUse_de.QuestionAnswer == 1) //true
+                if (trueFalseDetail.QuestionAnswer == 1) //true
                     RightAsnwer.Text = option1;
-                else if (howToUse_de.QuestionAnswer == 2)
+                else if (trueFalseDetail.QuestionAnswer == 2)
                     RightAsnwer.Text = option2;
             }
             else if (sResult.Type == "FillInTheBlanks")
             {
-                QuestionText.Text = howToUse_Eng.QuestionText;
-                QuestionParagraph.Text = howToUse_Eng.OptionsTitle;
+                QuestionText.Text = fillInBlanksDetail.QuestionText;
+                QuestionParagraph.Text = fillInBlanksDetail.OptionsTitle;
                 // DragItem holds a JSON array of the draggable option texts.
-                var optionTitle = JArray.Parse(howToUse_Eng.DragItem);
+                var optionTitle = JArray.Parse(fillInBlanksDetail.DragItem);
                 // QuestionAnswer is a comma list of flags, one per option, and the first "1" marks
                 // the right option. For "0,0,1" the right index is 2. With no "1", the index stays
                 // -1 and the lookup below throws.
@@ -154,8 +154,8 @@ namespace ZALDEFEN
             {
                 // For multi-answer questions both strings are comma lists of 1-based option
                 // numbers; "1,3" becomes the first and third titles joined by ", ".
-                QuestionParagraph.Text = howToUse2.QuestionText;
-                var optionTitle = JArray.Parse(howToUse2.OptionsTitle); 
+                QuestionParagraph.Text = mmcqDetail.QuestionText;
+                var optionTitle = JArray.Parse(mmcqDetail.OptionsTitle); 
                 string txt = string.Empty;
                 var answer_array = sResult.QuestionAnswer.Split(',');
                 for (int i = 0; i < answer_array.Length; i++)
@@ -192,8 +192,8 @@ namespace ZALDEFEN
             }
             else if (sResult.Type == "MCQ-Scenario")
             {
-                QuestionParagraph.Text = howToUse3.QuestionText;
-                var optionTitle = JArray.Parse(howToUse3.OptionsTitle); 
+                QuestionParagraph.Text = mcqDetail.QuestionText;
+                var optionTitle = JArray.Parse(mcqDetail.OptionsTitle); 
                 // Single-answer questions store one 1-based option number, so "2" selects
                 // optionTitle[1].
                 UserAnswer.Text = optionTitle[Convert.ToInt32(sResult.UserAnswer) - 1].ToString();
