@@ -72,28 +72,28 @@ namespace ZALDEFEN
             // order.
             JArray jArray = JArray.Parse(MCQObj.OptionsTitle);
 
-            RadioGroup rgrScenario_Answer = view.FindViewById<RadioGroup>(Resource.Id.rgrMCQPager_Answer);
-            Button btnScenario_Next = view.FindViewById<Button>(Resource.Id.btnMCQPager_Submit);
+            RadioGroup rgrAnswer = view.FindViewById<RadioGroup>(Resource.Id.rgrMCQPager_Answer);
+            Button btnSubmit = view.FindViewById<Button>(Resource.Id.btnMCQPager_Submit);
             // Fixed 600 by 120 pixel size for the submit button when the orientation flag is
             // false.
             if (CommanAndroidClass.Orientationflag() == false)
             {
                 LinearLayout.LayoutParams lp = new LinearLayout.LayoutParams(600, 120);
-                btnScenario_Next.LayoutParameters = lp;
+                btnSubmit.LayoutParameters = lp;
             }
 
             // Language preference "2" gives the English label; any other value gives the Arabic
             // label.
             if (string.Equals(SharedPreferences.Instance.CourseLanguagePreference, "2"))
             {
-                btnScenario_Next.Text = "SUBMIT";
+                btnSubmit.Text = "SUBMIT";
             }
             else
             {
-                btnScenario_Next.Text = "إرسال";
+                btnSubmit.Text = "إرسال";
             }
 
-            btnScenario_Next.Click += Submit_Click;
+            btnSubmit.Click += Submit_Click;
 
             // Text holding "#cdata-section" is taken as a JSON object whose "#cdata-section" value
             // is the real text.
@@ -166,7 +166,7 @@ namespace ZALDEFEN
                         btnOption.Text = jArray[i].ToString();
                     }
                 }
-                rgrScenario_Answer.AddView(btnOption);
+                rgrAnswer.AddView(btnOption);
                 // The option id is the array index, so selectedAnswer becomes index plus one.
                 btnOption.Id = i;
                 btnOption.Click += delegate (object sender, EventArgs e)

@@ -52,14 +52,14 @@ namespace ZALDEFEN
 
             // OptionsTitle must be a JSON array of option labels, each plain or wrapped in
             // "#cdata-section".
-            JArray dragItems = JArray.Parse(MMCQObj.OptionsTitle);
+            JArray optionItems = JArray.Parse(MMCQObj.OptionsTitle);
 
             view.FindViewById<RelativeLayout>(Resource.Id.ScenarioMainQuestionLayout).Visibility = ViewStates.Gone;
 
             coursename_tv.Text = ZALDEFEN.Core.Util.selectedCourseName;
             pagerQuestion.Text = MMCQObj.QuestionText;
 
-            LinearLayout DraglistAdditionLayout = view.FindViewById<LinearLayout>(Resource.Id.MMCQ_PagerOptionTitle_Layout);
+            LinearLayout optionsLayout = view.FindViewById<LinearLayout>(Resource.Id.MMCQ_PagerOptionTitle_Layout);
             Button button_yes = view.FindViewById<Button>(Resource.Id.MMCQ_Pager_Yes);
             Button button_no = view.FindViewById<Button>(Resource.Id.MMCQ_Pager_no);
 
@@ -78,42 +78,42 @@ namespace ZALDEFEN
             mLayoutParams.SetMargins(0, 20, 0, 0);
             mLayoutParams.Gravity = GravityFlags.Center;
 
-            int count = dragItems.Count;
+            int count = optionItems.Count;
             // Option views are kept by index so the clear button can reset their colours.
             TextView[] txtopt = new TextView[count];
-            for (int i = 0; i < dragItems.Count; i++)
+            for (int i = 0; i < optionItems.Count; i++)
             {
-                TextView AdditionTextView = new TextView(CrossCurrentActivity.Current.Activity);
-                AdditionTextView.SetPaddingRelative(15, 20, 15, 20);
-                AdditionTextView.Gravity = GravityFlags.Center;
-                AdditionTextView.SetBackgroundColor(Resources.GetColor(Resource.Color.mcq_pager_popup_border));
-                AdditionTextView.LayoutParameters = mLayoutParams;
-                AdditionTextView.SetTextColor(Resources.GetColor(Resource.Color.mcq_pager_text_color));
+                TextView optionView = new TextView(CrossCurrentActivity.Current.Activity);
+                optionView.SetPaddingRelative(15, 20, 15, 20);
+                optionView.Gravity = GravityFlags.Center;
+                optionView.SetBackgroundColor(Resources.GetColor(Resource.Color.mcq_pager_popup_border));
+                optionView.LayoutParameters = mLayoutParams;
+                optionView.SetTextColor(Resources.GetColor(Resource.Color.mcq_pager_text_color));
                 string txt = string.Empty;
                 // An entry that renders as an empty string leaves that option with no label.
-                if (!string.IsNullOrEmpty(dragItems[i].ToString()))
+                if (!string.IsNullOrEmpty(optionItems[i].ToString()))
                 {
-                    if (dragItems[i].ToString().Contains("#cdata-section"))
+                    if (optionItems[i].ToString().Contains("#cdata-section"))
                     {
-                        JObject jsonObj = (dragItems[i] != null) ? JObject.Parse(dragItems[i].ToString()) : new JObject();
+                        JObject jsonObj = (optionItems[i] != null) ? JObject.Parse(optionItems[i].ToString()) : new JObject();
 
                         txt = jsonObj["#cdata-section"].ToString();
                     }
                     else
                     {
-                        txt = dragItems[i].ToString();
+                        txt = optionItems[i].ToString();
                     }
                 }
 
-                AdditionTextView.Text = txt;
+                optionView.Text = txt;
 
-                DraglistAdditionLayout.AddView(AdditionTextView);
+                optionsLayout.AddView(optionView);
 
-                txtopt[i] = AdditionTextView;
+                txtopt[i] = optionView;
                 // The view id is the array index, so a tap on the first option records "1".
-                AdditionTextView.Id = i;
+                optionView.Id = i;
 
-                AdditionTextView.Click += delegate (object sender, EventArgs e)
+                optionView.Click += delegate (object sender, EventArgs e)
                 {
                     TextView button = (TextView)sender;
                     if (!answerLst.Contains((button.Id + 1).ToString())) { answerLst.Add((button.Id + 1).ToString()); answerLst.Sort(); }
@@ -126,10 +126,10 @@ namespace ZALDEFEN
             button_no.Click += delegate
             {
                 answerLst.Clear();
-                for (int a=0; dragItems.Count> a; a++)
+                for (int i=0; optionItems.Count> i; i++)
                 {
-                    txtopt[a].SetBackgroundColor(Resources.GetColor(Resource.Color.mcq_pager_popup_border));
-                    txtopt[a].SetTextColor(Resources.GetColor(Resource.Color.mcq_pager_text_color));
+                    txtopt[i].SetBackgroundColor(Resources.GetColor(Resource.Color.mcq_pager_popup_border));
+                    txtopt[i].SetTextColor(Resources.GetColor(Resource.Color.mcq_pager_text_color));
                 }
             };
 

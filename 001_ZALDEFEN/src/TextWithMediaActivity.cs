@@ -22,10 +22,10 @@ namespace ZALDEFEN
     public class TextWithMediaActivity : BaseActivity
     {
         #region ini
-        TextView TxtSlidingPageno,TxtLearningObjQue;
+        TextView TxtSlidingPageno,TxtTextMediaQue;
         long _LastClickTime = 0;
-        LinearLayout LayoutLearningObjBack;
-        LinearLayout LayoutLearningObjNextArrow;
+        LinearLayout LayoutTextMediaBack;
+        LinearLayout LayoutTextMediaNextArrow;
         ImageView PreviousArrow;
 		QuickBottomTab ql = new QuickBottomTab ();
         TextWithMedia _TextWithMedia;
@@ -57,8 +57,8 @@ namespace ZALDEFEN
                 {
                     Window.AddFlags(Android.Views.WindowManagerFlags.KeepScreenOn);
                 }
-                LayoutLearningObjBack = FindViewById<LinearLayout>(Resource.Id.LayoutTextMediaBack);
-                LayoutLearningObjNextArrow = FindViewById<LinearLayout>(Resource.Id.LayoutTextMediaForword);
+                LayoutTextMediaBack = FindViewById<LinearLayout>(Resource.Id.LayoutTextMediaBack);
+                LayoutTextMediaNextArrow = FindViewById<LinearLayout>(Resource.Id.LayoutTextMediaForword);
                 PreviousArrow = FindViewById<ImageView>(Resource.Id.ImgTextMediaBack);
                 ImageView NextArrow = FindViewById<ImageView>(Resource.Id.ImgTextMediaForword);
                 TxtSlidingPageno = FindViewById<TextView>(Resource.Id.TxtTextMediaBackLesson);
@@ -70,40 +70,40 @@ namespace ZALDEFEN
                 {
                     TxtSlidingPageno.Text = GetTextWithMedia().currentSlideNumber + " / " + Util.MainContentList.Count;
                 }
-                LayoutLearningObjNextArrow.Click += LayoutNextArrow_Click;
-                LayoutLearningObjBack.Click += LayoutBack_Click;
-                TextView TxtLearningObjCaption = FindViewById<TextView>(Resource.Id.TxtTextMediaCaption);
-                TextView TxtLearningObjHeader = FindViewById<TextView>(Resource.Id.TxtTextMediaMsg);
-                LinearLayout LayoutLearningObjMedia = FindViewById<LinearLayout>(Resource.Id.LayoutTextMediaMedia);
-                ImageView ImgLearningObjMedia = FindViewById<ImageView>(Resource.Id.ImgTextMedia);
+                LayoutTextMediaNextArrow.Click += LayoutNextArrow_Click;
+                LayoutTextMediaBack.Click += LayoutBack_Click;
+                TextView TxtTextMediaCaption = FindViewById<TextView>(Resource.Id.TxtTextMediaCaption);
+                TextView TxtTextMediaHeader = FindViewById<TextView>(Resource.Id.TxtTextMediaMsg);
+                LinearLayout LayoutTextMediaMedia = FindViewById<LinearLayout>(Resource.Id.LayoutTextMediaMedia);
+                ImageView ImgTextMedia = FindViewById<ImageView>(Resource.Id.ImgTextMedia);
                 if (!CommanAndroidClass.checkLanguage(this))
                 {
                     PreviousArrow.RotationY = 180;
                     NextArrow.RotationY = 180;
-                    TxtLearningObjCaption.TextDirection = TextDirection.Rtl;
-                    TxtLearningObjCaption.Gravity = GravityFlags.Right;
+                    TxtTextMediaCaption.TextDirection = TextDirection.Rtl;
+                    TxtTextMediaCaption.Gravity = GravityFlags.Right;
                 }
                 else
                 {
                     PreviousArrow.RotationY = 0;
                     NextArrow.RotationY = 0;
-                    TxtLearningObjCaption.TextDirection = TextDirection.Ltr;
-                    TxtLearningObjCaption.Gravity = GravityFlags.Left;
+                    TxtTextMediaCaption.TextDirection = TextDirection.Ltr;
+                    TxtTextMediaCaption.Gravity = GravityFlags.Left;
                 }
                 LinearLayout.LayoutParams  LayoutParams = new LinearLayout.LayoutParams (ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 LayoutParams.SetMargins (0, 15, 0, 0);
 
                 View control = LayoutInflater.Inflate(Resource.Layout.CircleMThumbImageControl, null);
-                TxtLearningObjQue = control.FindViewById<TextView>(Resource.Id.TxtCircleText);
+                TxtTextMediaQue = control.FindViewById<TextView>(Resource.Id.TxtCircleText);
                 control.FindViewById<LinearLayout>(Resource.Id.ImgCircleMThumbMoreInfo);
-                ImgLearningObjMedia.SetScaleType(ImageView.ScaleType.CenterCrop);
+                ImgTextMedia.SetScaleType(ImageView.ScaleType.CenterCrop);
                 // From here on the record is dereferenced without a null check; if it is null the
                 // exception is swallowed by the catch below and the screen stays partly filled.
-                TxtLearningObjHeader.Text = GetTextWithMedia().MainHeader;
+                TxtTextMediaHeader.Text = GetTextWithMedia().MainHeader;
                 // Html.FromHtml strips the markup, so the caption shows only the plain text of the
                 // description.
-                TxtLearningObjCaption.Text = Android.Text.Html.FromHtml(GetTextWithMedia().Description).ToString();
-                ImgLearningObjMedia.SetImageDrawable(Utility.GetCourseDrawable(GetTextWithMedia().ImageFileName, this, ""));
+                TxtTextMediaCaption.Text = Android.Text.Html.FromHtml(GetTextWithMedia().Description).ToString();
+                ImgTextMedia.SetImageDrawable(Utility.GetCourseDrawable(GetTextWithMedia().ImageFileName, this, ""));
                 ql.SetUp (this, "", null, null);
             }
 			catch(Exception) {
@@ -115,7 +115,7 @@ namespace ZALDEFEN
         /// Called when narration ends; in auto-play mode it advances as if the next arrow were
         /// tapped.
         /// </summary>
-        void onConversationFinish()
+        void onTextWithMediaFinish()
         { 
             if (Util.GetCachedItemValue<bool>("AutoPlaySilds"))
             {
@@ -148,7 +148,7 @@ namespace ZALDEFEN
 			if (ob != null && !string.IsNullOrEmpty(ob.AudioFileName)) {
 				Utility.PlaySound(ob.AudioFileName, () =>
 					{
-						onConversationFinish();
+						onTextWithMediaFinish();
 					});
 			}
 		}
