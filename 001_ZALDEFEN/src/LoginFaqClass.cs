@@ -70,11 +70,11 @@ namespace ZALDEFEN
 		/// </summary>
 		void OnFaqListItemClick (object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
 		{
-			var list = FAQListadapter.GetItem (e.Position);
-			if (list.type != FaqListItem.SECTION) {
-				if (!string.IsNullOrEmpty (list.text) && !string.IsNullOrEmpty (list.Anstext)) {
-					QueTxt.Text = list.text;
-					Anstxt.Text = list.Anstext;
+			var item = FAQListadapter.GetItem (e.Position);
+			if (item.type != FaqListItem.SECTION) {
+				if (!string.IsNullOrEmpty (item.text) && !string.IsNullOrEmpty (item.Anstext)) {
+					QueTxt.Text = item.text;
+					Anstxt.Text = item.Anstext;
 					ViewLeftinVisible (FaqDetailView);
 				}
 			}

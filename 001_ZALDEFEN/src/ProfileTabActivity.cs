@@ -570,9 +570,9 @@ namespace ZALDEFEN
 
 						if (height > desiredHeight || width > desiredWidth)
 						{
-							int halfHeight = (int)Math.Round((float)height / desiredHeight);
-							int halfWidth = (int)Math.Round((float)width / desiredWidth);
-							inSampleSize = System.Math.Min(halfHeight, halfWidth);
+							int heightRatio = (int)Math.Round((float)height / desiredHeight);
+							int widthRatio = (int)Math.Round((float)width / desiredWidth);
+							inSampleSize = System.Math.Min(heightRatio, widthRatio);
 						}
 
 						options = new BitmapFactory.Options();

@@ -73,13 +73,13 @@ namespace ZALDEFEN
         {
             // Position indexes ProgrammsListItems, which must match the adapter's list; both are
             // replaced together in SetAdapterdata.
-            var t = ProgrammsListItems[e.Position];
+            var programm = ProgrammsListItems[e.Position];
             // The English name is used when checkLanguage is true, otherwise ProgramName.
-            string Pgname = CommanAndroidClass.checkLanguage(this) ? t.ProgramName_En : t.ProgramName;
-            Intent i = new Intent(this, typeof(PeresonalDevlopActivity));
-            i.PutExtra("ProgrammTitle", Pgname);
-            i.PutExtra("Position", e.Position);
-            this.StartActivity(i);
+            string Pgname = CommanAndroidClass.checkLanguage(this) ? programm.ProgramName_En : programm.ProgramName;
+            Intent intent = new Intent(this, typeof(PeresonalDevlopActivity));
+            intent.PutExtra("ProgrammTitle", Pgname);
+            intent.PutExtra("Position", e.Position);
+            this.StartActivity(intent);
             CommanAndroidClass.OnPageBack(this);
         }
 

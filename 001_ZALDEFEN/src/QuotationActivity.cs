@@ -70,18 +70,18 @@ namespace ZALDEFEN
             // mode.
             if (quotesLst != null && quote.QuotesText.Length > 1)
             {
-                string quoteAuthor;
+                string quoteWithAuthor;
                 if (CommanAndroidClass.checkLanguage(this))
                 {
                     // Dialog body is the quote, a line break, then "- " and the author, e.g. "Be
                     // kind\n- Someone".
-                    quoteAuthor = quote.QuotesText + "\n- " + quote.QuotesAuthor;
+                    quoteWithAuthor = quote.QuotesText + "\n- " + quote.QuotesAuthor;
                 }
                 else
                 {
-                     quoteAuthor = quote.QuotesTextAr + "\n- " + quote.QuotesAuthorAr;                   
+                     quoteWithAuthor = quote.QuotesTextAr + "\n- " + quote.QuotesAuthorAr;                   
                 }
-                DialogHelper.ShowDialog(this, quoteAuthor);
+                DialogHelper.ShowDialog(this, quoteWithAuthor);
             }
         }
     }

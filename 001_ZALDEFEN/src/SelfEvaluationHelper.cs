@@ -19,11 +19,11 @@ namespace ZALDEFEN
 		public static Feedback IsAnswerCorrect( TrueFalse truefalse , int Answer)
 		{
 			var isCorrect = truefalse.QuestionAnswer == Answer;
-			var fListbackList = SQLClient.getInstance ().GetFeedbacksByObjectIDAndType (truefalse.TrueFalseId, truefalse.GetType ().Name);
+			var feedbackList = SQLClient.getInstance ().GetFeedbacksByObjectIDAndType (truefalse.TrueFalseId, truefalse.GetType ().Name);
 			if (isCorrect) {
-				return fListbackList.Find (X => X.Type == FeedBackType.correct);
+				return feedbackList.Find (X => X.Type == FeedBackType.correct);
 			} else {
-				return fListbackList.Find (X => X.Type == FeedBackType.wrong);
+				return feedbackList.Find (X => X.Type == FeedBackType.wrong);
 			}
 		}
 
@@ -36,11 +36,11 @@ namespace ZALDEFEN
 			var correct = Array.IndexOf (QuestionAnswerArr, "1");
 			var Option = Convert.ToInt16 (Answer);
 			var isCorrect = correct == Option;
-			var fListbackList = SQLClient.getInstance ().GetFeedbacksByObjectIDAndType (fillInBlanks.FillInBlanksId, fillInBlanks.GetType ().Name);
+			var feedbackList = SQLClient.getInstance ().GetFeedbacksByObjectIDAndType (fillInBlanks.FillInBlanksId, fillInBlanks.GetType ().Name);
 			if (isCorrect) {
-				return fListbackList.Find (X => X.Type == FeedBackType.correct);
+				return feedbackList.Find (X => X.Type == FeedBackType.correct);
 			} else {
-				return fListbackList.Find (X => X.Type == FeedBackType.wrong);
+				return feedbackList.Find (X => X.Type == FeedBackType.wrong);
 			}
 		}
 
@@ -59,22 +59,22 @@ namespace ZALDEFEN
 				isCorrect = true;
 			}
 
-			foreach (var a in answerLst)
+			foreach (var answer in answerLst)
 			{
-				if (Array.IndexOf(correctArr, a) == -1)
+				if (Array.IndexOf(correctArr, answer) == -1)
 				{
 					isCorrect = false;
 				}
 			}
 
-			var fListbackList = SQLClient.getInstance().GetFeedbacksByObjectIDAndType(mMCQ.MMCQId, mMCQ.GetType().Name);
+			var feedbackList = SQLClient.getInstance().GetFeedbacksByObjectIDAndType(mMCQ.MMCQId, mMCQ.GetType().Name);
 
 			if (isCorrect)
 			{
-				return fListbackList.Find(X => X.Type == FeedBackType.correct);
+				return feedbackList.Find(X => X.Type == FeedBackType.correct);
 			}
 			else {
-				return fListbackList.Find(X => X.Type == FeedBackType.wrong);
+				return feedbackList.Find(X => X.Type == FeedBackType.wrong);
 			}
 
 		}
@@ -94,15 +94,15 @@ namespace ZALDEFEN
 			var isCorrect = correct == Answer;
 
 
-			var fListbackList = SQLClient.getInstance().GetFeedbacksByObjectIDAndType(mCQ.MCQId, mCQ.GetType().Name);
+			var feedbackList = SQLClient.getInstance().GetFeedbacksByObjectIDAndType(mCQ.MCQId, mCQ.GetType().Name);
 
 			if (isCorrect)
 			{
-				return fListbackList.Find(X => X.Type == FeedBackType.correct);
+				return feedbackList.Find(X => X.Type == FeedBackType.correct);
 			}
 			else {
 				
-				return fListbackList.Find(X => X.Type == FeedBackType.wrong);
+				return feedbackList.Find(X => X.Type == FeedBackType.wrong);
 
 			}
 

@@ -26,10 +26,9 @@ namespace ZALDEFEN
 		{
 			base.OnCreate(savedInstanceState);
 			DisplayMetrics displayMetrics = Resources.DisplayMetrics;
-			// These are raw pixels despite the names, so the 1450 threshold below is in pixels,
-			// not dp.
-			var screenWidthDp = displayMetrics.WidthPixels;
-			var screenHeightDp = displayMetrics.HeightPixels;
+			// These are raw pixels, so the 1450 threshold below is in pixels, not dp.
+			var screenWidthPx = displayMetrics.WidthPixels;
+			var screenHeightPx = displayMetrics.HeightPixels;
 
 			// Temp value "1" selects English and any other value, including unset, selects Arabic.
 			// The stored LanguagePreference mirrors it as "1" or "2".
@@ -59,7 +58,7 @@ namespace ZALDEFEN
 
 			// The shorter side decides phone versus tablet. For example, 1080x1920 gives 1080,
 			// below 1450, so it is treated as a phone.
-			var minwidth = Java.Lang.Math.Min(screenWidthDp, screenHeightDp);
+			var minwidth = Java.Lang.Math.Min(screenWidthPx, screenHeightPx);
 			if (minwidth < 1450)
 			{
 				RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
@@ -137,7 +136,7 @@ namespace ZALDEFEN
 				file.CreateNewFile();
 
 				var buffer = new byte[2048];
-				var var = 0;
+				var bytesRead = 0;
 				var inputStream = Assets.Open("ZALDEFEN.sqlite");
 
 				using (var reader = new BinaryReader(inputStream))
@@ -146,9 +145,9 @@ namespace ZALDEFEN
 					{
 						// Copies in 2048-byte chunks until Read returns 0, and the last chunk
 						// writes only the bytes actually read.
-						while ((var = reader.Read(buffer, 0, buffer.Length)) > 0)
+						while ((bytesRead = reader.Read(buffer, 0, buffer.Length)) > 0)
 						{
-							writer.Write(buffer, 0, var);
+							writer.Write(buffer, 0, bytesRead);
 						}
 					}
 				}

@@ -72,7 +72,7 @@ namespace ZALDEFEN
             ContentIndex infolistitem = ListInfoItems[position];
             // A row counts as a parent if any row names it in ParentIndexId. This is a linear scan
             // per bound row.
-            bool isDescending = (ListInfoItems.Find(x => (x.ParentIndexId.HasValue && x.ParentIndexId.Value == infolistitem.IndexId)) != null) ? true : false;
+            bool hasChildren = (ListInfoItems.Find(x => (x.ParentIndexId.HasValue && x.ParentIndexId.Value == infolistitem.IndexId)) != null) ? true : false;
             bool isIndent = (infolistitem.ParentIndexId .HasValue) ? true : false;
             var imgSubchild = convertView.FindViewById<ImageView>(Resource.Id.imgSubchild);
             var tvTitle = convertView.FindViewById<TextView>(Resource.Id.TCtitle);
@@ -80,7 +80,7 @@ namespace ZALDEFEN
 
             // A row with children is bold even if it has a parent. Only childless child rows are
             // indented with a bullet, and top-level rows are bold.
-            if (isDescending)
+            if (hasChildren)
             {
                 tvTitle.Text = infolistitem.LabelName;
                 tvTitle.SetTypeface(Typeface.DefaultBold, TypefaceStyle.Bold);

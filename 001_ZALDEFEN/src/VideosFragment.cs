@@ -126,8 +126,8 @@ namespace ZALDEFEN
                                                         NotesVideoview.Id = i;
                                                         NotesVideoview.Click += (object sender, EventArgs e) =>
                                                         {
-                                                            var courses = SQLClient.getInstance().GetCourse(Util.selectedCourseID);
-                                                            if (courses != null)
+                                                            var course = SQLClient.getInstance().GetCourse(Util.selectedCourseID);
+                                                            if (course != null)
                                                             {
                                                                 string videobase = "http://videos.example/smart-training/Data/MobileCourses/commonvideos/";
                                                                 string videourl = response[((Android.Views.View)sender).Id]["StreamPath"].ToString();
