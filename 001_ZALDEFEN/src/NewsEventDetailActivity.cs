@@ -29,7 +29,7 @@ namespace ZALDEFEN
             SetContentView(Resource.Layout.newseventdetailview);
 
            
-            int nID = Intent.GetIntExtra("NewsID", -1);
+            int newsId = Intent.GetIntExtra("NewsID", -1);
             LinearLayout BackLayout = FindViewById<LinearLayout>(Resource.Id.backLayout);
 
             // The back arrow is flipped according to the current language's direction.
@@ -48,15 +48,15 @@ namespace ZALDEFEN
                 
             };
 
-            APIClient.getInstance().GetNewsById(nID).ContinueWith((t) =>
+            APIClient.getInstance().GetNewsById(newsId).ContinueWith((t) =>
             {
                 // A failed request leaves the page blank with no message.
                 if (!t.IsFaulted)
                 {
-                    News nObj = t.Result;
+                    News newsItem = t.Result;
                     // Bare article fragments are wrapped in html/body tags; the check ignores
                     // case.
-                    var Article = nObj.Article.ToLower().Contains("<body>") ? nObj.Article : "<html><body>" + nObj.Article + "</body></html>";
+                    var Article = newsItem.Article.ToLower().Contains("<body>") ? newsItem.Article : "<html><body>" + newsItem.Article + "</body></html>";
                     this.RunOnUiThread(() =>
                     {
                         WebView web = FindViewById<WebView>(Resource.Id.webView2);

@@ -25,7 +25,7 @@ namespace ZALDEFEN
         /// Holds the note text as it was when edit mode was last entered; Cancel puts this value
         /// back into the box.
         /// </summary>
-        string tmpMsg = string.Empty;
+        string noteBeforeEdit = string.Empty;
         EditText EditTxtNotesDetail;
         /// <summary>
         /// Called when the activity is first created.
@@ -60,7 +60,7 @@ namespace ZALDEFEN
 
                 // The snapshot is taken when editing starts, so Cancel reverts to the text shown
                 // at that moment, including text saved by an earlier Done.
-                tmpMsg = EditTxtNotesDetail.Text;
+                noteBeforeEdit = EditTxtNotesDetail.Text;
             };
 
             LayoutNotesdetailDone.Click += delegate
@@ -91,7 +91,7 @@ namespace ZALDEFEN
                 LayoutNotesdetailcancel.Visibility = ViewStates.Gone;
                 EditTxtNotesDetail.Enabled = false;
                 // Restores the snapshot taken at the edit click, dropping every change made since.
-                EditTxtNotesDetail.Text = tmpMsg;
+                EditTxtNotesDetail.Text = noteBeforeEdit;
             };
 
             LayoutNotesdetailBack.Click += delegate

@@ -17,7 +17,7 @@ namespace ZALDEFEN
     public class PeresonalDevlopActivity : BaseActivity
     {
         private ListView ListPersonaldevlop;
-        private List<ZALDEFEN.Models.Programms> prgresslist;
+        private List<ZALDEFEN.Models.Programms> subCourses;
         private List<ZALDEFEN.Models.Programms> programmsData;
        
         private Android.Support.V4.Widget.SwipeRefreshLayout refresher;
@@ -70,13 +70,13 @@ namespace ZALDEFEN
             // The list is made unclickable during navigation. OnPause makes it clickable again
             // when the next screen takes over.
             ListPersonaldevlop.Clickable = false;
-            if (prgresslist != null && prgresslist.Count > 0)
+            if (subCourses != null && subCourses.Count > 0)
             {
                 // The chosen course is passed through the shared Util.selectedCourseID and
                 // CommanAndroidClass.CourseProgramData, not through the intent. The detail tabs read
                 // it from there.
-                Util.selectedCourseID = prgresslist[e.Position].courseid;
-                CommanAndroidClass.CourseProgramData = prgresslist[e.Position];
+                Util.selectedCourseID = subCourses[e.Position].courseid;
+                CommanAndroidClass.CourseProgramData = subCourses[e.Position];
 
                 Intent intent;
                 // The layout depends on Orientationflag: a tabbed activity when it is false, a
@@ -150,10 +150,10 @@ namespace ZALDEFEN
             if (programmsData != null&& programmsData.Count >0)
             {
                 // _position must be within programmsData, or the index throws.
-                prgresslist = SQLClient.getInstance().GetSubCourses(programmsData[_position].ProgramRef);
-                if (prgresslist != null && prgresslist.Count > 0)
+                subCourses = SQLClient.getInstance().GetSubCourses(programmsData[_position].ProgramRef);
+                if (subCourses != null && subCourses.Count > 0)
                 {
-                    ListPersonaldevlop.Adapter = new PersonalDevlopAdapter(this, prgresslist);
+                    ListPersonaldevlop.Adapter = new PersonalDevlopAdapter(this, subCourses);
                    
                 }
                 else

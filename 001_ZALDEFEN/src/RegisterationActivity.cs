@@ -75,12 +75,12 @@ namespace ZALDEFEN
             if (!CommanAndroidClass.Orientationflag())
             {
              var screenWidth = Resources.DisplayMetrics.WidthPixels;
-                LinearLayout.LayoutParams imgLayout_Innner = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent);
+                LinearLayout.LayoutParams firstNameLayoutParams = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent);
                 // Side margins are a fifth of the width each, e.g. 1000 px wide gives 200 px on
                 // both sides.
-                imgLayout_Innner.MarginStart = screenWidth / 5;
-                imgLayout_Innner.MarginEnd = screenWidth / 5;
-                LL_FirstNameLayout.LayoutParameters = imgLayout_Innner;
+                firstNameLayoutParams.MarginStart = screenWidth / 5;
+                firstNameLayoutParams.MarginEnd = screenWidth / 5;
+                LL_FirstNameLayout.LayoutParameters = firstNameLayoutParams;
             }
 
             // langflag true means English is chosen; the toggle icon then shows the other
