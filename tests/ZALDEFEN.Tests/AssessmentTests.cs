@@ -1,4 +1,4 @@
-// Issue 8's assessment jobs, through the app's own activities against the server replacement with
+// Assessment jobs, through the app's own activities against the server replacement with
 // course 101 downloaded: the pre and post assessments (their four question types), the final score
 // and result detail, the self-evaluation questions; then FinalScoreActivity's scoring rules.
 using System.Reflection;

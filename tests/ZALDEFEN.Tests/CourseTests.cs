@@ -1,4 +1,4 @@
-// Issue 6's programme and course jobs, through the app's own activities against the server
+// Programme and course jobs, through the app's own activities against the server
 // replacement: programmes and their refresh, course detail (phone and tablet), download into the
 // table of contents, videos, results, notes, glossary, booklet; then the content parser's branches.
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 5's home jobs, through the app's own activities against the server replacement: phone home
+// Home jobs, through the app's own activities against the server replacement: phone home
 // (programme pager, course grid with progress, quote of the day), tablet home (tiles, pager, news
 // and its article), the side menu, the information pages, back to log out; then the branches the
 // jobs rest on (news service down; no programmes).

@@ -1,4 +1,4 @@
-// Issue 11's image jobs: the home screen's course pictures come through the image loader from the
+// Image jobs: the home screen's course pictures come through the image loader from the
 // server replacement, and one the server has no file for keeps its placeholder.
 using Xunit;
 

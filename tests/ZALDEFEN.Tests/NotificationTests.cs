@@ -1,4 +1,4 @@
-// Issue 10's jobs, through the app's own classes against the server replacement: the home screens
+// Push and crash jobs, through the app's own classes against the server replacement: the home screens
 // start push registration, which saves the token at the server (phone, and the tablet's user on a
 // token refresh); a push message shows a notification that opens the older home screen; the crash
 // handler restarts the phone home after an unhandled exception on the main thread.

@@ -1,4 +1,4 @@
-// Issue 7's course player jobs, through the app's own activities against the server replacement
+// Course player jobs, through the app's own activities against the server replacement
 // with course 101 downloaded: table of contents, each slide type moving on, progress, the bottom
 // bar, the tutorial overlay; then the routing rules they rest on (contentTablePush).
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 9's profile and support jobs, through the app's own activities against the server
+// Profile and support jobs, through the app's own activities against the server
 // replacement: the phone profile (view, edit, date, job title, country, photo, quote toggle, save,
 // cancel, language), the tablet profile, driver information, quotations, help and support, FAQs;
 // then the profile's validation branches and a failed save. Saves go to user2, whom no other test

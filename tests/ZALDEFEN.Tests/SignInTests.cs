@@ -1,4 +1,4 @@
-// Issue 4's sign-in jobs, through the app's own activities against the server replacement: log in
+// Sign-in jobs, through the app's own activities against the server replacement: log in
 // (phone and tablet), register with the country list, recover a password, forced update, switch
 // language; then the error paths the code checks itself.
 using System.Reflection;

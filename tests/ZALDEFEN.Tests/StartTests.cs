@@ -1,4 +1,4 @@
-// Issue 2's start job: the splash copies the bundled database once and opens the sign-in screen
+// Start job: the splash copies the bundled database once and opens the sign-in screen
 // for the device's size.
 using Xunit;
 
