@@ -259,7 +259,7 @@ namespace Android.Widget
 	{
 		public ArrayAdapter(Context context, int resource) : base(context, resource) { }
 		public ArrayAdapter(Context context, int resource, int textViewResourceId) : base(context, resource, textViewResourceId) { }
-		public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, (System.Collections.IList)objects.ToList()) { }
+		public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, objects.ToList()) { }
 		public ArrayAdapter(Context context, int resource, T[] objects) : base(context, resource, objects.ToList()) { }
 		public void Add(T item) { AddItem(item); NotifyDataSetChanged(); }
 		public new T GetItem(int position) => (T)ItemAt(position);
