@@ -10,4 +10,3 @@ namespace Xamarin.Mobile.Media { class Placeholder { } }
 namespace ImageViews.Photo { class Placeholder { } }
 namespace SMS { class Placeholder { } }
 namespace ImageLoaderLibrary { class Placeholder { } }
-namespace System.Web.Services.Description { class Placeholder { } }
