@@ -13,7 +13,6 @@ namespace Android.Widget
 	public enum Orientation { Horizontal = 0, Vertical = 1 }
 	public enum ToastLength { Short = 0, Long = 1 }
 	public enum LayoutRules { CenterInParent = 13, AlignParentTop = 10, AlignParentBottom = 12 }
-	public enum ScrollViewFocus { Up = 33, Down = 130 }
 
 	public class TextView : View
 	{
