@@ -13,7 +13,6 @@ namespace Android.Widget
 	public enum Orientation { Horizontal = 0, Vertical = 1 }
 	public enum ToastLength { Short = 0, Long = 1 }
 	public enum LayoutRules { CenterInParent = 13, AlignParentTop = 10, AlignParentBottom = 12 }
-	public enum ScrollViewFocus { Up = 33, Down = 130 }
 
 	public class TextView : View
 	{
@@ -259,7 +258,7 @@ namespace Android.Widget
 	{
 		public ArrayAdapter(Context context, int resource) : base(context, resource) { }
 		public ArrayAdapter(Context context, int resource, int textViewResourceId) : base(context, resource, textViewResourceId) { }
-		public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, (System.Collections.IList)objects.ToList()) { }
+		public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, objects.ToList()) { }
 		public ArrayAdapter(Context context, int resource, T[] objects) : base(context, resource, objects.ToList()) { }
 		public void Add(T item) { AddItem(item); NotifyDataSetChanged(); }
 		public new T GetItem(int position) => (T)ItemAt(position);
