@@ -338,14 +338,12 @@ namespace ZALDEFEN
 			Android.Util.DisplayMetrics metrics = CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics;
 			// DensityDpi / 160 is the dp scale. For example, 10 dp at 480 dpi gives 10 * 3 = 30
 			// px.
-			float px = dp * ((int)metrics.DensityDpi / 160f);
-			return px;
+			return dp * ((int)metrics.DensityDpi / 160f);
 		}
 		public static float ConvertPixelsToDp(float px)
 		{
 			var metrics = CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics;
-			float dp = px / ((int)metrics.DensityDpi / 160f);
-			return dp;
+			return px / ((int)metrics.DensityDpi / 160f);
 		}
 		public static void ShowKeyboard(View pView)
 		{
@@ -464,8 +462,6 @@ namespace ZALDEFEN
 				if (!string.IsNullOrWhiteSpace(thumbnailUrl))
 				{
 
-					var url = thumbnailUrl;
-
 					if (view != null && view.Context != null)
 					{
 						DisplayImageOptions options = null;
@@ -514,7 +510,7 @@ namespace ZALDEFEN
 						if (!imageLoader.IsInited)
 							imageLoader.Init(UniversalImageLoader.Core.ImageLoaderConfiguration.CreateDefault(view.Context));
 						
-						imageLoader.DisplayImage(url, 
+						imageLoader.DisplayImage(thumbnailUrl, 
 							view, options, 
 							new UniversalImageLoader.Core.Listener.ImageLoadingListener(
 							new Action<string, View, Bitmap>((imageUri, view1, loadedImage) =>
