@@ -69,22 +69,22 @@ namespace ZALDEFEN
 				{
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					// The main branch accepts both the "-Scenario" type names and the plain ones.
-					// If obj.Type matches neither, newFragment stays null and FragmentCommit does
+					// If content.Type matches neither, newFragment stays null and FragmentCommit does
 					// nothing.
-					var obj = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
-					if (obj.Type == "True-False")
+					var content = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
+					if (content.Type == "True-False")
 					{
 						newFragment = new TrueFasleFragment();
 					}
-					else if (obj.Type == "FillInTheBlanks")
+					else if (content.Type == "FillInTheBlanks")
 					{
 						newFragment = new FilltheBlanksFragment();
 					}
-					else if (obj.Type == "MMCQ-Scenario" || obj.Type == "MMCQ")
+					else if (content.Type == "MMCQ-Scenario" || content.Type == "MMCQ")
 					{
 						newFragment = new MmcqPagerFragment();
 					}
-					else if (obj.Type == "MCQ-Scenario" || obj.Type == "MCQ")
+					else if (content.Type == "MCQ-Scenario" || content.Type == "MCQ")
 					{
 						newFragment = new MCQFragment();
 					}
@@ -139,7 +139,7 @@ namespace ZALDEFEN
 		{
 			try
 			{
-				var Thread = new System.Threading.Thread(delegate ()
+				var thread = new System.Threading.Thread(delegate ()
 				{
 					_currentindex = currentIndex;
 					// lstVisitSlideNumber is written from the worker thread while the UI thread
@@ -148,7 +148,7 @@ namespace ZALDEFEN
 					ZALDEFEN.Core.APIClient.getInstance().UpdateScorm(Convert.ToInt32(ZALDEFEN.Core.Util.loginUserID), Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID), 0, currentIndex);
 				});
 
-				Thread.Start();
+				thread.Start();
 			}
 			catch
 			{
@@ -162,26 +162,26 @@ namespace ZALDEFEN
 				// Main mode keeps no answered count: the next question starts unanswered.
 				LayoutCommanNextArrow.Enabled = false;
 
-				var obj = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
+				var content = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
 				// Here only the plain "MMCQ" and "MCQ" types open a fragment. Any other type
 				// counts as non-question content. The counter drops back by one and
 				// contentTablePush gets the type.
-				if (obj.Type == "True-False")
+				if (content.Type == "True-False")
 				{
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					newFragment = new TrueFasleFragment();
 				}
-				else if (obj.Type == "FillInTheBlanks")
+				else if (content.Type == "FillInTheBlanks")
 				{
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					newFragment = new FilltheBlanksFragment();
 				}
-				else if (obj.Type == "MMCQ")
+				else if (content.Type == "MMCQ")
 				{
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					newFragment = new MmcqPagerFragment();
 				}
-				else if (obj.Type == "MCQ")
+				else if (content.Type == "MCQ")
 				{
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
 					newFragment = new MCQFragment();
@@ -189,7 +189,7 @@ namespace ZALDEFEN
 				else
 				{
 					TxtCommanCurrentpgno.Text = (ZALDEFEN.Core.Util.selectedMainScreenCount - 1) + " / " + ZALDEFEN.Core.Util.MainContentList.Count;
-					CommanAndroidClass.contentTablePush(this, obj.Type);
+					CommanAndroidClass.contentTablePush(this, content.Type);
 					newFragment = null;
 					// The answered question stays on this screen.
 					LayoutCommanNextArrow.Enabled = true;
@@ -217,22 +217,22 @@ namespace ZALDEFEN
 				if (ZALDEFEN.Core.Util.selectedScreenCount < ZALDEFEN.Core.Util.GetAllSubContentList.Count)
 				{
 					TxtCommanCurrentpgno.Text = (ZALDEFEN.Core.Util.selectedScreenCount + 1) + " / " + (ZALDEFEN.Core.Util.GetAllSubContentList.Count);
-					var obj = ZALDEFEN.Core.Util.GetAllSubContentList[ZALDEFEN.Core.Util.selectedScreenCount];
-					if (obj.Type == "True-False")
+					var content = ZALDEFEN.Core.Util.GetAllSubContentList[ZALDEFEN.Core.Util.selectedScreenCount];
+					if (content.Type == "True-False")
 					{
 						newFragment = new TrueFasleFragment();
 					}
-					else if (obj.Type == "FillInTheBlanks")
+					else if (content.Type == "FillInTheBlanks")
 					{
 						newFragment = new FilltheBlanksFragment();
 					}
-					else if (obj.Type == "MMCQ-Scenario")
+					else if (content.Type == "MMCQ-Scenario")
 					{
 						// Sub-list navigation recognises only the "-Scenario" choice types. A
 						// plain "MMCQ" or "MCQ" here leaves the previous fragment in newFragment.
 						newFragment = new MmcqPagerFragment();
 					}
-					else if (obj.Type == "MCQ-Scenario")
+					else if (content.Type == "MCQ-Scenario")
 					{
 						newFragment = new MCQFragment();
 					}
@@ -296,20 +296,20 @@ namespace ZALDEFEN
 				if ((ZALDEFEN.Core.Util.selectedScreenCount > 0) || (ZALDEFEN.Core.Util.selectedScreenCount == 0))
 				{
 					TxtCommanCurrentpgno.Text = (ZALDEFEN.Core.Util.selectedScreenCount + 1) + " / " + (ZALDEFEN.Core.Util.GetAllSubContentList.Count);
-					var obj = ZALDEFEN.Core.Util.GetAllSubContentList[ZALDEFEN.Core.Util.selectedScreenCount];
-					if (obj.Type == "True-False")
+					var content = ZALDEFEN.Core.Util.GetAllSubContentList[ZALDEFEN.Core.Util.selectedScreenCount];
+					if (content.Type == "True-False")
 					{
 						newFragment = new TrueFasleFragment();
 					}
-					else if (obj.Type == "FillInTheBlanks")
+					else if (content.Type == "FillInTheBlanks")
 					{
 						newFragment = new FilltheBlanksFragment();
 					}
-					else if (obj.Type == "MMCQ-Scenario")
+					else if (content.Type == "MMCQ-Scenario")
 					{
 						newFragment = new MmcqPagerFragment();
 					}
-					else if (obj.Type == "MCQ-Scenario")
+					else if (content.Type == "MCQ-Scenario")
 					{
 						newFragment = new MCQFragment();
 					}
@@ -330,23 +330,23 @@ namespace ZALDEFEN
 					LayoutCommanNextArrow.Enabled = true;
 					TxtCommanCurrentpgno.Text = ZALDEFEN.Core.Util.selectedMainScreenCount + " / " + (ZALDEFEN.Core.Util.MainContentList.Count);
 
-					var obj = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
-					if (obj.Type == "True-False")
+					var content = ZALDEFEN.Core.SQLClient.getInstance().nextMainContent(ZALDEFEN.Core.Util.selectedMainScreenCount, Convert.ToInt32(ZALDEFEN.Core.Util.selectedCourseID));
+					if (content.Type == "True-False")
 					{
 						newFragment = new TrueFasleFragment();
 						FragmentCommit();
 					}
-					else if (obj.Type == "FillInTheBlanks")
+					else if (content.Type == "FillInTheBlanks")
 					{
 						newFragment = new FilltheBlanksFragment();
 						FragmentCommit();
 					}
-					else if (obj.Type == "MMCQ")
+					else if (content.Type == "MMCQ")
 					{
 						newFragment = new MmcqPagerFragment();
 						FragmentCommit();
 					}
-					else if (obj.Type == "MCQ")
+					else if (content.Type == "MCQ")
 					{
 						newFragment = new MCQFragment();
 						FragmentCommit();
