@@ -98,7 +98,7 @@ namespace ZALDEFEN
             txtcontent2.Text = ComparisionItem1.Lable;
             // This checks whether any item in the whole slide has Type "Image", not just this
             // pair. That decides between the image layout and the coloured text-box layout.
-            var ComparisionItemsData = GetComparisionItems().Where(t => t.Type == "Image").ToList();
+            var imageItems = GetComparisionItems().Where(t => t.Type == "Image").ToList();
 
             var txtHeader1 = view.FindViewById<TextView>(Resource.Id.textviewCompareLayoutTop_Image);
             txtHeader1.Text = Html.FromHtml(ComparisionItem2.Header).ToString();
@@ -110,7 +110,7 @@ namespace ZALDEFEN
             // slide-in animation once the first item's audio ends.
             txtHeader1.Visibility = ViewStates.Invisible;
             txtcontent1.Visibility = ViewStates.Invisible;
-            if (ComparisionItemsData != null && ComparisionItemsData.Count > 0) {
+            if (imageItems != null && imageItems.Count > 0) {
                 comparisionImage2.Visibility = ViewStates.Visible;
                 txtcontent2.Visibility = ViewStates.Gone;
                 Picasso.With(this).Load(ComparisionItem1.ComparisionImage).Placeholder(Resource.Drawable.icon).Into(comparisionImage2);
@@ -122,7 +122,7 @@ namespace ZALDEFEN
             {
                 comparisionImage2.Visibility = ViewStates.Gone;
                 txtcontent2.Visibility = ViewStates.Visible;
-                txtcontent2.Text = Html.FromHtml(ComparisionItem1.Lable).ToString(); ;
+                txtcontent2.Text = Html.FromHtml(ComparisionItem1.Lable).ToString();
                 txtcontent2.SetBackgroundResource(Resource.Drawable.comparison_item_background);
                 txtcontent2.Background.SetColorFilter(Android.Graphics.Color.LightPink, Android.Graphics.PorterDuff.Mode.Darken);
                 txtcontent2.SetTextColor(Android.Graphics.Color.White);
@@ -184,7 +184,7 @@ namespace ZALDEFEN
             // the list.
             int indxLast = items.IndexOf(items.Last());
             int indx = items.IndexOf(ComparisionItem2);
-            SwipIndex = indx; var arr = PlayView_SetText(ComparisionItem1, ComparisionItem2);
+            SwipIndex = indx; var textViews = PlayView_SetText(ComparisionItem1, ComparisionItem2);
             Android.Views.Animations.Animation slide_out_right = Android.Views.Animations.AnimationUtils.LoadAnimation(this, Resource.Animation.ANIM_COMPARISON_SLIDEOUT_RIGHT); 
 
             Android.Views.Animations.Animation slide_in_left = Android.Views.Animations.AnimationUtils.LoadAnimation(this, Resource.Animation.ANIM_COMPARISON_SLIDEIN_LEFT);
@@ -193,30 +193,30 @@ namespace ZALDEFEN
             // pairs are laid out by the mixed-type branch of PlayView_SetText instead.
             if (ComparisionItem1 != null && ComparisionItem2 != null && string.Equals(ComparisionItem1.Type, ComparisionItem2.Type))
             {
-                arr[0, 0].StartAnimation(slide_out_right); 
-                arr[0, 1].StartAnimation(slide_out_right);
+                textViews[0, 0].StartAnimation(slide_out_right); 
+                textViews[0, 1].StartAnimation(slide_out_right);
 
             }
-            string stParam = string.Empty;
+            string audioFile = string.Empty;
             bool isPlayNext = false;
             // If the first item has audio, it plays first and the second item's audio follows in
             // its callback. If it has none, only the second item's audio plays before advancing.
             if (!string.IsNullOrEmpty(ComparisionItem1.Audio)) 
             {
-                stParam = ComparisionItem1.Audio;
+                audioFile = ComparisionItem1.Audio;
             }
             else
             {
                 isPlayNext = true;
-                stParam = ComparisionItem2.Audio;
+                audioFile = ComparisionItem2.Audio;
             }
 
-            Utility.PlaySound(stParam, () => {
+            Utility.PlaySound(audioFile, () => {
 
                 if (ComparisionItem1 != null && ComparisionItem2 != null && string.Equals(ComparisionItem1.Type, ComparisionItem2.Type))
                 {
-                    arr[1, 0].Visibility = ViewStates.Visible; arr[1, 1].Visibility = ViewStates.Visible;
-                    arr[1, 0].StartAnimation(slide_in_left); arr[1, 1].StartAnimation(slide_in_left);
+                    textViews[1, 0].Visibility = ViewStates.Visible; textViews[1, 1].Visibility = ViewStates.Visible;
+                    textViews[1, 0].StartAnimation(slide_in_left); textViews[1, 1].StartAnimation(slide_in_left);
                }
                 
                 if (!isPlayNext)
@@ -290,7 +290,7 @@ namespace ZALDEFEN
         /// </summary>
         private void PlayComparision(Comparision ComparisionData)
         {
-            var cometitems = GetComparisionItems();
+            var items = GetComparisionItems();
             var linearlayout_intro = FindViewById<LinearLayout>(Resource.Id.linearlayoutintro);
             var comarisoncontainerlayuot = FindViewById<LinearLayout>(Resource.Id.comparisoncontainerlayuot); 
             linearlayout_intro.Visibility = ViewStates.Gone;
@@ -350,8 +350,8 @@ namespace ZALDEFEN
                         // The list is used as consecutive pairs, so it needs at least two items.
                         // Index 0 and 1 form the first pair.
                         BuildiconsLinearLayout(_ComparisionItems);
-                        var firt = _ComparisionItems[0];var secone=_ComparisionItems[1];
-                        PlayView(_ComparisionItems, firt, secone);
+                        var first = _ComparisionItems[0];var second=_ComparisionItems[1];
+                        PlayView(_ComparisionItems, first, second);
                 });
 
             }
@@ -430,12 +430,12 @@ namespace ZALDEFEN
 
                 try
                 {
-                    var cometitems = GetComparisionItems();
+                    var items = GetComparisionItems();
                     // Next pair: with SwipIndex 1, this plays items 2 and 3. Past the end, the
                     // index throws and the catch leaves the current pair on screen.
-                    var ComparisionItem1 = cometitems[SwipIndex + 1];
-                    var ComparisionItem2 = cometitems[SwipIndex + 2];
-                    PlayView(cometitems, ComparisionItem1, ComparisionItem2);
+                    var ComparisionItem1 = items[SwipIndex + 1];
+                    var ComparisionItem2 = items[SwipIndex + 2];
+                    PlayView(items, ComparisionItem1, ComparisionItem2);
                 }
                 catch (Exception ex)
                 {
@@ -448,12 +448,12 @@ namespace ZALDEFEN
                 if (SwipIndex == -1) return;
                 try
                 {
-                    var cometitems = GetComparisionItems();
+                    var items = GetComparisionItems();
                     // Previous pair: with SwipIndex 3, this plays items 0 and 1. On the first
                     // pair, the negative index throws and is swallowed, so nothing changes.
-                    var ComparisionItem1 = cometitems[SwipIndex - 3];
-                    var ComparisionItem2 = cometitems[SwipIndex - 2];
-                    PlayView(cometitems, ComparisionItem1, ComparisionItem2);
+                    var ComparisionItem1 = items[SwipIndex - 3];
+                    var ComparisionItem2 = items[SwipIndex - 2];
+                    PlayView(items, ComparisionItem1, ComparisionItem2);
                 }
                 catch (Exception ex)
                 {
