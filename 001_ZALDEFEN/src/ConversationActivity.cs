@@ -156,7 +156,7 @@ namespace ZALDEFEN
 				//Play audio only if summary values are not null or blank
 
 				Utility.PlaySound (ConversationData.summary_Audio, delegate {
-					onConversationFinish();;
+					onConversationFinish();
 				});
 				txt.Text = ConversationData.summary_paragraph;
 				Thumb.SetImageDrawable(Utility.GetCourseDrawable(ConversationData.summary_Image, this));	
@@ -292,8 +292,8 @@ namespace ZALDEFEN
 				if (GetConversation().currentSlideNumber + 1 <= Util.MainContentList.Count) {
 					// Set before pushing so the next screen reads the new slide number.
 					Util.selectedMainScreenCount = GetConversation().currentSlideNumber + 1;
-					MainContent mcImage = SQLClient.getInstance().nextMainContent ((GetConversation().currentSlideNumber + 1), Convert.ToInt32(Util.selectedCourseID));
-					CommanAndroidClass.contentTablePush (this, mcImage.Type);
+					MainContent nextContent = SQLClient.getInstance().nextMainContent ((GetConversation().currentSlideNumber + 1), Convert.ToInt32(Util.selectedCourseID));
+					CommanAndroidClass.contentTablePush (this, nextContent.Type);
 				} else {
 					CommanAndroidClass.PageCourseDetail(this);
 				}

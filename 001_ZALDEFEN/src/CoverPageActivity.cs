@@ -106,9 +106,9 @@ namespace ZALDEFEN
 						// reads it.
 						Util.selectedMainScreenCount = preAssessmentdata.currentSlideNumber + 1;
 
-					var testdata = SQLClient.getInstance().nextMainContent(preAssessmentdata.currentSlideNumber + 1,
+					var nextContent = SQLClient.getInstance().nextMainContent(preAssessmentdata.currentSlideNumber + 1,
 														  Convert.ToInt32(Util.selectedCourseID));
-					CommanAndroidClass.contentTablePush(this, testdata.Type);
+					CommanAndroidClass.contentTablePush(this, nextContent.Type);
 				}
 				};
 
