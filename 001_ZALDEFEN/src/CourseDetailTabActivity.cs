@@ -108,13 +108,13 @@ namespace ZALDEFEN
                 txtCouseDetail.Text = CommanAndroidClass.CourseProgramData.Ar_Title;
             }
 
-            string str = CommanAndroidClass.CourseProgramData.Progress;
+            string progress = CommanAndroidClass.CourseProgramData.Progress;
             // Progress arrives as a string; an empty string means no progress yet, and any other
             // text must be a whole number or Convert.ToInt32 throws inside OnCreate.
-            if (str != "")
+            if (progress != "")
             {
-                txtCourseProgress.Text = str + "%";
-                progressBar.Progress = System.Convert.ToInt32(str);
+                txtCourseProgress.Text = progress + "%";
+                progressBar.Progress = System.Convert.ToInt32(progress);
             }
             else
             {
@@ -245,10 +245,10 @@ namespace ZALDEFEN
                                             }
                                             else
                                             {
-                                                LinearLayout.LayoutParams callernameparam = new LinearLayout.LayoutParams(Android.Views.ViewGroup.LayoutParams.MatchParent, Android.Views.ViewGroup.LayoutParams.MatchParent);
+                                                LinearLayout.LayoutParams noVideosParams = new LinearLayout.LayoutParams(Android.Views.ViewGroup.LayoutParams.MatchParent, Android.Views.ViewGroup.LayoutParams.MatchParent);
                                                 TextView myTextView = new TextView(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity);
                                                 myTextView.SetTextColor(Resources.GetColor(Resource.Color.evgreen));
-                                                myTextView.LayoutParameters = callernameparam;
+                                                myTextView.LayoutParameters = noVideosParams;
                                                 myTextView.Gravity = GravityFlags.Center;
                                                 myTextView.Text = Resources.GetString(Resource.String.NoVideos);
                                                 layoutbottomview.AddView(myTextView);

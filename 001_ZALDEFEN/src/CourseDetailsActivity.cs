@@ -522,10 +522,10 @@ namespace ZALDEFEN
                                         {
                                             if (!t.IsFaulted && !string.IsNullOrEmpty(t.Result))
                                             {
-                                                JArray jarray1 = JArray.Parse(JObject.Parse(JObject.Parse(t.Result)["glossary"].ToString())["alphabet"].ToString());
-                                                for (int i = 0; i < jarray1.Count; i++)
+                                                JArray alphabetResponse = JArray.Parse(JObject.Parse(JObject.Parse(t.Result)["glossary"].ToString())["alphabet"].ToString());
+                                                for (int i = 0; i < alphabetResponse.Count; i++)
                                                 {
-                                                    JObject item = JObject.Parse(jarray1[i].ToString());
+                                                    JObject item = JObject.Parse(alphabetResponse[i].ToString());
                                                     APIClient.getInstance().InsertGlossary(item);
                                                 }
                                             }
