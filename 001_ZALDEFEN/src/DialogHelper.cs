@@ -115,14 +115,14 @@ namespace ZALDEFEN
             {
                 // Text containing "#cdata-section" is parsed as JSON and that property's value is
                 // shown; otherwise the raw text is used.
-                if (feedback.Text.ToString().Contains("#cdata-section"))
+                if (feedback.Text.Contains("#cdata-section"))
                 {
-                    var jsonData = feedback.Text != null ? JObject.Parse(feedback.Text.ToString()) : new JObject();
+                    var jsonData = feedback.Text != null ? JObject.Parse(feedback.Text) : new JObject();
                     dialogBody.Text = jsonData["#cdata-section"].ToString();
                 }
                 else
                 {
-                    dialogBody.Text = feedback.Text.ToString();
+                    dialogBody.Text = feedback.Text;
                 }
             }
             activity.RunOnUiThread(() =>

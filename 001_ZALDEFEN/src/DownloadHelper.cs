@@ -108,7 +108,7 @@ namespace ZALDEFEN
             bool isDownloadFinished = false;
             WebClient wc = new WebClient();
             Uri downloadUri = new Uri(url);
-            var uri = System.IO.Path.GetExtension(downloadUri.ToString());
+            var extension = System.IO.Path.GetExtension(downloadUri.ToString());
             wc.DownloadDataCompleted += (s, e) =>
             {
                 // Only a result that completed without error or cancellation is written to disk.

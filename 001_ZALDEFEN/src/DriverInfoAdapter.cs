@@ -67,11 +67,11 @@ namespace ZALDEFEN
 
             // Every property is reassigned on each call, because a recycled row still carries the
             // previous item's text and styling.
-            DriverData o = _lstdata[position];
-            listHolder.Name.Text = o.Name;
+            DriverData item = _lstdata[position];
+            listHolder.Name.Text = item.Name;
             listHolder.Name.TextSize = 14;
             listHolder.Name.SetTextColor(Color.ParseColor("#757676"));
-            listHolder.DriverDataValue.Text = o.DriverInfoValue;
+            listHolder.DriverDataValue.Text = item.DriverInfoValue;
             listHolder.DriverDataValue.TextSize = 14;
             listHolder.DriverDataValue.SetTextColor(Color.ParseColor("#757676"));
 
