@@ -34,7 +34,7 @@ namespace ZALDEFEN
 		RelativeLayout LayoutEditProfileTop, LayoutNormalProfileTop;
 		EditText TxtEditFirstName, TxtEditMiddleName, TxtEditLastName, TxtEditEmail, TxtEditPassword, TxtEditConfirmPassword, TxtEditMobileNumber, TxtEditAddress;
 		TextView TxtEditDOB, TxtEditNationality, TxtEditJobProfile;
-		LinearLayout Layoutprofilefirstname, Layoutprofiledob, Layoutprofilecountry, Layoutprofilefirsttname, Layoutprofilemiddlename, Layoutprofilelastname, Layoutprofileemail,
+		LinearLayout Layoutprofilejobprofile, Layoutprofiledob, Layoutprofilecountry, Layoutprofilefirstname, Layoutprofilemiddlename, Layoutprofilelastname, Layoutprofileemail,
 					Layoutprofilepasswrd, Layoutprofileconfpasswrd, Layoutprofilemobilenumber, LayoutprofileAddress;
 		DateTime date;
 		string genderstr;
@@ -92,11 +92,11 @@ namespace ZALDEFEN
 				var TxtProfileName = FindViewById<TextView> (Resource.Id.TxtProfileName);
 				var ImgSidePictureVw = FindViewById<ImageView> (Resource.Id.ImgSidePictureVw);
 
-				Layoutprofilefirstname = FindViewById<LinearLayout> (Resource.Id.Layoutprofilejobprofile);
+				Layoutprofilejobprofile = FindViewById<LinearLayout> (Resource.Id.Layoutprofilejobprofile);
 				Layoutprofiledob = FindViewById<LinearLayout> (Resource.Id.Layoutprofiledob);
 				Layoutprofilecountry = FindViewById<LinearLayout> (Resource.Id.Layoutprofilecountry);
 
-				Layoutprofilefirsttname = FindViewById<LinearLayout> (Resource.Id.Layoutprofilefirstname);
+				Layoutprofilefirstname = FindViewById<LinearLayout> (Resource.Id.Layoutprofilefirstname);
 				Layoutprofilemiddlename = FindViewById<LinearLayout> (Resource.Id.Layoutprofilemiddlename);
 				Layoutprofilelastname = FindViewById<LinearLayout> (Resource.Id.Layoutprofilelastname);
 				Layoutprofileemail = FindViewById<LinearLayout> (Resource.Id.Layoutprofileemail);
@@ -210,7 +210,7 @@ namespace ZALDEFEN
 					dialogAction.Show ();
 				};
 
-				Layoutprofilefirsttname.Click += delegate {
+				Layoutprofilefirstname.Click += delegate {
 					TxtEditFirstName.RequestFocus ();
 					CommanAndroidClass.ShowKeyboard (TxtEditFirstName);
 				};
@@ -271,8 +271,8 @@ namespace ZALDEFEN
 				{
 					TxtProfileName.Text = userInfo.FirstNameAR + " " + userInfo.LastNameAR;
 				}
-				Layoutprofilefirstname.SetBackgroundDrawable (Resources.GetDrawable (Resource.Drawable.Input_Full_Three));
-				Layoutprofilefirstname.Click += delegate {
+				Layoutprofilejobprofile.SetBackgroundDrawable (Resources.GetDrawable (Resource.Drawable.Input_Full_Three));
+				Layoutprofilejobprofile.Click += delegate {
 					StartActivity (typeof (JobTitleActivity));
 					CommanAndroidClass.OnPageBack (this);
 				};
@@ -355,9 +355,9 @@ namespace ZALDEFEN
 										if (photoChange)
 										{
 											DateTime _timestamp = DateTime.Now;
-											long unixTime = _timestamp.Ticks;
-											photoUploadURL = "http://upload.training-portal.example/smart-training/mobileappservice/UploadFile/" + unixTime + ".jpg";
-											photoShowURL = "http://www.training-portal.example/smart-training/mobileappservice/data/usersImages/" + unixTime + ".jpg";
+											long ticks = _timestamp.Ticks;
+											photoUploadURL = "http://upload.training-portal.example/smart-training/mobileappservice/UploadFile/" + ticks + ".jpg";
+											photoShowURL = "http://www.training-portal.example/smart-training/mobileappservice/data/usersImages/" + ticks + ".jpg";
 
 											await Task.Run(() =>
 											               {
@@ -689,16 +689,16 @@ namespace ZALDEFEN
 		}
 		public string uploadPhoto (string path, string fileName)
 		{
-			var url = (HttpWebRequest)WebRequest.Create ("http://www.training-portal.example/smart-training/MobileAppService/UploadFile/" + DateTime.Now.Ticks + ".jpg");
-			url.Method = "POST";
+			var request = (HttpWebRequest)WebRequest.Create ("http://www.training-portal.example/smart-training/MobileAppService/UploadFile/" + DateTime.Now.Ticks + ".jpg");
+			request.Method = "POST";
 			byte [] bytearray = System.IO.File.ReadAllBytes (path);
 
-			url.ContentType = "application/x-www-form-urlencoded";
-			url.ContentLength = bytearray.Length;
-			var rs = url.GetRequestStream ();
+			request.ContentType = "application/x-www-form-urlencoded";
+			request.ContentLength = bytearray.Length;
+			var rs = request.GetRequestStream ();
 			rs.Write (bytearray, 0, bytearray.Length);
 			rs.Close ();
-			WebResponse webResponse = url.GetResponse ();
+			WebResponse webResponse = request.GetResponse ();
 			Stream stream = webResponse.GetResponseStream ();
 			StreamReader sr = new StreamReader (stream);
 			string data = sr.ReadToEnd ();
@@ -735,7 +735,7 @@ namespace ZALDEFEN
 			LayoutNormalProfileTop.Visibility = ViewStates.Gone;
 
 			TxtEditJobProfile.Enabled = true;
-			Layoutprofilefirstname.Enabled = true;
+			Layoutprofilejobprofile.Enabled = true;
 			TxtEditFirstName.Enabled = true;
 			TxtEditMiddleName.Enabled = true;
 			TxtEditLastName.Enabled = true;
@@ -752,7 +752,7 @@ namespace ZALDEFEN
 			ImgGenderToggle.Enabled = true;
 			ImgToggleQuotation.Enabled = true;
 			ImgvwJobProfile.Enabled = true;
-			Layoutprofilefirsttname.Enabled = true;
+			Layoutprofilefirstname.Enabled = true;
 			Layoutprofilemiddlename.Enabled = true;
 			Layoutprofilelastname.Enabled = true;
 			Layoutprofileemail.Enabled = true;
@@ -768,7 +768,7 @@ namespace ZALDEFEN
 			LayoutNormalProfileTop.Visibility = ViewStates.Visible;
 
 			TxtEditJobProfile.Enabled = false;
-			Layoutprofilefirstname.Enabled = false;
+			Layoutprofilejobprofile.Enabled = false;
 			TxtEditFirstName.Enabled = false;
 			TxtEditMiddleName.Enabled = false;
 			TxtEditLastName.Enabled = false;
@@ -785,7 +785,7 @@ namespace ZALDEFEN
 			ImgGenderToggle.Enabled = false;
 			ImgToggleQuotation.Enabled = false;
 			ImgvwJobProfile.Enabled = false;
-			Layoutprofilefirsttname.Enabled = false;
+			Layoutprofilefirstname.Enabled = false;
 			Layoutprofilemiddlename.Enabled = false;
 			Layoutprofilelastname.Enabled = false;
 			Layoutprofileemail.Enabled = false;
