@@ -108,7 +108,7 @@ namespace ZALDEFEN
                     var mainCon = SQLClient.getInstance().nextMainContent(audioNaratorData.currentSlideNumber + 1,
                                                                           Convert.ToInt32(Util.selectedCourseID));
                     // Opens the screen that matches the next content item's type.
-                    CommanAndroidClass.contentTablePush(this, mainCon.Type.ToString());
+                    CommanAndroidClass.contentTablePush(this, mainCon.Type);
                 }
                 else
                 {
