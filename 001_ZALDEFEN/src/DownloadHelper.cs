@@ -50,7 +50,7 @@ namespace ZALDEFEN
                 // returns 0 without cancelling.
                 totalBytes = int.Parse(client.ResponseHeaders[HttpResponseHeader.ContentLength]);
                 string FilenameHeader = client.ResponseHeaders["content-disposition"];
-                string styleHeader = client.ResponseHeaders["Content-Encoding"];
+                string encodingHeader = client.ResponseHeaders["Content-Encoding"];
                 while ((bytesRead = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
                 {
                             ms.Write(buffer, 0, bytesRead);

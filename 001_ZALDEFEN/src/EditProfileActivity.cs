@@ -663,9 +663,9 @@ namespace ZALDEFEN
 				int inSampleSize = 1;
 				if (photoH > desiredHeight || photoW > desiredWidth) {
 
-					int halfPhotoH = (int)Math.Round (photoH / (float)desiredHeight);
-					int halfPhotoW = (int)Math.Round (photoW / (float)desiredWidth);
-					inSampleSize = Math.Min (halfPhotoH, halfPhotoW);
+					int heightRatio = (int)Math.Round (photoH / (float)desiredHeight);
+					int widthRatio = (int)Math.Round (photoW / (float)desiredWidth);
+					inSampleSize = Math.Min (heightRatio, widthRatio);
 				}
 
 				// Decode bitmap with inSampleSize set
