@@ -22,7 +22,7 @@ using Android.Webkit;
 using PagerSlidingTabStrip;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
-using NineOldAndroids.Views;
+using Xamarin.NineOldAndroids.Views;
 using NineOldAndroids.Animation;
 using NineOldAndroids.Animators;
 using Plugin.CurrentActivity;

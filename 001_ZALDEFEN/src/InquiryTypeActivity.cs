@@ -8,7 +8,7 @@ using Android.Widget;
 using Android.Graphics;
 using Java.Lang;
 using ZALDEFEN.Models;
-using Xamarin.Mobile.Media;
+using Xamarin.Media;
 
 namespace ZALDEFEN
 {
