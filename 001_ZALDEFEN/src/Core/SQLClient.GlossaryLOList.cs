@@ -393,18 +393,18 @@ namespace ZALDEFEN.Core
 		/// </summary>
 		public LOExpert GetLOExpertDetail(int courseId)
 		{
-			List<LOExpert> SlidesList = new List<LOExpert>();
+			List<LOExpert> LOExpertList = new List<LOExpert>();
 
 			lock (conn)
 			{
-				SlidesList = conn.Table<LOExpert>().Where(c => c.CourseId == courseId).ToList();
+				LOExpertList = conn.Table<LOExpert>().Where(c => c.CourseId == courseId).ToList();
 
 			}
-			if (SlidesList.Count > 0)
+			if (LOExpertList.Count > 0)
 			{
-				LOExpert SlidesObj = SlidesList[0];
+				LOExpert LOExpertObj = LOExpertList[0];
 
-				List<Slides> SlidesTemp = GetAllSlidesList(SlidesObj.LOExpertsId);
+				List<Slides> SlidesTemp = GetAllSlidesList(LOExpertObj.LOExpertsId);
 				List<Slides> SlidesTempList = new List<Slides>();
 
 				foreach (Slides Slide in SlidesTemp)
@@ -416,9 +416,9 @@ namespace ZALDEFEN.Core
 
 
 
-				SlidesObj.Slides = SlidesTempList;
+				LOExpertObj.Slides = SlidesTempList;
 
-				return SlidesObj;
+				return LOExpertObj;
 			}
 
 			return null;
@@ -430,18 +430,18 @@ namespace ZALDEFEN.Core
 		/// </summary>
 		public LOExpert GetLOExpertDetail(int courseId, int currentSlideNumber)
 		{
-			List<LOExpert> SlidesList = new List<LOExpert>();
+			List<LOExpert> LOExpertList = new List<LOExpert>();
 
 			lock (conn)
 			{
-				SlidesList = conn.Table<LOExpert>().Where(c => c.CourseId == courseId && c.currentSlideNumber == currentSlideNumber).ToList();
+				LOExpertList = conn.Table<LOExpert>().Where(c => c.CourseId == courseId && c.currentSlideNumber == currentSlideNumber).ToList();
 
 			}
-			if (SlidesList.Count > 0)
+			if (LOExpertList.Count > 0)
 			{
-				LOExpert SlidesObj = SlidesList[0];
+				LOExpert LOExpertObj = LOExpertList[0];
 
-				List<Slides> SlidesTemp = GetAllSlidesList(SlidesObj.LOExpertsId);
+				List<Slides> SlidesTemp = GetAllSlidesList(LOExpertObj.LOExpertsId);
 				List<Slides> SlidesTempList = new List<Slides>();
 
 				foreach (Slides Slide in SlidesTemp)
@@ -453,9 +453,9 @@ namespace ZALDEFEN.Core
 
 
 
-				SlidesObj.Slides = SlidesTempList;
+				LOExpertObj.Slides = SlidesTempList;
 
-				return SlidesObj;
+				return LOExpertObj;
 			}
 
 			return null;
@@ -550,11 +550,11 @@ namespace ZALDEFEN.Core
 			}
 		}
 
-		public int SaveBulletPointVideo(BulletPointVideo bulletPoint)
+		public int SaveBulletPointVideo(BulletPointVideo bulletPointVideo)
 		{
 			lock (conn)
 			{
-				return conn.Insert(bulletPoint);
+				return conn.Insert(bulletPointVideo);
 			}
 		}
 	}

@@ -102,20 +102,20 @@ namespace ZALDEFEN.Core
             return null;
         }
         //----------------------------MCQ Operations--------------------
-        public MCQ SaveMCQ(MCQ content)
+        public MCQ SaveMCQ(MCQ mcq)
         {
             lock (conn)
             {
-                conn.Insert(content);
-                return content;
+                conn.Insert(mcq);
+                return mcq;
             }
         }
 
-        public int UpdateMCQ(MCQ content)
+        public int UpdateMCQ(MCQ mcq)
         {
             lock (conn)
             {
-                return conn.Update(content);
+                return conn.Update(mcq);
             }
         }
 
@@ -210,10 +210,10 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var mmcq = conn.Table<MCQ>().Where(t => t.QuestionText == questionText && t.TemplateMode == assessment && t.CourseId== courseId).ToList();
-                if (mmcq.Count > 0)
+                var mcq = conn.Table<MCQ>().Where(t => t.QuestionText == questionText && t.TemplateMode == assessment && t.CourseId== courseId).ToList();
+                if (mcq.Count > 0)
                 {
-                    return mmcq[0];
+                    return mcq[0];
                 }
             }
             return null;

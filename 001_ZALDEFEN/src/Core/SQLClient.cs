@@ -95,11 +95,11 @@ namespace ZALDEFEN.Core
         /// <summary>
         /// Returns the number of rows inserted, as SQLite-net reports it.
         /// </summary>
-        public int SaveAudioNarator(AudioNarator country)
+        public int SaveAudioNarator(AudioNarator audioNarator)
         {
             lock (conn)
             {
-                return conn.Insert(country);
+                return conn.Insert(audioNarator);
             }
         }
 
