@@ -31,8 +31,7 @@ namespace ZALDEFEN.Core
 		public List<FlashCardContent> GetAllFlashCardContentList (int flashCardId)
 		{
 			lock (conn) {
-				var list = conn.Table<FlashCardContent> ().Where (fc => fc.FlashCardId == flashCardId).ToList ();
-				return list;
+				return conn.Table<FlashCardContent> ().Where (fc => fc.FlashCardId == flashCardId).ToList ();
 			}
 		}
 

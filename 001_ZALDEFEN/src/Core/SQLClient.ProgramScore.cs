@@ -54,9 +54,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var data = conn.Table<Programms>().Where(v => v.ProgramRef == programRefID).ToList();
-
-                return data;
+                return conn.Table<Programms>().Where(v => v.ProgramRef == programRefID).ToList();
             }
         }
         /// <summary>
@@ -145,8 +143,7 @@ namespace ZALDEFEN.Core
             {
                 // GetAllProgramms takes the lock on conn again inside this one, which is allowed
                 // on the same thread.
-                var list = GetAllProgramms().GroupBy(m => m.ProgramName).Select(g => g.OrderBy(x => x.ProgramID).First()).ToList();
-                return list;
+                return GetAllProgramms().GroupBy(m => m.ProgramName).Select(g => g.OrderBy(x => x.ProgramID).First()).ToList();
             }
         }
 

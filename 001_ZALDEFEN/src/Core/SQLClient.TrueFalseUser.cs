@@ -75,8 +75,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var textWithMedia = conn.Table<TextWithMedia>().ToList();
-                return textWithMedia;
+                return conn.Table<TextWithMedia>().ToList();
             }
         }
 
@@ -118,8 +117,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-				var trueFalse = conn.Table<TrueFalse>().ToList();
-                return trueFalse;
+                return conn.Table<TrueFalse>().ToList();
             }
         }
 
@@ -220,8 +218,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var user = conn.Table<User>().ToList();
-                return user;
+                return conn.Table<User>().ToList();
             }
         }
 
@@ -404,8 +401,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var videos = conn.Table<Videos>().ToList();
-                return videos;
+                return conn.Table<Videos>().ToList();
             }
         }
 
@@ -416,8 +412,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var videos = conn.Table<Videos>().Where(c => c.CourseId == courseId).ToList();
-                return videos;
+                return conn.Table<Videos>().Where(c => c.CourseId == courseId).ToList();
             }
         }
 
@@ -468,8 +463,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var quote = conn.Table<Quotes>().ToList();
-                return quote;
+                return conn.Table<Quotes>().ToList();
             }
         }
 
@@ -477,8 +471,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var trueFalse = conn.Table<TrueFalse>().Where(t => t.CourseId == CourseID).ToList();
-                return trueFalse;
+                return conn.Table<TrueFalse>().Where(t => t.CourseId == CourseID).ToList();
             }
         }
 
@@ -489,8 +482,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var trueFalse = conn.Table<FillInBlanks>().Where(t => t.CourseId == CourseID).ToList();
-                return trueFalse;
+                return conn.Table<FillInBlanks>().Where(t => t.CourseId == CourseID).ToList();
             }
         }
 
@@ -501,8 +493,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var trueFalse = conn.Table<MMCQ>().Where(t => t.CourseId == CourseID).ToList();
-                return trueFalse;
+                return conn.Table<MMCQ>().Where(t => t.CourseId == CourseID).ToList();
             }
         }
     }

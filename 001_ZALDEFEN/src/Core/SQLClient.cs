@@ -394,8 +394,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var temp = conn.Table<ExpertsIntro>().Where(c => c.CourseId == courseId).ToList();
-                return temp;
+                return conn.Table<ExpertsIntro>().Where(c => c.CourseId == courseId).ToList();
             }
         }
 
