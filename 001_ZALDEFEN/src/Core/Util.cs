@@ -232,11 +232,11 @@ namespace ZALDEFEN.Core
             // The chosen name and path are stored through the cached preferences, so other code
             // reads dbPath after Database() has run at least once.
             Util.dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), Util.db_file);
-            // File.Exists is true when the file is already there, so despite its name newDatabase
-            // means "already exists" and the tables are created only when the file is missing.
-            bool newDatabase = File.Exists(Util.dbPath);
+            // File.Exists is true when the file is already there, so the tables are created only
+            // when the file is missing.
+            bool databaseExists = File.Exists(Util.dbPath);
             Console.WriteLine("Created the dbFile: {0}", Util.dbPath);
-            if (!newDatabase)
+            if (!databaseExists)
             {
                 // Tables are created only on the first run for a given file name, so adding a
                 // model type here has no effect on devices that already have the file unless
