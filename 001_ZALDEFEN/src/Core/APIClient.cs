@@ -84,7 +84,7 @@ namespace ZALDEFEN.Core
 
                 var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/ValidateUser({"+ Uri.EscapeDataString(username) + "},{"+ Uri.EscapeDataString(password) + "},{"+ env + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-				jObj = JObject.Parse(response.ToString());
+				jObj = JObject.Parse(response);
                 if (jObj["Result"].ToString() == "success")
                 {
 					UserInfo userInfo = new UserInfo();
@@ -186,7 +186,7 @@ namespace ZALDEFEN.Core
                 httpClientScore = new HttpClient();
                 var response = await httpClientScore.GetAsync(RestServiceBaseAddress + "/UpdateScorm(" + userID + "," + courseID + "," + score + "," + currentSlideNumber + ")").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-                jObj = JObject.Parse(response.ToString());
+                jObj = JObject.Parse(response);
                 if (jObj["Result"].ToString().ToLower() == "success")
                 {
                     int progressValue = Convert.ToInt32(jObj["ProgressValue"].ToString());
@@ -219,7 +219,7 @@ namespace ZALDEFEN.Core
 				string requestString = string.Format("/UpdateScormnew({0},{1},{2},{3},{4})",userID,courseID,score,currentSlideNumber,string.Join(",", vs));				
 				var response = await httpClient.GetAsync(RestServiceBaseAddress+ requestString).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-				jObj = JObject.Parse(response.ToString());
+				jObj = JObject.Parse(response);
 				if (jObj["Result"].ToString().ToLower() == "success")
 				{
 					int progressValue = Convert.ToInt32(jObj["ProgressValue"].ToString());
@@ -327,7 +327,7 @@ namespace ZALDEFEN.Core
 				var response = await httpClient.PostAsync(RestServiceBaseAddress+ "/UserRegisterationPost", content).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				Console.WriteLine("response : " + response);
 				
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -383,7 +383,7 @@ namespace ZALDEFEN.Core
 
 
 				var response = await httpClient.PostAsync(RestServiceBaseAddress + "/UpdateUserInfoPost", content).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -398,7 +398,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/SupportMsg({"+ userId + "},{"+ Uri.EscapeDataString(subject)+"},{"+ Uri.EscapeDataString(enquiryType)+"},{"+ Uri.EscapeDataString(message)+"},{"+ env+"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch(Exception ex)
 			{
@@ -413,7 +413,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(url).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -428,7 +428,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/RecoverPassword({"+ Uri.EscapeDataString(email)+"},{"+ env+"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -443,7 +443,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress+ "/GetVideos({" + courseId + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -458,7 +458,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/getnotes({" + courseId + "},{"+ userID +"})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -476,7 +476,7 @@ namespace ZALDEFEN.Core
 				Console.WriteLine("URL : "+RestServiceBaseAddress + "/SetNotes("+ courseId + "," + userID + ","+ noteMsg +"," + env + ")");
 
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/SetNotes(" + courseId + "," + userID + ","+ Uri.EscapeDataString(string.IsNullOrEmpty(noteMsg)?" ":noteMsg) + "," + env  + " )").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -883,7 +883,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/GetCourseDetails({" + courseId + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -898,7 +898,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/GetUserDetails({" + userId + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -913,7 +913,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress+ "/GetCourseContents({" + courseId + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -928,7 +928,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/GetProgress({" + userId + "},{" + courseId + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -944,7 +944,7 @@ namespace ZALDEFEN.Core
 				var httpclient = new HttpClient();
 				httpclient.Timeout = TimeSpan.FromMilliseconds(30000);
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/GetTrainingPlan({" + userId + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -959,7 +959,7 @@ namespace ZALDEFEN.Core
 			{
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress+ "/GetUserScoresHistory({" + userId + "},{" + courseID + "})").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
-				return response.ToString();
+				return response;
 			}
 			catch (Exception ex)
 			{
@@ -1185,7 +1185,7 @@ namespace ZALDEFEN.Core
 			splashData.FileName = Asset["-FileName"] != null ? Asset["-FileName"].ToString() : string.Empty;
 			splashData.AssetFileName = Asset["-FileName"] != null ? Asset["-FileName"].ToString() : string.Empty;
 			splashData.AssetType = Asset["-FileType"] != null ? Asset["-FileType"].ToString() : string.Empty;
-			splashData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			splashData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			splashData.currentIndex = ind;
 			SQLClient.getInstance().SaveSplash(splashData);
 		}
@@ -1211,7 +1211,7 @@ namespace ZALDEFEN.Core
 			fullAnimationData.FileName = data["-FileName"] != null ? data["-FileName"].ToString() : string.Empty;
 			fullAnimationData.AssetFileName = data["-FileName"] != null ? data["-FileName"].ToString() : string.Empty;
 			fullAnimationData.AssetType = data["-FileType"] != null ? data["-FileType"].ToString() : string.Empty;
-			fullAnimationData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			fullAnimationData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			fullAnimationData.currentSlideNumber = mainCount;
 			fullAnimationData.currentIndex = ind;
 			SQLClient.getInstance().SaveFullAnimation(fullAnimationData);
@@ -1221,7 +1221,7 @@ namespace ZALDEFEN.Core
 			Conversation conversationData = new Conversation();
 			conversationData.Name = resData["-name"] != null ? resData["-name"].ToString() : string.Empty;
 			conversationData.TemplateId = resData["-TemplateID"] != null ? Convert.ToInt32(resData["-TemplateID"].ToString()) : 0;
-			conversationData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			conversationData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			conversationData.currentSlideNumber = mainCount;
 			conversationData.currentIndex = ind;
 
@@ -1284,7 +1284,7 @@ namespace ZALDEFEN.Core
 			comparisionData.ParagraphAudioFile = resData["data"]["Paragraphs"]["Assets"]["Audio"]["-FileName"].ToString();
 			comparisionData.Name = resData["-name"] != null ? resData["-name"].ToString() : string.Empty;
 			comparisionData.TemplateId = resData["-TemplateID"] != null ? Convert.ToInt32(resData["-TemplateID"].ToString()) : 0;
-			comparisionData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			comparisionData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			comparisionData.currentSlideNumber = mainCount;
 			comparisionData.currentIndex = ind;
 
@@ -1379,7 +1379,7 @@ namespace ZALDEFEN.Core
 			tableOfContentsData.ImageFileName = Images["-FileName"] != null ? Images["-FileName"].ToString() : string.Empty;
 			tableOfContentsData.NextTargetIndex = nextTragetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTragetIndex["-screenIndex"].ToString()) : 0;
 			tableOfContentsData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
-			tableOfContentsData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			tableOfContentsData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			tableOfContentsData.totalCount = 0;
 			tableOfContentsData.currentSlideNumber = mainCount;
 			tableOfContentsData.currentIndex = ind;
@@ -1418,7 +1418,7 @@ namespace ZALDEFEN.Core
 			JObject nextTargetIndex = bulletLabel["nextTragetIndex"] != null ? JObject.Parse(bulletLabel["nextTragetIndex"].ToString()) : new JObject();
 			ci.LabelName = bulletLabel["#cdata-section"] != null ? bulletLabel["#cdata-section"].ToString() : string.Empty; 
 			ci.number = nextTargetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTargetIndex["-screenIndex"].ToString()) : 0; 
-			ci.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			ci.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			ci.Type = string.Empty;
 		}
 		public void InsertPreAssessment(JToken resData, int mainCount, int ind)
@@ -1453,7 +1453,7 @@ namespace ZALDEFEN.Core
 			preAssessmentData.PrevTargetIndex = prevTargeteIndex["-screenIndex"] != null ? Convert.ToInt32(prevTargeteIndex["-screenIndex"].ToString()) : 0;
 			preAssessmentData.Target1Screen = target1Index["-screenIndex"] != null ? Convert.ToInt32(target1Index["-screenIndex"].ToString()) : 0;
 			preAssessmentData.Target2Screen = target2Index["-screenIndex"] != null ? Convert.ToInt32(target2Index["-screenIndex"].ToString()) : 0;
-			preAssessmentData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			preAssessmentData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			preAssessmentData.currentSlideNumber = mainCount;
 			preAssessmentData.currentIndex = ind;
 			SQLClient.getInstance().SavePreAssessment(preAssessmentData);
@@ -1550,7 +1550,7 @@ namespace ZALDEFEN.Core
 			trueFalseData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
 			trueFalseData.ParentIndex = subScreen["-indexParent"] != null ? Convert.ToInt32(subScreen["-indexParent"].ToString()) : 0;
 			trueFalseData.index = subScreen["-index"] != null ? Convert.ToInt32(subScreen["-index"].ToString()) : 0;
-			trueFalseData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			trueFalseData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			trueFalseData.currentSlideNumber = mainCount;
 			trueFalseData.currentIndex = ind;
 			trueFalseData = SQLClient.getInstance().SaveTrueFalse(trueFalseData);
@@ -1651,7 +1651,7 @@ namespace ZALDEFEN.Core
 			fillInBlanksData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
 			fillInBlanksData.ParentIndex = subScreen["-indexParent"] != null ? Convert.ToInt32(subScreen["-indexParent"].ToString()) : 0;
 			fillInBlanksData.index = subScreen["-index"] != null ? Convert.ToInt32(subScreen["-index"].ToString()) : 0;
-			fillInBlanksData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			fillInBlanksData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			fillInBlanksData.currentSlideNumber = mainCount;
 			fillInBlanksData.currentIndex = ind;
 			fillInBlanksData = SQLClient.getInstance().SaveFillInBlanks(fillInBlanksData);
@@ -1713,7 +1713,7 @@ namespace ZALDEFEN.Core
 			loData.AudioFileName = Audio["-FileName"] != null ? Audio["-FileName"].ToString() : string.Empty;
 			loData.NextTargetIndex = nextTragetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTragetIndex["-screenIndex"].ToString()) : 0;
 			loData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
-			loData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			loData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			loData.currentSlideNumber = mainCount;
 			loData.currentIndex = ind;
 			loData = SQLClient.getInstance().SaveLOList(loData);
@@ -1811,7 +1811,7 @@ namespace ZALDEFEN.Core
 					Console.WriteLine("response : " + r.Result);
 					if (r.Result != null)
 					{
-						JArray jsonArray = JArray.Parse(r.Result.ToString());
+						JArray jsonArray = JArray.Parse(r.Result);
 						if (jsonArray.Count > 0)
 						{
 							bool isNewProgramAdd = false;
@@ -1927,7 +1927,7 @@ namespace ZALDEFEN.Core
 			audioNarratorData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
 			audioNarratorData.SubScreenShowSlide = subScreen["-showSlideNum"] != null ? Convert.ToInt32(subScreen["-showSlideNum"].ToString()) : 0;
 			audioNarratorData.SubScreenTotalSlide = subScreen["-totalSubSlide"] != null ? Convert.ToInt32(subScreen["-totalSubSlide"].ToString()) : 0;
-			audioNarratorData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			audioNarratorData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			audioNarratorData.currentSlideNumber = mainCount;
 			audioNarratorData.currentIndex = ind;
 			SQLClient.getInstance().SaveAudioNarator(audioNarratorData);
@@ -1954,7 +1954,7 @@ namespace ZALDEFEN.Core
 			videoData.Type = data["-type"] != null ? data["-type"].ToString() : string.Empty;
 			videoData.VideoLink = video["-link"] != null ? video["-link"].ToString() : string.Empty;
 			videoData.VideoSubTitleFile = video["-subTitleFile"] != null ? video["-subTitleFile"].ToString() : string.Empty;
-			videoData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			videoData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			videoData.currentSlideNumber = mainCount;
 			videoData.currentIndex = ind;
 			SQLClient.getInstance().SaveVideos(videoData);
@@ -1979,7 +1979,7 @@ namespace ZALDEFEN.Core
 			expertsIntroData.AudioFilePath = Assets["-FileName"] != null ? Assets["-FileName"].ToString() : string.Empty;
 			expertsIntroData.NextTargetIndex = nextTragetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTragetIndex["-screenIndex"].ToString()) : 0;
 			expertsIntroData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
-			expertsIntroData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			expertsIntroData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			expertsIntroData.currentSlideNumber = mainCount;
 			expertsIntroData.currentIndex = ind;
 			SQLClient.getInstance().SaveExpertsIntro(expertsIntroData);
@@ -2070,7 +2070,7 @@ namespace ZALDEFEN.Core
 			loData.PointsIntroTranscript = intro["transcript"]["t"] != null ? intro["transcript"]["t"].ToString() : string.Empty;
 			loData.PointsIntroAudioPath = Audio["-FileName"] != null ? Audio["-FileName"].ToString() : string.Empty;
 			loData.PointsIntroImagePath = Images["-FileName"] != null ? Images["-FileName"].ToString() : string.Empty;
-			loData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			loData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			loData.currentSlideNumber = mainCount;
 			loData.currentIndex = ind;
 			loData = SQLClient.getInstance().SaveLOExpert(loData);
@@ -2095,7 +2095,7 @@ namespace ZALDEFEN.Core
 				slideData.ThumbnailPath = thumbnail["-FileName"] != null ? thumbnail["-FileName"].ToString().Replace(" ","%20") : string.Empty;
 				slideData.ShowAlphabatical = slide["showAlphabatical"] != null ? Convert.ToBoolean(slide["showAlphabatical"].ToString()) : false;
 				slideData.LOExpertId = loData.LOExpertsId;
-				slideData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+				slideData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 				SQLClient.getInstance().SaveSlides(slideData);
 				slideData = SQLClient.getInstance().GetSlides(slideData.LOExpertId, i);
 				if(contentArr.Count > 0)
@@ -2121,7 +2121,7 @@ namespace ZALDEFEN.Core
 						cont.ThumbnailPath = thumb["-FileName"] != null ? thumb["-FileName"].ToString().Replace(" ","%20") : string.Empty;
 						cont.AudioFileName = Audioj["-FileName"] != null ? Audioj["-FileName"].ToString() : string.Empty;
 						cont.SlidesId = slideData.SlidesId;
-						cont.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+						cont.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 						SQLClient.getInstance().SaveContents(cont);
 					}
 				}
@@ -2170,7 +2170,7 @@ namespace ZALDEFEN.Core
 			postAssessmentData.PrevTargetIndex = prevTargeteIndex["-screenIndex"] != null ? Convert.ToInt32(prevTargeteIndex["-screenIndex"].ToString()) : 0;
 			postAssessmentData.Target1Screen = target1Index["-screenIndex"] != null ? Convert.ToInt32(target1Index["-screenIndex"].ToString()) : 0;
 			postAssessmentData.Target2Screen = target2Index["-screenIndex"] != null ? Convert.ToInt32(target2Index["-screenIndex"].ToString()) : 0;
-			postAssessmentData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			postAssessmentData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			postAssessmentData.currentSlideNumber = mainCount;
 			postAssessmentData.currentIndex = ind;
 			SQLClient.getInstance().SavePostAssessment(postAssessmentData);
@@ -2246,7 +2246,7 @@ namespace ZALDEFEN.Core
 			mmcqData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
 			mmcqData.ParentIndex = subScreen["-indexParent"] != null ? Convert.ToInt32(subScreen["-indexParent"].ToString()) : 0;
 			mmcqData.index = subScreen["-index"] != null ? Convert.ToInt32(subScreen["-index"].ToString()) : 0;
-			mmcqData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			mmcqData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			mmcqData.currentSlideNumber = mainCount;
 			mmcqData.currentIndex = ind;
 			mmcqData = SQLClient.getInstance().SaveMMCQ(mmcqData);
@@ -2348,7 +2348,7 @@ namespace ZALDEFEN.Core
 			mcqData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
 			mcqData.ParentIndex = subScreen["-indexParent"] != null ? Convert.ToInt32(subScreen["-indexParent"].ToString()) : 0;
 			mcqData.index = subScreen["-index"] != null ? Convert.ToInt32(subScreen["-index"].ToString()) : 0;
-			mcqData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			mcqData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			mcqData.currentSlideNumber = mainCount;
 			mcqData.currentIndex = ind;
 			mcqData = SQLClient.getInstance().SaveMCQ(mcqData);
@@ -2395,7 +2395,7 @@ namespace ZALDEFEN.Core
 
 			flashcardData.NextTargetIndex = nextTargetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTargetIndex["-screenIndex"].ToString()) : 0;
 			flashcardData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
-			flashcardData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			flashcardData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			flashcardData.currentSlideNumber = mainCount;
 			flashcardData.currentIndex = ind;
 			SQLClient.getInstance().SaveFlashCard(flashcardData);
@@ -2435,7 +2435,7 @@ namespace ZALDEFEN.Core
 				}
 			}
 			glossaryData.Title = char1;
-			glossaryData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			glossaryData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			glossaryData = SQLClient.getInstance().SaveGlossary(glossaryData);
 
 			if(resData["item"]!=null)
@@ -2578,7 +2578,7 @@ namespace ZALDEFEN.Core
 			textMediaData.ImageFileName = ImageFile["-FileName"] != null ? ImageFile["-FileName"].ToString() : string.Empty;
 			textMediaData.NextTargetIndex = nextTragetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTragetIndex["-screenIndex"].ToString()) : 0;
 			textMediaData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
-			textMediaData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			textMediaData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			textMediaData.currentSlideNumber = mainCount;
 			textMediaData.currentIndex = ind;
 			SQLClient.getInstance().SaveTextWithMedia(textMediaData);
@@ -2652,7 +2652,7 @@ namespace ZALDEFEN.Core
 			
 			scoreData.NextTargetIndex = nextTragetIndex["-screenIndex"] != null ? Convert.ToInt32(nextTragetIndex["-screenIndex"].ToString()) : 0;
 			scoreData.PrevTargetIndex = prevTragetIndex["-screenIndex"] != null ? Convert.ToInt32(prevTragetIndex["-screenIndex"].ToString()) : 0;
-			scoreData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID.ToString()) : 0;
+			scoreData.CourseId = Util.selectedCourseID != null ? Convert.ToInt32(Util.selectedCourseID) : 0;
 			scoreData.currentIndex = ind;
 			SQLClient.getInstance().SaveScore(scoreData);
         }
@@ -2715,7 +2715,7 @@ namespace ZALDEFEN.Core
 				var response = await client.GetAsync(URL)
 					.Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-				var responseJson = JObject.Parse(response.ToString());
+				var responseJson = JObject.Parse(response);
 				JToken responseObject = responseJson["value"];
 				var responseJArray = JArray.Parse(responseObject.ToString());
 
@@ -2751,7 +2751,7 @@ namespace ZALDEFEN.Core
 				var response = await client.GetAsync(URL)
 					.Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-				responseJson = JObject.Parse(response.ToString());
+				responseJson = JObject.Parse(response);
 				News newsDetails = new News();
 				newsDetails.NewsArticleId = Convert.ToInt32(responseJson["NewsArticleId"].ToString());
 				newsDetails.Article = responseJson["Article"].ToString();
