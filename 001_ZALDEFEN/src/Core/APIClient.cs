@@ -1460,7 +1460,7 @@ namespace ZALDEFEN.Core
 		}
 		public Boolean IsSelfEvaluation(JToken resData)
 		{
-			if(resData.ToString().ToLower().Contains("SelfEvaluation".ToLower()))
+			if(resData.ToString().ToLower().Contains(Util.SelfEvaluationTemplateMode.ToLower()))
 			{
 				return true;
 			}
