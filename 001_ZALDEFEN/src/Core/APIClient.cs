@@ -975,8 +975,8 @@ namespace ZALDEFEN.Core
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/GetCountries()").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				Console.WriteLine("Countries : " + response);
-				JArray jObj = JArray.Parse(response);
-				InsertCountry(jObj);				
+				JArray jArray = JArray.Parse(response);
+				InsertCountry(jArray);				
 			}
 			catch (Exception ex)
 			{
@@ -1008,8 +1008,8 @@ namespace ZALDEFEN.Core
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/GetJobTitles()").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				Console.WriteLine("JobTitles : " + response);
-				JArray jObj = JArray.Parse(response);
-				InsertJobTitle(jObj);
+				JArray jArray = JArray.Parse(response);
+				InsertJobTitle(jArray);
 			}
 			catch (Exception ex)
 			{
@@ -1025,8 +1025,8 @@ namespace ZALDEFEN.Core
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/GetTitles()").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				Console.WriteLine("Titles : " + response);
-				JArray jObj = JArray.Parse(response);
-				InsertTitle(jObj);
+				JArray jArray = JArray.Parse(response);
+				InsertTitle(jArray);
 			}
 			catch (Exception ex)
 			{
@@ -1041,8 +1041,8 @@ namespace ZALDEFEN.Core
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync("http://learning-portal.example/smart-training/mobileappservice/GetDepartments()").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				Console.WriteLine("Departments : " + response);
-				JArray jObj = JArray.Parse(response);
-				InsertDepartment(jObj);
+				JArray jArray = JArray.Parse(response);
+				InsertDepartment(jArray);
 			}
 			catch (Exception ex)
 			{
@@ -1058,8 +1058,8 @@ namespace ZALDEFEN.Core
 				var httpclient = new HttpClient();
 				var response = await httpclient.GetAsync(RestServiceBaseAddress + "/GetEnquiry()").Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 				Console.WriteLine("Inquiry : " + response);
-				JArray jObj = JArray.Parse(response);
-				InsertInquiry(jObj);
+				JArray jArray = JArray.Parse(response);
+				InsertInquiry(jArray);
 			}
 			catch (Exception ex)
 			{
@@ -2102,10 +2102,10 @@ namespace ZALDEFEN.Core
 				{
 					for(int j = 0; j < contentArr.Count; j++)
 					{
-						JObject thmb = contentArr[j] != null ? JObject.Parse(contentArr[j].ToString()) : new JObject();
-						JObject thumb = thmb["thumb"] != null ? JObject.Parse(thmb["thumb"].ToString()) : new JObject();
-						JObject Audioj = thmb["Audio"] != null ? JObject.Parse(thmb["Audio"].ToString()) : new JObject();
-						JObject vdoj = thmb["vdo"] != null ? JObject.Parse(thmb["vdo"].ToString()) : new JObject();
+						JObject contentItem = contentArr[j] != null ? JObject.Parse(contentArr[j].ToString()) : new JObject();
+						JObject thumb = contentItem["thumb"] != null ? JObject.Parse(contentItem["thumb"].ToString()) : new JObject();
+						JObject Audioj = contentItem["Audio"] != null ? JObject.Parse(contentItem["Audio"].ToString()) : new JObject();
+						JObject vdoj = contentItem["vdo"] != null ? JObject.Parse(contentItem["vdo"].ToString()) : new JObject();
 						Contents cont = new Contents();
 						if (vdoj["screen"] != null)
 						{
@@ -2116,8 +2116,8 @@ namespace ZALDEFEN.Core
 							path1 = path1 + "/" + (video["-link"] != null ? video["-link"].ToString() : string.Empty);
 							cont.VideoFileName = path1;
 						}
-						cont.Title = thmb["t"] != null ? thmb["t"].ToString() : string.Empty;
-						cont.Description = thmb["desc"] != null ? thmb["desc"].ToString() : string.Empty;
+						cont.Title = contentItem["t"] != null ? contentItem["t"].ToString() : string.Empty;
+						cont.Description = contentItem["desc"] != null ? contentItem["desc"].ToString() : string.Empty;
 						cont.ThumbnailPath = thumb["-FileName"] != null ? thumb["-FileName"].ToString().Replace(" ","%20") : string.Empty;
 						cont.AudioFileName = Audioj["-FileName"] != null ? Audioj["-FileName"].ToString() : string.Empty;
 						cont.SlidesId = slideData.SlidesId;
@@ -2296,8 +2296,8 @@ namespace ZALDEFEN.Core
 			mcqData.SectionName = path["#cdata-section"] != null ? path["#cdata-section"].ToString() : string.Empty;
 			mcqData.MainHeader = headings["MainHeader"] != null ? headings["MainHeader"].ToString() : string.Empty;
 
-			JObject ass = headings["MainHeader"] != null && headings["MainHeader"]["Assets"]!=null? JObject.Parse(headings["MainHeader"]["Assets"].ToString()):new JObject();
-			JObject img = ass["Images"] != null ? JObject.Parse(ass["Images"].ToString()) : new JObject();
+			JObject headerAssets = headings["MainHeader"] != null && headings["MainHeader"]["Assets"]!=null? JObject.Parse(headings["MainHeader"]["Assets"].ToString()):new JObject();
+			JObject img = headerAssets["Images"] != null ? JObject.Parse(headerAssets["Images"].ToString()) : new JObject();
 
 			mcqData.PictureFileName = img["-FileName"] != null ? img["-FileName"].ToString() : string.Empty;
 
