@@ -207,7 +207,7 @@ namespace ZALDEFEN.Core
             }
         }
 
-		public async Task<string> UpdateScormNew(int userID, int courseID, int score, int currentSlideNumber, List<int> vs)
+		public async Task<string> UpdateScormNew(int userID, int courseID, int score, int currentSlideNumber, List<int> visitedSlides)
 		{
 			JObject jObj = null;
 			try
@@ -215,8 +215,8 @@ namespace ZALDEFEN.Core
 				var httpClient = new HttpClient();
 
 
-				vs = vs.Distinct().ToList();
-				string requestString = string.Format("/UpdateScormnew({0},{1},{2},{3},{4})",userID,courseID,score,currentSlideNumber,string.Join(",", vs));				
+				visitedSlides = visitedSlides.Distinct().ToList();
+				string requestString = string.Format("/UpdateScormnew({0},{1},{2},{3},{4})",userID,courseID,score,currentSlideNumber,string.Join(",", visitedSlides));				
 				var response = await httpClient.GetAsync(RestServiceBaseAddress+ requestString).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 
 				jObj = JObject.Parse(response);

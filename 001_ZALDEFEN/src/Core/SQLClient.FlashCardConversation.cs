@@ -55,11 +55,11 @@ namespace ZALDEFEN.Core
 			return null;
 		}
 
-		public FlashCard GetFlashCardDetail (int courseId, int screenid)
+		public FlashCard GetFlashCardDetail (int courseId, int currentSlideNumber)
 		{
 			var list = new List<FlashCard> ();
 			lock (conn) {
-				list = conn.Table<FlashCard> ().Where (c => c.CourseId == courseId && c.currentSlideNumber == screenid).ToList ();
+				list = conn.Table<FlashCard> ().Where (c => c.CourseId == courseId && c.currentSlideNumber == currentSlideNumber).ToList ();
 			}
 			if (list.Count > 0) {
 				var flashCard = list [0];
