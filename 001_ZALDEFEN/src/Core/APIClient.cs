@@ -1139,7 +1139,7 @@ namespace ZALDEFEN.Core
 		{
 			for (int i = 0; i < resTable.Count; i++)
 			{
-				Department departmentData = SQLClient.getInstance().GetDepartments(resTable[i]["ID"].ToString());
+				Department departmentData = SQLClient.getInstance().GetDepartment(resTable[i]["ID"].ToString());
 
 				if (departmentData == null)
 				{

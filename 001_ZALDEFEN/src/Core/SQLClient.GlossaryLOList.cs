@@ -230,7 +230,7 @@ namespace ZALDEFEN.Core
 			}
 		}
 
-		public JobTitle GetJobTitles(string id)
+		public JobTitle GetJobTitle(string id)
 		{
 			lock (conn)
 			{

@@ -319,7 +319,7 @@ namespace ZALDEFEN.Core
             }
         }
 
-        public Department GetDepartments(string id)
+        public Department GetDepartment(string id)
         {
             lock (conn)
             {
