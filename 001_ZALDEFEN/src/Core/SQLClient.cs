@@ -95,11 +95,11 @@ namespace ZALDEFEN.Core
         /// <summary>
         /// Returns the number of rows inserted, as SQLite-net reports it.
         /// </summary>
-        public int SaveAudioNarator(AudioNarator country)
+        public int SaveAudioNarator(AudioNarator audioNarator)
         {
             lock (conn)
             {
-                return conn.Insert(country);
+                return conn.Insert(audioNarator);
             }
         }
 
@@ -319,7 +319,7 @@ namespace ZALDEFEN.Core
             }
         }
 
-        public Department GetDepartments(string id)
+        public Department GetDepartment(string id)
         {
             lock (conn)
             {
@@ -394,8 +394,7 @@ namespace ZALDEFEN.Core
         {
             lock (conn)
             {
-                var temp = conn.Table<ExpertsIntro>().Where(c => c.CourseId == courseId).ToList();
-                return temp;
+                return conn.Table<ExpertsIntro>().Where(c => c.CourseId == courseId).ToList();
             }
         }
 
