@@ -73,7 +73,7 @@ namespace ZALDEFEN
                 Util.loginUserID = userInfo.UserId.ToString();
             }
          
-            var quote = SQLClient.getInstance().GetAllQuotesList();
+            var quote = SQLClient.getInstance().GetQuote();
             // The quote must be longer than one character; the English or Arabic text is then
             // chosen by the current language.
             if (quote != null && quote.QuotesText.Length > 1)

@@ -73,7 +73,7 @@ namespace ZALDEFEN
                 Util.PutCachedItemValue("UserID", user.UserId);
                 Util.loginUserID = user.UserId.ToString();
             }
-            Quotes quote = SQLClient.getInstance().GetAllQuotesList();
+            Quotes quote = SQLClient.getInstance().GetQuote();
             // A quote is shown only when its English text has more than one character, even when
             // the Arabic text is the one displayed.
             if (quote != null && quote.QuotesText.Length> 1)

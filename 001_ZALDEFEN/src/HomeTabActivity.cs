@@ -75,7 +75,7 @@ namespace ZALDEFEN
                 Util.PutCachedItemValue("UserID", _usrmodel.UserId);
                 Util.loginUserID = _usrmodel.UserId.ToString();
             }
-            Quotes _quotes = SQLClient.getInstance().GetAllQuotesList();
+            Quotes _quotes = SQLClient.getInstance().GetQuote();
             // A quote shows only when its text is longer than one character, and the dialog only
             // when "PopUp" is set.
             if ((_quotes != null) && (_quotes.QuotesText.Length > 1))

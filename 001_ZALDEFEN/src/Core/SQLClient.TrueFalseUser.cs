@@ -447,7 +447,7 @@ namespace ZALDEFEN.Core
         /// Returns only the first Quotes row, or null when none is stored; use GetAllQuotes for the
         /// full list.
         /// </summary>
-        public Quotes GetAllQuotesList()
+        public Quotes GetQuote()
         {
             lock (conn)
             {
